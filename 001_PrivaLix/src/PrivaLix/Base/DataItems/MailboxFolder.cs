@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+
+namespace PrivaLix.Base.DataItems {
+	/// <summary>
+	/// Node in a mailbox folder tree; DbId ties it to its stored row, and the parent is fixed at
+	/// construction.
+	/// </summary>
+	public class MailboxFolder {
+		private readonly IList<MailboxFolder> _folders;
+		private readonly Guid _dbId;
+		private readonly MailboxFolder _parent;
+		private string _name;
+
+		/// <summary>
+		/// A null parent marks a tree root.
+		/// </summary>
+		public MailboxFolder(string p_name, Guid p_dbId, MailboxFolder p_parent = null) {
+			_name = p_name;
+			_dbId = p_dbId;
+			_parent = p_parent;
+			_folders = new List<MailboxFolder>();
+		}
+
+		public Guid DbId { get { return _dbId; } }
+
+		public MailboxFolder AddFolder(string p_folderName, Guid p_dbId) {
+			return null;
+		}
+
+		public string Name { get { return _name; } private set { _name = value; } }
+
+		public string ShortName {
+			get {
+				return null;
+			}
+		}
+
+		public IEnumerable<MailboxFolder> Folders { get { return null; } }
+		public MailboxFolder ParentMailbox { get { return null; } }
+
+		public override string ToString() {
+			return null;
+		}
+	}
+
+	/// <summary>
+	/// Root of a folder tree, named by MailboxName as well as the folder name.
+	/// </summary>
+	public class MailBox : MailboxFolder {
+		private string _mailboxName;
+
+		public string MailboxName { get { return _mailboxName; } private set { _mailboxName = value; } }
+	}
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Windows;
+using PrivaLix.Base;
+using PrivaLix.Base.Classes;
+using PrivaLix.Base.Interfaces;
+using PrivaLix.Vault.Pages;
+using System.Diagnostics;
+using PrivaLix.Base.Interfaces.Lib;
+using PrivaLix.Base.Pages;
+using PrivaLix.Office365.Pages;
+using PrivaLix.Base.Pages.Portable;
+using System.Windows.Controls;
+using PrivaLix.Office365.Pages.Portable.Delete;
+using PrivaLix.Office365.Pages.Portable;
+using PrivaLix.Office365.Pages.Portable.Lib.Email;
+using PrivaLix.Announcements.Pages;
+using PrivaLix.Base.Interfaces.Portable;
+
+using PrivaLix.Profile.Pages;
+using System.Windows.Shell;
+using Notifications;
+using PrivaLix.Notifications.Pages;
+using PrivaLix.Vault.Classes;
+
+namespace PrivaLix.ConsoleOffice
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public class App : System.Windows.Application
+    {
+        public static IFactory Factory { get; set; }
+
+        public static string SingleUserEMail { get; set; }
+
+
+        [STAThread]
+        public static void Main()
+        {
+            App app;
+            app = new App();
+            app.InitializeComponent();
+            app.Run();
+        }
+
+        void App_Startup(object sender, StartupEventArgs e)
+        {
+
+            // Runs once the application has started, before any page needs the working folders.
+            Base.AdminObject.Folders.SetFolderPath();
+        }
+
+        /// <summary>
+        /// Wires startup, exit and unhandled UI errors; Main must call this before Run or none of
+        /// the handlers fire.
+        /// </summary>
+        [DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            this.Startup += this.App_Startup;
+            this.Exit += this.CloseApp;
+            this.DispatcherUnhandledException += (sender, args) =>
+            {
+                MessageBox.Show(args.Exception.InnerException?.InnerException?.Message??args.Exception.InnerException?.Message??args.Exception.Message,"Privalix",MessageBoxButton.OK,MessageBoxImage.Error);
+                args.Handled = true;
+
+                Logger.Error(args.Exception);
+            };
+        }
+
+        /// <summary>
+        /// Async void, so the exit path does not wait for ClearTemp; the message shows only when
+        /// its first item is true.
+        /// </summary>
+        private async void CloseApp(object sender, ExitEventArgs e)
+        {
+            var result = await AppState.ClearTemp();
+            if(result.Item1)
+                MessageBox.Show(result.Item2);
+        }
+    }
+}
