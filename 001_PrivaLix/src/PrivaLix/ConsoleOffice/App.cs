@@ -3,24 +3,10 @@ using System.Windows;
 using PrivaLix.Base;
 using PrivaLix.Base.Classes;
 using PrivaLix.Base.Interfaces;
-using PrivaLix.Vault.Pages;
 using System.Diagnostics;
-using PrivaLix.Base.Interfaces.Lib;
-using PrivaLix.Base.Pages;
-using PrivaLix.Office365.Pages;
-using PrivaLix.Base.Pages.Portable;
 using System.Windows.Controls;
-using PrivaLix.Office365.Pages.Portable.Delete;
-using PrivaLix.Office365.Pages.Portable;
-using PrivaLix.Office365.Pages.Portable.Lib.Email;
-using PrivaLix.Announcements.Pages;
-using PrivaLix.Base.Interfaces.Portable;
 
-using PrivaLix.Profile.Pages;
 using System.Windows.Shell;
-using Notifications;
-using PrivaLix.Notifications.Pages;
-using PrivaLix.Vault.Classes;
 
 namespace PrivaLix.ConsoleOffice
 {
@@ -48,6 +34,9 @@ namespace PrivaLix.ConsoleOffice
 
             // Runs once the application has started, before any page needs the working folders.
             Base.AdminObject.Folders.SetFolderPath();
+
+            MainWindow = new MainWindow();
+            MainWindow.Show();
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ namespace PrivaLix.DataItems
     public enum EntityType
     {
         Domain,
-        User
+        User,
+        Undefined
     }
 }

@@ -8,6 +8,7 @@ namespace PrivaLix.DataItems
         Trial,
         PerUser,
         PerData,
-        PerDomain
+        PerDomain,
+        Undefined
     }
 }

@@ -50,6 +50,10 @@ namespace PrivaLix.Base.DataItems {
 	public class MailBox : MailboxFolder {
 		private string _mailboxName;
 
+		public MailBox(string p_mailboxName, Guid p_dbId) : base(p_mailboxName, p_dbId) {
+			MailboxName = p_mailboxName;
+		}
+
 		public string MailboxName { get { return _mailboxName; } private set { _mailboxName = value; } }
 	}
 }

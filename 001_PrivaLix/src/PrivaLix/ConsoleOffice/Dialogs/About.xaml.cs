@@ -55,6 +55,10 @@ material protected by the laws of one or more of the following Patents:
 
 		private void About_OnLoaded(object sender, EventArgs e)
 		{
+			// The text's first lines are the edition, the version and the product name.
+			var lines = Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+			lblProductName.Content = lines[2];
+			lblVersion.Content = lines[1] + " " + lines[0];
 		}
 
 		private void About_OnUnloaded(object sender, EventArgs e)
