@@ -100,6 +100,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
         void Bw_DoWork(object sender, DoWorkEventArgs e)
         {
+            SetupDownload.Run(bw, e, setupPath);
         }
 
         /// <summary>

@@ -13,5 +13,16 @@ namespace PrivaLix.ConsoleOffice.Properties {
                 return defaultInstance;
             }
         }
+        
+        /// <summary>
+        /// The update server's address that uriSetupFile is filled with; it points at this machine.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8080")]
+        public string UpdateServer {
+            get {
+                return ((string)(this["UpdateServer"]));
+            }
+        }
     }
 }

@@ -31,14 +31,16 @@ namespace PrivaLix.ConsoleOffice.Utils
         {
             switch (p_stopReason)
             {
-                case DataItemTypes.StopReason.NONE:
+                case DataItemTypes.StopReason.Unknown:
                     return "";
-                case DataItemTypes.StopReason.VirusesAndMalware:
-                    return "Virus";
-                case DataItemTypes.StopReason.Scam:
-                    return "Scam";
-                case DataItemTypes.StopReason.Spam:
-                    return "Spam";
+                case DataItemTypes.StopReason.Failed:
+                    return "Failed";
+                case DataItemTypes.StopReason.Canceled:
+                    return "Canceled";
+                case DataItemTypes.StopReason.Ok:
+                    return "Ok";
+                case DataItemTypes.StopReason.Denied:
+                    return "Denied";
                 default:
                     // Never encountered unknown stop reason but in case happens won't crash.
                     return "";
