@@ -1,7 +1,11 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using PrivaLix.Base;
 using PrivaLix.Base.Classes;
+using PrivaLix.Base.DataItems;
 using PrivaLix.Base.Interfaces;
 using System.Diagnostics;
 using System.Windows.Controls;
@@ -19,6 +23,30 @@ namespace PrivaLix.ConsoleOffice
 
         public static string SingleUserEMail { get; set; }
 
+        /// <summary>
+        /// The running application, the one Main creates.
+        /// </summary>
+        public static App Instance { get; private set; }
+
+        public App()
+        {
+            Instance = this;
+        }
+
+        /// <summary>
+        /// Size of the backup in the configured data path; with an address, of that account's folder in it.
+        /// </summary>
+        public Task<StorageInfo> GetStorageInfoAsync(string p_email)
+        {
+            var path = Globals.Instance.Configuration.DataPath;
+            if (!string.IsNullOrEmpty(p_email))
+                path = Path.Combine(path, p_email);
+            return Task.Run(() =>
+            {
+                var folder = new DirectoryInfo(path);
+                return new StorageInfo { Length = folder.Exists ? folder.EnumerateFiles("*", SearchOption.AllDirectories).Sum(p_file => p_file.Length) : 0 };
+            });
+        }
 
         [STAThread]
         public static void Main()

@@ -187,6 +187,60 @@ namespace PrivaLix.ConsoleOffice.Properties {
         }
         
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Errors.
+        /// </summary>
+        internal static string CONSOLE_LOGLEVEL_ERROR {
+            get {
+                return ResourceManager.GetString("CONSOLE_LOGLEVEL_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на No logging.
+        /// </summary>
+        internal static string CONSOLE_LOGLEVEL_NONE {
+            get {
+                return ResourceManager.GetString("CONSOLE_LOGLEVEL_NONE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Errors and warnings.
+        /// </summary>
+        internal static string CONSOLE_LOGLEVEL_WARNING {
+            get {
+                return ResourceManager.GetString("CONSOLE_LOGLEVEL_WARNING", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Log files (*.log)|*.log|All files (*.*)|*.*.
+        /// </summary>
+        internal static string CONSOLE_SAVESTORAGE_FILTER {
+            get {
+                return ResourceManager.GetString("CONSOLE_SAVESTORAGE_FILTER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Log file.
+        /// </summary>
+        internal static string CONSOLE_TITLE_LOGINGOPTIONS {
+            get {
+                return ResourceManager.GetString("CONSOLE_TITLE_LOGINGOPTIONS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Which messages are written to the log file.
+        /// </summary>
+        internal static string CONSOLE_TOOLTIP_LOGLEVEL {
+            get {
+                return ResourceManager.GetString("CONSOLE_TOOLTIP_LOGLEVEL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Ищет локализованный ресурс типа System.Drawing.Icon, похожий на (Значок).
         /// </summary>
         internal static System.Drawing.Icon favicon {

@@ -13,5 +13,23 @@ namespace PrivaLix.ConsoleOffice.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string GoogleClientID {
+            get {
+                return ((string)(this["GoogleClientID"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string GoogleClientSecret {
+            get {
+                return ((string)(this["GoogleClientSecret"]));
+            }
+        }
     }
 }

@@ -10,6 +10,16 @@ namespace PrivaLix.Base.Configurations.ArchivingRules {
 	/// </summary>
 	[Serializable]
 	public class ComputedDateRule : Rule {
+		/// <summary>
+		/// The period kinds; each value is the index of its entry in the options page's unit list.
+		/// </summary>
+		public enum CalculatingDateParam {
+			Weeks,
+			Days,
+			Mouths,
+			Years
+		}
+
 		private int _datePeriodType;
 		private int _datePeriodNum;
 		private bool _enabled;
@@ -36,12 +46,31 @@ namespace PrivaLix.Base.Configurations.ArchivingRules {
 		[XmlIgnore]
 		public DateTime? CurrentArchivingDate { get; private set; }
 
+		/// <summary>
+		/// True for a message sent before the period counted back from now.
+		/// </summary>
 		public override bool ApplyRule(IMailMessage p_mailMessageInfo) {
-			return true;
+			if (!_enabled)
+				return true;
+			var now = DateTime.Now;
+			switch ((CalculatingDateParam)_datePeriodType) {
+				case CalculatingDateParam.Days: CurrentArchivingDate = now.AddDays(-_datePeriodNum); break;
+				case CalculatingDateParam.Weeks: CurrentArchivingDate = now.AddDays(-7 * _datePeriodNum); break;
+				case CalculatingDateParam.Mouths: CurrentArchivingDate = now.AddMonths(-_datePeriodNum); break;
+				default: CurrentArchivingDate = now.AddYears(-_datePeriodNum); break;
+			}
+			return p_mailMessageInfo.Sent < CurrentArchivingDate.Value;
 		}
 
 		public override IList<string> CheckForErrors() {
-			return null;
+			var errors = new List<string>();
+			if (!_enabled)
+				return errors;
+			if (_datePeriodNum <= 0)
+				errors.Add("The archiving period must be at least 1.");
+			if (!Enum.IsDefined(typeof(CalculatingDateParam), _datePeriodType))
+				errors.Add("The archiving period unit is not valid.");
+			return errors;
 		}
 	}
 
@@ -63,12 +92,18 @@ namespace PrivaLix.Base.Configurations.ArchivingRules {
 			set { _enabled = value; }
 		}
 
+		/// <summary>
+		/// True for a message sent before SentDate.
+		/// </summary>
 		public override bool ApplyRule(IMailMessage p_mailMessageInfo) {
-			return true;
+			return !_enabled || p_mailMessageInfo.Sent < _sentDate;
 		}
 
 		public override IList<string> CheckForErrors() {
-			return null;
+			var errors = new List<string>();
+			if (_enabled && _sentDate > DateTime.Now)
+				errors.Add("The archiving date must not be in the future.");
+			return errors;
 		}
 	}
 
@@ -116,18 +151,30 @@ namespace PrivaLix.Base.Configurations.ArchivingRules {
 		}
 
 		/// <summary>
-		/// Currently accepts every message regardless of the enabled header tests.
+		/// True when every enabled header test matches.
 		/// </summary>
 		public override bool ApplyRule(IMailMessage p_mailMessageInfo) {
-			return true;
+			return (!_fromEnabled || CheckHeaders(p_mailMessageInfo.From, _fromContains))
+				&& (!_toEnabled || CheckHeaders(p_mailMessageInfo.To, _toContains))
+				&& (!_subjEnabled || CheckHeaders(p_mailMessageInfo.Subject, _subjContains));
 		}
 
+		/// <summary>
+		/// Case-insensitive substring test; a missing header matches nothing.
+		/// </summary>
 		private bool CheckHeaders(string p_header, string p_containsPattern) {
-			return true;
+			return p_header != null && p_header.IndexOf(p_containsPattern, StringComparison.OrdinalIgnoreCase) >= 0;
 		}
 
 		public override IList<string> CheckForErrors() {
-			return null;
+			var errors = new List<string>();
+			if (_fromEnabled && string.IsNullOrWhiteSpace(_fromContains))
+				errors.Add("Specify the text the sender must contain.");
+			if (_toEnabled && string.IsNullOrWhiteSpace(_toContains))
+				errors.Add("Specify the text the recipient must contain.");
+			if (_subjEnabled && string.IsNullOrWhiteSpace(_subjContains))
+				errors.Add("Specify the text the subject must contain.");
+			return errors;
 		}
 	}
 }

@@ -33,12 +33,12 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
         [Localizable( false )]
         [Browsable( false )]
         [DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
-        public EnumAccountType AccountType { get; set; }
+        public EnumAccountType AccountType { get { return Globals.Instance.Configuration.AccountType; } set { Globals.Instance.Configuration.AccountType = value; } }
 
         [Localizable( false )]
         [Browsable( false )]
         [DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
-        public String GmailAccount { get; set; }
+        public String GmailAccount { get { return Globals.Instance.Configuration.GmailAccount; } set { Globals.Instance.Configuration.GmailAccount = value; } }
 
         [Localizable( false)]
         [Browsable(false)]
@@ -60,9 +60,16 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
         /// </summary>
         public override bool IsValid { get { return true; } }
 
+        /// <summary>
+        /// AccountType and GmailAccount are those of the live configuration, which Globals.SignIn
+        /// signs in; the page starts by showing them and the sign-in state.
+        /// </summary>
         public AccountOptions()
         {
             InitializeComponent();
+            this.txtGmailAccount.Text = this.GmailAccount;
+            this.rdbGmailAccount.Checked = this.AccountType == EnumAccountType.Gmail;
+            this.CheckAuthorization();
         }
 
 
@@ -83,8 +90,8 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
         //Private methods
         private void CheckAuthorization()
         {
-            //Set state of sigin button
-            Boolean isUserSignedIn = this.rdbGoogleOAuth.Checked ? Globals.Instance.GoogleConnectionManager.IsSignedIn : Globals.Instance.OfficeConnectionManager.IsSignedIn;
+            //Set state of sigin button; both choices of this page are Google accounts
+            Boolean isUserSignedIn = this.rdbGoogleOAuth.Checked || this.rdbGmailAccount.Checked ? Globals.Instance.GoogleConnectionManager.IsSignedIn : Globals.Instance.OfficeConnectionManager.IsSignedIn;
 
             // An account choice can only be edited while nobody is signed in.
             this.panelGoogleOAuth.Enabled = rdbGoogleOAuth.Checked && !isUserSignedIn;

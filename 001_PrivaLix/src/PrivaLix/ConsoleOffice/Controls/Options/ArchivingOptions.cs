@@ -3,6 +3,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
   #region Using directives
 
   using System;
+  using System.Collections.Generic;
   using System.Windows.Forms;
 
   using PrivaLix.Base.Configurations;
@@ -25,6 +26,11 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     /// Set only during GetCalculatingDateParams.
     /// </summary>
     private bool m_load = false;
+
+    /// <summary>
+    /// The unit of the computed date, a ComputedDateRule.CalculatingDateParam value.
+    /// </summary>
+    private int m_computingDatePeriod;
 
     private System.ComponentModel.IContainer components;
 
@@ -81,8 +87,40 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     [System.ComponentModel.Browsable( false )]
     public Rule ControlRule
     {
+      // Each rule kind fills its own controls; an enabled date rule also picks its kind of date.
       set
       {
+        if ( value is DateRule dateRule )
+        {
+          this.m_dateRule = dateRule;
+          this.SentDate = dateRule.SentDate;
+          if ( dateRule.Enabled )
+          {
+            this.EnableDate = true;
+            this.rdbConcreteSentDate.Checked = true;
+          }
+        }
+        else if ( value is ComputedDateRule cDateRule )
+        {
+          this.m_cDateRule = cDateRule;
+          this.ComputingDatePeriodNum = cDateRule.DatePeriodNum;
+          this.ComputingDatePeriod = cDateRule.DatePeriodType;
+          if ( cDateRule.Enabled )
+          {
+            this.EnableDate = true;
+            this.rdbFloatingSentDate.Checked = true;
+          }
+        }
+        else if ( value is HeaderSubstringRule headerRule )
+        {
+          this.m_headerSubstringRule = headerRule;
+          this.HeaderFrom = headerRule.FromContains;
+          this.HeaderTo = headerRule.ToContains;
+          this.HeaderSubj = headerRule.SubjContains;
+          this.chkFromContains.Checked = headerRule.FromEnabled;
+          this.chkToContains.Checked = headerRule.ToEnabled;
+          this.chkSubjContains.Checked = headerRule.SubjEnabled;
+        }
       }
     }
 
@@ -93,11 +131,12 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       get
       {
-        return false;
+        return this.chkEnableArchiving.Checked;
       }
 
       set
       {
+        this.chkEnableArchiving.Checked = value;
       }
     }
 
@@ -105,11 +144,12 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       get
       {
-        return true;
+        return this.chkDateRuleEnabled.Checked;
       }
 
       set
       {
+        this.chkDateRuleEnabled.Checked = value;
       }
     }
 
@@ -120,11 +160,12 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       get
       {
-        return "";
+        return this.tbFromContains.Text;
       }
 
       set
       {
+        this.tbFromContains.Text = value;
       }
     }
 
@@ -135,11 +176,12 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       get
       {
-        return "";
+        return this.tbToContains.Text;
       }
 
       set
       {
+        this.tbToContains.Text = value;
       }
     }
 
@@ -150,11 +192,12 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       get
       {
-        return "";
+        return this.tbSubjContains.Text;
       }
 
       set
       {
+        this.tbSubjContains.Text = value;
       }
     }
 
@@ -165,11 +208,12 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       get
       {
-        return DateTime.Now;
+        return this.dtpConcreteSentDate.Value;
       }
 
       set
       {
+        this.dtpConcreteSentDate.Value = value;
       }
     }
 
@@ -180,11 +224,15 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       get
       {
-        return 0;
+        return this.m_computingDatePeriod;
       }
 
+      // A value set from outside GetCalculatingDateParams also selects its unit in the combo.
       set
       {
+        this.m_computingDatePeriod = value;
+        if ( !this.m_load && value >= 0 && value < this.cbFloatingSentDateSeparateParams.Items.Count )
+          this.cbFloatingSentDateSeparateParams.SelectedIndex = value;
       }
     }
 
@@ -192,11 +240,12 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       get
       {
-        return 1;
+        return (int)this.nupdFloatingSentDays.Value;
       }
 
       set
       {
+        this.nupdFloatingSentDays.Value = value;
       }
     }
 
@@ -210,8 +259,27 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
       this.InitializeComponent();
     }
 
+    /// <summary>
+    /// Valid when CheckRules finds no error.
+    /// </summary>
+    public override bool IsValid
+    {
+      get
+      {
+        this.CheckRules();
+        return this.m_errorMessage == null;
+      }
+    }
+
+    /// <summary>
+    /// The rules can be edited only while archiving is enabled.
+    /// </summary>
     public void CheckEnabling( bool p_isEnabled )
     {
+      this.chkDateRuleEnabled.Enabled = p_isEnabled;
+      this.tlpSentDate.Enabled = p_isEnabled && this.chkDateRuleEnabled.Checked;
+      this.tlpSentContains.Enabled = p_isEnabled;
+      this.OnChanged();
     }
 
     public void LoadConfig( ArchivingConfiguration p_archivingConfiguration )
@@ -222,12 +290,49 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
       this.chkEnableArchiving.Checked = p_archivingConfiguration.EnableArchiving;
     }
 
+    /// <summary>
+    /// Builds the rules from the controls. With archiving enabled, the first rule with errors gives
+    /// the page's error message and the input it is about.
+    /// </summary>
     public void CheckRules()
     {
+      this.m_dateRule = new DateRule { SentDate = this.SentDate, Enabled = this.EnableDate && this.rdbConcreteSentDate.Checked };
+      this.m_cDateRule = new ComputedDateRule { DatePeriodType = this.ComputingDatePeriod, DatePeriodNum = this.ComputingDatePeriodNum, Enabled = this.EnableDate && this.rdbFloatingSentDate.Checked };
+      this.m_headerSubstringRule = new HeaderSubstringRule
+      {
+        FromContains = this.HeaderFrom, FromEnabled = this.chkFromContains.Checked,
+        ToContains = this.HeaderTo, ToEnabled = this.chkToContains.Checked,
+        SubjContains = this.HeaderSubj, SubjEnabled = this.chkSubjContains.Checked
+      };
+      this.m_errorMessage = null;
+      this.m_invalidControl = null;
+      if ( !this.EnableArchiving )
+        return;
+
+      var headerBox = this.chkFromContains.Checked && string.IsNullOrWhiteSpace( this.HeaderFrom ) ? this.tbFromContains
+        : this.chkToContains.Checked && string.IsNullOrWhiteSpace( this.HeaderTo ) ? this.tbToContains : this.tbSubjContains;
+      var rules = new Rule[] { this.m_dateRule, this.m_cDateRule, this.m_headerSubstringRule };
+      var inputs = new Control[] { this.dtpConcreteSentDate, this.nupdFloatingSentDays, headerBox };
+      for ( var i = 0; i < rules.Length && this.m_errorMessage == null; i++ )
+      {
+        var errors = rules[i].CheckForErrors();
+        if ( errors.Count > 0 )
+        {
+          this.m_errorMessage = string.Join( Environment.NewLine, errors );
+          this.m_invalidControl = inputs[i];
+        }
+      }
     }
 
+    /// <summary>
+    /// Writes the archiving switch and the rules into the live configuration.
+    /// </summary>
     public void SaveConfigutation()
     {
+      this.CheckRules();
+      var archiving = Globals.Instance.Configuration.ArchivingInformation;
+      archiving.EnableArchiving = this.EnableArchiving;
+      archiving.Rules = new List<Rule> { this.m_dateRule, this.m_cDateRule, this.m_headerSubstringRule };
     }
 
     private void chkEnableArchiving_CheckedChanged( Object p_sender , EventArgs p_e )
@@ -239,22 +344,35 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
 
     private void rdbConcreteSentDate_CheckedChanged( Object p_sender , EventArgs p_e )
     {
+      // The two kinds of date sit in separate panels, so each radio button clears the other.
+      this.rdbFloatingSentDate.Checked = !this.rdbConcreteSentDate.Checked;
+      this.dtpConcreteSentDate.Enabled = this.rdbConcreteSentDate.Checked;
+      this.OnChanged();
     }
 
     private void rdbFloatingSentDate_CheckedChanged( Object p_sender , EventArgs p_e )
     {
+      this.rdbConcreteSentDate.Checked = !this.rdbFloatingSentDate.Checked;
+      this.tlpRightFloatSentDate.Enabled = this.rdbFloatingSentDate.Checked;
+      this.OnChanged();
     }
 
     private void chkFromContains_CheckedChanged( Object p_sender , EventArgs p_e )
     {
+      this.chkFromContains_EnabledChanged( p_sender , p_e );
+      this.OnChanged();
     }
 
     private void chkToContains_CheckedChanged( Object p_sender , EventArgs p_e )
     {
+      this.chkToContains_EnabledChanged( p_sender , p_e );
+      this.OnChanged();
     }
 
     private void chkSubjContains_CheckedChanged( Object p_sender , EventArgs p_e )
     {
+      this.chkSubjContains_EnabledChanged( p_sender , p_e );
+      this.OnChanged();
     }
 
     /// <summary>
@@ -303,42 +421,55 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
 
     private void cbFloatingSentDateSeparateParams_SelectedIndexChanged( Object p_sender , EventArgs p_e )
     {
+      this.GetCalculatingDateParams();
+      this.OnChanged();
     }
 
     private void chkFromContains_EnabledChanged( Object p_sender , EventArgs p_e )
     {
+      // A text box is editable while its box is both enabled and checked.
+      this.tbFromContains.Enabled = this.chkFromContains.Enabled && this.chkFromContains.Checked;
     }
 
     private void chkToContains_EnabledChanged( Object p_sender , EventArgs p_e )
     {
+      this.tbToContains.Enabled = this.chkToContains.Enabled && this.chkToContains.Checked;
     }
 
     private void chkSubjContains_EnabledChanged( Object p_sender , EventArgs p_e )
     {
+      this.tbSubjContains.Enabled = this.chkSubjContains.Enabled && this.chkSubjContains.Checked;
     }
 
     private void nupdFloatingSentDays_ValueChanged( Object p_sender , EventArgs p_e )
     {
+      this.OnChanged();
     }
 
     private void dtpConcreteSentDate_ValueChanged( Object p_sender , EventArgs p_e )
     {
+      this.OnChanged();
     }
 
     private void tbFromContains_TextChanged( Object p_sender , EventArgs p_e )
     {
+      this.OnChanged();
     }
 
     private void tbToContains_TextChanged( Object p_sender , EventArgs p_e )
     {
+      this.OnChanged();
     }
 
     private void tbSubjContains_TextChanged( Object p_sender , EventArgs p_e )
     {
+      this.OnChanged();
     }
 
     private void chkDateRuleEnabled_CheckedChanged( Object p_sender , EventArgs p_e )
     {
+      this.tlpSentDate.Enabled = this.chkDateRuleEnabled.Enabled && this.chkDateRuleEnabled.Checked;
+      this.OnChanged();
     }
 
     /// <inheritdoc/>

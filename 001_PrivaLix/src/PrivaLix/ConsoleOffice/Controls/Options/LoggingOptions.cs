@@ -112,10 +112,10 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     /// <param name="p_e">The <see cref="EventArgs" /> instance containing the event data.</param>
     private void txtLogFile_TextChanged(object p_sender, EventArgs p_e)
     {
-      // Setting LogFile from code also fires this, so loading settings raises OnOptionsChanged.
+      // Setting LogFile from code also fires this, so loading settings raises OnChanged.
       // The link stays disabled while the box is blank or whitespace.
       lnkPreviewLog.Enabled = !string.IsNullOrWhiteSpace(txtLogFile.Text);
-      OnOptionsChanged();
+      OnChanged();
     }
 
     /// <summary>

@@ -60,6 +60,17 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       // Initialize the user interface
       InitializeComponent();
+      // What ShowErrorMessage says when IsValid is false
+      m_errorMessage = Properties.Resources.strDataPathIsNotSpecified;
+      m_invalidControl = txtDataPath;
+    }
+
+    /// <summary>
+    /// Formats a byte count for the labels.
+    /// </summary>
+    private static string HumanReadableFilesize(long p_bytes)
+    {
+      return Utils.Convert.FormatBytes(p_bytes);
     }
 
     /// <summary>
@@ -114,7 +125,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     {
       // Runs on every edit, including values set from code.
       UpdateBackupSize();
-      OnOptionsChanged();
+      OnChanged();
     }
 
     /// <summary>

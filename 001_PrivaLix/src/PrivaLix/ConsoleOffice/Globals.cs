@@ -1,0 +1,52 @@
+using EmailLibary;
+using PrivaLix.Base.Configurations;
+
+namespace PrivaLix.ConsoleOffice
+{
+    /// <summary>
+    /// The program's live configuration and its sign-in state.
+    /// </summary>
+    public class Globals
+    {
+        public static Globals Instance { get; } = new Globals();
+
+        private Globals()
+        {
+            Configuration = Configuration.Load();
+            GoogleConnectionManager = new GmailManager(Properties.Settings.Default.GoogleClientID, Properties.Settings.Default.GoogleClientSecret);
+        }
+
+        /// <summary>
+        /// The settings in use; the Options dialog edits and saves them.
+        /// </summary>
+        public Configuration Configuration { get; }
+
+        public Manager GoogleConnectionManager { get; }
+
+        /// <summary>
+        /// No Office 365 connection is made by this console, so it stays null.
+        /// </summary>
+        public Manager OfficeConnectionManager { get; }
+
+        /// <summary>
+        /// The manager of the last sign-in; null before it.
+        /// </summary>
+        public Manager ConnectionManager { get; private set; }
+
+        /// <summary>
+        /// The result of the last sign-in; null before it.
+        /// </summary>
+        public bool? AuthorizationState { get; private set; }
+
+        /// <summary>
+        /// Signs in the account the configuration names: the Gmail account, or the Google account chosen at sign-in.
+        /// </summary>
+        public bool SignIn()
+        {
+            var accountType = Configuration.AccountType;
+            ConnectionManager = accountType == Configuration.UsedAccountType.OfficeOAuth ? OfficeConnectionManager : GoogleConnectionManager;
+            AuthorizationState = ConnectionManager != null && ConnectionManager.SignIn(accountType == Configuration.UsedAccountType.Gmail ? Configuration.GmailAccount : null);
+            return AuthorizationState.Value;
+        }
+    }
+}
