@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Microsoft.Win32;
 
+[assembly: BootstrapperApplication(typeof(SetupBootstraper.CustomBootstrapperApplication))]
+
 namespace SetupBootstraper
 {
 	/// <summary>

@@ -215,27 +215,25 @@ namespace SetupBootstraper
             // radioRepare
             // 
             this.radioRepare.AutoSize = true;
-            this.radioRepare.Location = new System.Drawing.Point(118, 122);
+            this.radioRepare.Location = new System.Drawing.Point(290, 219);
             this.radioRepare.Name = "radioRepare";
             this.radioRepare.Size = new System.Drawing.Size(60, 17);
             this.radioRepare.TabIndex = 1;
             this.radioRepare.TabStop = true;
             this.radioRepare.Text = "Repare";
             this.radioRepare.UseVisualStyleBackColor = true;
-            this.radioRepare.Visible = false;
             this.radioRepare.CheckedChanged += new System.EventHandler(this.radio_CheckedChanged);
             // 
             // radioUninstall
             // 
             this.radioUninstall.AutoSize = true;
-            this.radioUninstall.Location = new System.Drawing.Point(117, 75);
+            this.radioUninstall.Location = new System.Drawing.Point(12, 219);
             this.radioUninstall.Name = "radioUninstall";
             this.radioUninstall.Size = new System.Drawing.Size(65, 17);
             this.radioUninstall.TabIndex = 0;
             this.radioUninstall.TabStop = true;
             this.radioUninstall.Text = "Uninstall";
             this.radioUninstall.UseVisualStyleBackColor = true;
-            this.radioUninstall.Visible = false;
             this.radioUninstall.CheckedChanged += new System.EventHandler(this.radio_CheckedChanged);
             // 
             // panelProgress

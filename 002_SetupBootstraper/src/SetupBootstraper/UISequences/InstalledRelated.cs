@@ -29,7 +29,7 @@ namespace SetupBootstraper.UISequences
 					m_currentStep = Step.ActionResult;
 
 					// A downgrade is refused: the user must uninstall the installed version first.
-					UI.ShowErrorPanel(UserMessages.ErrorScreen_Downgrade_BodyText);
+					UI.ShowErrorPanel(string.Format(UserMessages.ErrorScreen_Downgrade_BodyText, "PrivaLix GMail Backup Freeware"));
 					UI.HideCancelButton();
 					UI.HideResultCheckBox();
 
@@ -122,6 +122,7 @@ namespace SetupBootstraper.UISequences
                     if (BootstrapperApplication.ErrorInfo != null)
                     {
                         UI.ShowErrorPanel();
+                        UI.SetErrorText(BootstrapperApplication.ErrorInfo.ErrorMessage);
                         UI.SetActionButtonText("Retry");
                         UI.EnableActionButton();
                         UI.EnableCancelButton();

@@ -55,7 +55,7 @@ namespace SetupBootstraper.UISequences
 			
 			Utils.SetExplorerRegKeyValue();
 			UI.ShowProgressPanel();
-            UI.SetSreenCaption(UserMessages.ActionProgressScreen_Installing_ScreenComment, screenComment);
+            UI.SetSreenCaption(string.Format(UserMessages.ActionProgressScreen_Installing_ScreenComment, "PrivaLix GMail Backup Freeware"), screenComment);
 			UI.SetAttentionNote(string.Empty, false);
 			UI.SetActionButtonText(UserMessages.ProgressScreen_ActionButtonText);
 			UI.DisableActionButton();
@@ -66,12 +66,13 @@ namespace SetupBootstraper.UISequences
 			if (BootstrapperApplication.ErrorInfo != null)
 			{
 				UI.ShowErrorPanel();
+				UI.SetErrorText(BootstrapperApplication.ErrorInfo.ErrorMessage);
 				UI.EnableActionButton();
 				UI.SetActionButtonText("Retry");
 				UI.EnableCancelButton();
 
-				// On error the step stays at ActionProgress.
-				m_currentStep = Step.ActionProgress;
+				// On error the step goes back to LicenseAgreement, so Retry runs the install again.
+				m_currentStep = Step.LicenseAgreement;
 				return;
 			}
 
