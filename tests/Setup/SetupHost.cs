@@ -114,6 +114,8 @@ namespace Tests.Setup
                     form.Invoke(new Action(() =>
                     {
                         var control = Field(form, name);
+                        if (!((Control)control).Visible)
+                            throw new InvalidOperationException(name + " is not in view.");
                         if (control is CheckBox box)
                             box.Checked = !box.Checked;
                         else if (control is RadioButton radio)

@@ -43,6 +43,103 @@ namespace Tests.Setup
             Assert.Equal(1, SetupHost.ProgramStarts(1));
         }
 
+        [Theory]
+        [InlineData("2.0.0.0", false)] // MajorUpgrade: the old bundle's quiet uninstall removes its bin folder first
+        [InlineData("1.5.0.0", true)] // MinorUpdate: no uninstall, the program's started.log stays
+        public void S2_Upgrade_UpdateInstallsOverTheOlderBundle(string version, bool oldFolderKept)
+        {
+            Install(V1);
+
+            var run = SetupHost.Run(new[] { "-version", version }, "btnAction", "checkRunProgram", "btnAction");
+
+            Assert.Equal("panelUpgrade", run.Screens[0].Panel);
+            Assert.Equal("Update", run.Screens[0].Action);
+            Assert.Equal("The product has been successfully upgraded.", run.Screens[1].Caption);
+            Assert.Equal("panelActionsResult", run.Screens[1].Panel);
+            Assert.Equal(0, run.ExitCode);
+            Assert.True(File.Exists(Path.Combine(SetupHost.Bin, "Console.exe")));
+            Assert.Equal(oldFolderKept, File.Exists(Path.Combine(SetupHost.Bin, "started.log")));
+            Assert.Equal("panelActionChoice", SetupHost.Run(new[] { "-version", version }, "btnCancel").Screens[0].Panel);
+        }
+
+        [Fact]
+        public void S3_NewerBundleInstalled_DowngradeRefused()
+        {
+            Install(V2);
+
+            var run = SetupHost.Run(V1, "btnAction");
+
+            Assert.Equal("panelError", run.Screens[0].Panel);
+            Assert.Equal("You need to uninstall the previous version of the product \"PrivaLix GMail Backup Freeware\" in order to install a previous version.", run.Screens[0].ErrorText);
+            Assert.Equal("Finish", run.Screens[0].Action);
+            Assert.Equal(0, run.ExitCode);
+            Assert.True(File.Exists(Path.Combine(SetupHost.Bin, "Console.exe")));
+        }
+
+        [Fact]
+        public void S4_Maintenance_RepairRestoresTheProgram_UninstallRemovesItsFolderAndShortcutOnly()
+        {
+            Install(V1);
+            var otherShortcut = Path.Combine(SetupHost.Desktop, "Other.lnk");
+            File.WriteAllText(otherShortcut, @"TargetPath=C:\Otherin\Console.exe");
+            File.Delete(Path.Combine(SetupHost.Bin, "Console.exe"));
+
+            var repair = SetupHost.Run(V1, "radioRepare", "btnAction", "btnAction");
+            Assert.True(File.Exists(Path.Combine(SetupHost.Bin, "Console.exe")));
+            var uninstall = SetupHost.Run(V1, "btnAction", "btnAction");
+
+            Assert.Equal("Product maintenance", repair.Screens[0].Caption);
+            Assert.Equal("panelActionChoice", repair.Screens[0].Panel);
+            Assert.Equal("The PrivaLix GMail Backup Freeware has been successfully installed.", repair.Screens[2].Caption);
+            Assert.Equal("panelActionsResult", uninstall.Screens[1].Panel);
+            Assert.False(Directory.Exists(SetupHost.Bin));
+            Assert.False(File.Exists(SetupHost.Shortcut));
+            Assert.True(File.Exists(otherShortcut));
+            File.Delete(otherShortcut);
+            Assert.Equal("panelLicenseAgreement", SetupHost.Run(V1, "btnCancel").Screens[0].Panel);
+        }
+
+        [Fact]
+        public void S5_QuietUninstall_RemovesTheProgramWithoutWindow()
+        {
+            Install(V1);
+
+            var run = SetupHost.Run(new[] { "-uninstall", "-quiet" });
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.False(Directory.Exists(SetupHost.Bin));
+            Assert.False(File.Exists(SetupHost.Shortcut));
+        }
+
+        [Fact]
+        public void S6_DetectionError_ShowsTheEngineMessage()
+        {
+            var run = SetupHost.Run(new[] { "-fail", "detect" }, "btnAction");
+
+            Assert.Equal("panelError", run.Screens[0].Panel);
+            Assert.Equal("An error occurred while installing this product. Please contact customer support.: Failed to read the bundle registration.", run.Screens[0].ErrorText);
+            Assert.Equal("Finish", run.Screens[0].Action);
+            Assert.Equal(0, run.ExitCode);
+        }
+
+        [Theory]
+        [InlineData(false, "1.0.0.0", true)] // NotFinded: first install
+        [InlineData(true, "1.0.0.0", false)] // Installed: uninstall from the maintenance page
+        [InlineData(true, "2.0.0.0", true)] // InstalledRelated: major upgrade
+        public void S6_ApplyError_ShowsTheEngineMessage_RetryRunsTheActionAgain(bool installed, string version, bool programAfter)
+        {
+            if (installed)
+                Install(V1);
+
+            var run = SetupHost.Run(new[] { "-version", version, "-fail", "apply" }, "btnAction", "btnAction", "btnAction");
+
+            Assert.Equal("panelError", run.Screens[1].Panel);
+            Assert.Equal("Fatal error during installation.", run.Screens[1].ErrorText);
+            Assert.Equal("Retry", run.Screens[1].Action);
+            Assert.Equal("panelActionsResult", run.Screens[2].Panel);
+            Assert.Equal(programAfter, File.Exists(Path.Combine(SetupHost.Bin, "Console.exe")));
+        }
+
         [Fact]
         public void S7_Cancel_QuitsWithResultCancel()
         {
