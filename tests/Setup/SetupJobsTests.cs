@@ -6,9 +6,18 @@ using Xunit;
 namespace Tests.Setup
 {
     /// <summary>
+    /// The setup tests share the user's install state of the stand-in and a WinForms display: they run alone.
+    /// </summary>
+    [CollectionDefinition("Setup", DisableParallelization = true)]
+    public class SetupCollection
+    {
+    }
+
+    /// <summary>
     /// The setup jobs S1-S7, each run through BurnHost (the Burn stand-in) with the real BA, MainForm
     /// and UI sequences, clicked as a user would.
     /// </summary>
+    [Collection("Setup")]
     public class SetupJobsTests : IDisposable
     {
         private static readonly string[] V1 = { "-version", "1.0.0.0" };
@@ -81,21 +90,31 @@ namespace Tests.Setup
         {
             Install(V1);
             var otherShortcut = Path.Combine(SetupHost.Desktop, "Other.lnk");
-            File.WriteAllText(otherShortcut, @"TargetPath=C:\Otherin\Console.exe");
+            File.WriteAllText(otherShortcut, @"TargetPath=C:\Other\bin\Console.exe");
             File.Delete(Path.Combine(SetupHost.Bin, "Console.exe"));
 
-            var repair = SetupHost.Run(V1, "radioRepare", "btnAction", "btnAction");
-            Assert.True(File.Exists(Path.Combine(SetupHost.Bin, "Console.exe")));
-            var uninstall = SetupHost.Run(V1, "btnAction", "btnAction");
+            HostRun repair, uninstall;
+            bool repaired, otherKept;
+            try
+            {
+                repair = SetupHost.Run(V1, "radioRepare", "btnAction", "btnAction");
+                repaired = File.Exists(Path.Combine(SetupHost.Bin, "Console.exe"));
+                uninstall = SetupHost.Run(V1, "btnAction", "btnAction");
+                otherKept = File.Exists(otherShortcut);
+            }
+            finally
+            {
+                File.Delete(otherShortcut);
+            }
 
+            Assert.True(repaired);
             Assert.Equal("Product maintenance", repair.Screens[0].Caption);
             Assert.Equal("panelActionChoice", repair.Screens[0].Panel);
             Assert.Equal("The PrivaLix GMail Backup Freeware has been successfully installed.", repair.Screens[2].Caption);
             Assert.Equal("panelActionsResult", uninstall.Screens[1].Panel);
             Assert.False(Directory.Exists(SetupHost.Bin));
             Assert.False(File.Exists(SetupHost.Shortcut));
-            Assert.True(File.Exists(otherShortcut));
-            File.Delete(otherShortcut);
+            Assert.True(otherKept);
             Assert.Equal("panelLicenseAgreement", SetupHost.Run(V1, "btnCancel").Screens[0].Panel);
         }
 
