@@ -1,20 +1,19 @@
 // Stand-in for the WiX Burn engine (IBootstrapperEngine). It creates the bootstrapper application
 // through BootstrapperApplicationFactory (the assembly named in App.config), calls OnStartup and
-// answers Detect, Plan and Apply with the callbacks the BA listens to. It answers them at once on the
-// caller's thread: Burn's engine thread would call into the form while Mono's InvokeRequired is
-// still false (until the form is shown). It keeps the install state where Burn and the bundle's package would
-// on Windows: the bundle's key under HKCU\...\Uninstall, HKCU\Software\PrivaLix\GMail Backup and
-// the program folder LocalApplicationData\PrivaLix\GMail Backup\bin (paths joined with '\', as on
+// answers Detect, Plan and Apply with the callbacks the BA listens to, at once on the caller's thread
+// (from an engine thread of its own the callbacks would reach the form while Mono's InvokeRequired is
+// still false, until the form is shown). It keeps the install state where Burn and the bundle's
+// package would on Windows: the bundle's key under HKCU\...\Uninstall, HKCU\Software\PrivaLix\GMail Backup
+// and the program folder LocalApplicationData\PrivaLix\GMail Backup\bin (paths joined with '\', as on
 // Windows: run under MONO_IOMAP=all). Run returns the exit code the BA passes to Quit.
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Threading;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Microsoft.Win32;
 
@@ -33,8 +32,9 @@ namespace BurnHost
         private const int E_INSTALLFAILURE = unchecked((int)0x80070643);
 
         private readonly ManualResetEvent m_quit = new ManualResetEvent(false);
-        private readonly ConcurrentDictionary<string, object> m_variables = new ConcurrentDictionary<string, object>();
+        private readonly Dictionary<string, object> m_variables = new Dictionary<string, object>();
         private readonly Version m_version;
+        private readonly string m_bundleCode;
         private string m_fail;
         private IBootstrapperApplication m_application;
         private LaunchAction m_plannedAction;
@@ -45,14 +45,12 @@ namespace BurnHost
             m_version = version;
             m_fail = fail;
             // Each version is its own bundle: its code is made from the upgrade code and the version.
-            BundleCode = new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(UpgradeCode + version))).ToString("B");
+            m_bundleCode = new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(UpgradeCode + version))).ToString("B");
             m_variables["WixBundleVersion"] = version;
-            m_variables["WixBundleProviderKey"] = BundleCode;
+            m_variables["WixBundleProviderKey"] = m_bundleCode;
         }
 
-        public string BundleCode { get; private set; }
-
-        public static string ProgramFolder
+        private static string ProgramFolder
         {
             get { return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\PrivaLix\GMail Backup\bin"; }
         }
@@ -155,7 +153,7 @@ namespace BurnHost
 
             foreach (var code in RegisteredBundles().Keys.Where(code => !IsThisBundle(code)))
                 Registry.CurrentUser.DeleteSubKeyTree(UninstallKey + "\\" + code);
-            using (var key = Registry.CurrentUser.CreateSubKey(UninstallKey + "\\" + BundleCode))
+            using (var key = Registry.CurrentUser.CreateSubKey(UninstallKey + "\\" + m_bundleCode))
             {
                 key.SetValue("BundleUpgradeCode", UpgradeCode);
                 key.SetValue("DisplayName", "PrivaLix GMail Backup Freeware");
@@ -169,7 +167,7 @@ namespace BurnHost
         /// </summary>
         private void Remove()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(UninstallKey + "\\" + BundleCode, false);
+            Registry.CurrentUser.DeleteSubKeyTree(UninstallKey + "\\" + m_bundleCode, false);
             Registry.CurrentUser.DeleteSubKeyTree(ProgramKey, false);
             File.Delete(ProgramFolder + @"\Console.exe");
             if (Directory.Exists(ProgramFolder) && !Directory.EnumerateFileSystemEntries(ProgramFolder).Any())
@@ -195,7 +193,7 @@ namespace BurnHost
         /// </summary>
         private bool IsThisBundle(string code)
         {
-            return string.Equals(code, BundleCode, StringComparison.OrdinalIgnoreCase);
+            return string.Equals(code, m_bundleCode, StringComparison.OrdinalIgnoreCase);
         }
 
         private void ReportError(Exception ex)
