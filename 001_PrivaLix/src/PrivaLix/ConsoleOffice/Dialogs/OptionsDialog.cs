@@ -85,8 +85,6 @@ namespace PrivaLix.ConsoleOffice.Dialogs
                 return false;
 
             var configuration = Globals.Instance.Configuration;
-            configuration.AccountType = accountOptions.AccountType;
-            configuration.GmailAccount = accountOptions.GmailAccount;
             configuration.SignOutOnExit = accountOptions.SignOutOnExit;
             configuration.DataPath = storageOptions.DataPath;
             configuration.LoggingLevel = loggingOptions.LogLevel;
