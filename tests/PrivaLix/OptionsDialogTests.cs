@@ -44,6 +44,7 @@ namespace Tests.PrivaLix
         public void Dispose()
         {
             File.Delete(Configuration.FileName);
+            new Configuration().ApplyLogging();
         }
 
         [Fact]
@@ -57,7 +58,9 @@ namespace Tests.PrivaLix
                 Assert.True(Get<Button>(d, "accountOptions", "btnSignOut").Enabled);
                 Assert.False(Get<Button>(d, "accountOptions", "btnSignIn").Enabled);
                 Assert.Equal("someone@example.com", Get<TextBox>(d, "accountOptions", "txtEmail").Text);
+                Assert.False(Get<Button>(d, "btnApply").Enabled);
                 Get<CheckBox>(d, "accountOptions", "chkSignOutOnClosing").Checked = true;
+                Assert.True(Get<Button>(d, "btnApply").Enabled);
                 Get<Button>(d, "btnOK").PerformClick();
             });
 
@@ -120,13 +123,17 @@ namespace Tests.PrivaLix
             Show(Page.Logging, d =>
             {
                 Get<ComboBox>(d, "loggingOptions", "cmbLogLevel").SelectedIndex = 2;
-                Get<TextBox>(d, "loggingOptions", "txtLogFile").Text = logFile;
                 Assert.True(Get<Button>(d, "btnApply").Enabled);
+                Get<TextBox>(d, "loggingOptions", "txtLogFile").Text = logFile;
                 Get<Button>(d, "btnOK").PerformClick();
             });
             var saved = Configuration.Load();
             Assert.Equal(LoggingLevel.Warning, saved.LoggingLevel);
             Assert.Equal(logFile, saved.LogFile);
+            // OK put the saved level and file into effect.
+            var marker = Guid.NewGuid().ToString();
+            global::PrivaLix.ConsoleOffice.Logger.Warning(marker);
+            Assert.Contains(marker, StartTests.ReadLog(logFile));
 
             var result = Show(Page.Logging, d =>
             {

@@ -26,6 +26,8 @@ namespace PrivaLix.Base
 		{
 			// Appenders attach to the root, so every logger in the repository writes through them.
 			Hierarchy hierarchy = (Hierarchy)LogManager.GetRepository();
+			// A new set of parameters replaces the appenders of the one before.
+			hierarchy.Root.RemoveAllAppenders();
 
 			// rollingFileAppender
 			var rollingFileAppender = new RollingFileAppender();
@@ -89,15 +91,15 @@ namespace PrivaLix.Base
 			// Set the default logging level to ALL, this will allow all log messages
 			if (params4Net.SwitchOnExtendedLog)
 			{
-				// Extended mode logs every level; otherwise messages below Debug are dropped at
-				// the hierarchy.
+				// Extended mode logs every level; otherwise messages below the configured level
+				// are dropped at the hierarchy.
 				hierarchy.Root.Level = Level.All;
 				hierarchy.Threshold = Level.All;
 			}
 			else
 			{
-				hierarchy.Root.Level = Level.Debug;
-				hierarchy.Threshold = Level.Debug;
+				hierarchy.Root.Level = params4Net.Level;
+				hierarchy.Threshold = params4Net.Level;
 			}
 
 			// now wrap around rollingfileappender

@@ -62,6 +62,7 @@ namespace PrivaLix.ConsoleOffice
 
             // Runs once the application has started, before any page needs the working folders.
             Base.AdminObject.Folders.SetFolderPath();
+            Globals.Instance.Configuration.ApplyLogging();
 
             MainWindow = new MainWindow();
             MainWindow.Show();
@@ -91,6 +92,7 @@ namespace PrivaLix.ConsoleOffice
         /// </summary>
         private async void CloseApp(object sender, ExitEventArgs e)
         {
+            Globals.Instance.OnExit();
             var result = await AppState.ClearTemp();
             if(result.Item1)
                 MessageBox.Show(result.Item2);

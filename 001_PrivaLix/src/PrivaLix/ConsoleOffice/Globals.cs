@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using EmailLibary;
 using PrivaLix.Base.Configurations;
 
@@ -47,6 +48,26 @@ namespace PrivaLix.ConsoleOffice
             ConnectionManager = accountType == Configuration.UsedAccountType.OfficeOAuth ? OfficeConnectionManager : GoogleConnectionManager;
             AuthorizationState = ConnectionManager != null && ConnectionManager.SignIn(accountType == Configuration.UsedAccountType.Gmail ? Configuration.GmailAccount : null);
             return AuthorizationState.Value;
+        }
+    
+        /// <summary>
+        /// Signs the account out through the manager of the last sign-in; without one, or when it had nobody
+        /// signed in, through a new Google manager built from the saved client settings.
+        /// </summary>
+        public Task SignOutAsync()
+        {
+            if (ConnectionManager != null && ConnectionManager.SignOut())
+                return Task.CompletedTask;
+            return new GmailManager(Properties.Settings.Default.GoogleClientID, Properties.Settings.Default.GoogleClientSecret).SignOutAsync();
+        }
+
+        /// <summary>
+        /// On exit: signs the account out when "Sign out on closing" is set.
+        /// </summary>
+        public void OnExit()
+        {
+            if (Configuration.SignOutOnExit)
+                SignOutAsync().Wait();
         }
     }
 }

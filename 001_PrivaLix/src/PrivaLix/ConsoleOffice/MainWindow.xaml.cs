@@ -1,4 +1,6 @@
+using System.IO;
 using System.Windows;
+using PrivaLix.Base;
 using PrivaLix.ConsoleOffice.Dialogs;
 
 namespace PrivaLix.ConsoleOffice
@@ -16,6 +18,20 @@ namespace PrivaLix.ConsoleOffice
         private void mnuAbout_Click(object sender, RoutedEventArgs e)
         {
             About.ShowForm(this);
+        }
+
+        private void mnuOptions_Click(object sender, RoutedEventArgs e)
+        {
+            using (var dialog = new OptionsDialog())
+                dialog.ShowDialog();
+        }
+
+        /// <summary>
+        /// The setup is downloaded into the program's temp folder.
+        /// </summary>
+        private void mnuCheckUpdates_Click(object sender, RoutedEventArgs e)
+        {
+            new CheckUpdates(this, false, Path.Combine(AdminObject.Folders.TempPath, "setup.exe")).ShowDialog();
         }
     }
 }

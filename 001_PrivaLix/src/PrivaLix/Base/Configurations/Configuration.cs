@@ -75,6 +75,19 @@ namespace PrivaLix.Base.Configurations
                 new XmlSerializer(typeof(Configuration)).Serialize(stream, this);
         }
 
+        /// <summary>
+        /// Sets log4net up with the saved level and file.
+        /// </summary>
+        public void ApplyLogging()
+        {
+            Logger.InitLogger(new Log4NetConfiguration
+            {
+                LogFilePath = Path.GetDirectoryName(Path.GetFullPath(LogFile)) + Path.DirectorySeparatorChar,
+                LogFilename = Path.GetFileNameWithoutExtension(LogFile),
+                Level = LoggingLevel == LoggingLevel.None ? log4net.Core.Level.Off : LoggingLevel == LoggingLevel.Error ? log4net.Core.Level.Error : log4net.Core.Level.Warn
+            });
+        }
+
         private static string DefaultLogFile()
         {
             var log = new Log4NetConfiguration();

@@ -18,6 +18,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         DispatcherTimer       dpTimer;
         BackgroundWorker      bw;
         string                setupPath;
+        bool                  ownerClosed;
         public                CheckUpdates(Window _window, bool isOutOfDate, string param)
         {
             InitializeComponent();
@@ -93,6 +94,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
                 case false:
                     Process.Start(setupPath);
                     Console.WriteLine($"Bw_RunWorkerCompleted 3 {setupPath}");
+                    ownerClosed = true;
                     Owner.Close();
                     break;
             }
@@ -105,21 +107,22 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
         /// <summary>
         /// The timer is stopped in case the dialog closes before its first tick; the owner is shown
-        /// again whichever way the dialog ends.
+        /// again unless the dialog closed it.
         /// </summary>
         private void Window_Closed(object sender, System.EventArgs e)
         {
             dpTimer.Stop();
-            Owner.Show();
+            if (!ownerClosed)
+                Owner.Show();
         }
 
         /// <summary>
-        /// Closes the owner before this dialog, so the Show call in Window_Closed runs on a window
-        /// that is already closed.
+        /// Closes the owner before this dialog; Window_Closed then leaves the closed owner alone.
         /// </summary>
         private void btnClose_Click(object sender, RoutedEventArgs e)
         {
             Console.WriteLine("btnClose_Click");
+            ownerClosed = true;
             Owner.Close();
             this.Close();
         }

@@ -93,6 +93,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
             try
             {
                 configuration.Save();
+                configuration.ApplyLogging();
             }
             catch (Exception ex)
             {

@@ -1,5 +1,6 @@
 using System.IO;
 using log4net.Appender;
+using log4net.Core;
 
 namespace PrivaLix.Base.Configurations.Log4Net
 {
@@ -15,5 +16,10 @@ namespace PrivaLix.Base.Configurations.Log4Net
         public int MaxSizeRollBackups { get; set; } = 10;
         public bool SwitchOnExtendedLog { get; set; }
         public string LogFileFormat { get; set; } = "%date [%thread] %-5level %logger - %message%newline";
+
+        /// <summary>
+        /// The lowest level written when the extended log is off.
+        /// </summary>
+        public Level Level { get; set; } = Level.Debug;
     }
 }

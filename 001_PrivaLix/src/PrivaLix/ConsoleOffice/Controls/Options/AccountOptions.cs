@@ -156,19 +156,8 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
 
         private async void btnSignOut_Click(object sender, System.EventArgs e)
         {
-            // Falls back to a new GmailManager built from the saved client settings when there is
-            // no connection manager or its sign-out returns false.
-            if (Globals.Instance.ConnectionManager != null && Globals.Instance.ConnectionManager.SignOut())
-            {
-                this.panelGmailAccount.Enabled = rdbGmailAccount.Checked;
-            }
-            else
-            {
-                Manager server = new GmailManager(Properties.Settings.Default.GoogleClientID, Properties.Settings.Default.GoogleClientSecret);
-                await (server as GmailManager).SignOutAsync();
-
-                this.panelGmailAccount.Enabled = rdbGmailAccount.Checked;
-            }
+            await Globals.Instance.SignOutAsync();
+            this.panelGmailAccount.Enabled = rdbGmailAccount.Checked;
 
             //Set state of sigin button
             this.CheckAuthorization();
@@ -181,6 +170,11 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
         private void textBox_TextChanged(object sender, EventArgs e)
         {
             this.Email = this.GetCurrentEmail();
+        }
+
+        private void chkSignOutOnClosing_CheckedChanged(object sender, EventArgs e)
+        {
+            this.OnChanged();
         }
 
         protected override void Dispose(bool disposing)
@@ -327,6 +321,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
             this.chkSignOutOnClosing.TabIndex = 10;
             this.chkSignOutOnClosing.Text = "Sign out on closing";
             this.chkSignOutOnClosing.UseVisualStyleBackColor = true;
+            this.chkSignOutOnClosing.CheckedChanged += new System.EventHandler(this.chkSignOutOnClosing_CheckedChanged);
             // 
             // AccountOptions
             // 

@@ -119,6 +119,14 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     }
 
     /// <summary>
+    /// A new level is a change like any other, so Apply comes on.
+    /// </summary>
+    private void cmbLogLevel_SelectedIndexChanged(object p_sender, EventArgs p_e)
+    {
+      OnChanged();
+    }
+
+    /// <summary>
     /// Handles the LinkClicked event of the lnkPreviewLog control.
     /// </summary>
     /// <param name="p_sender">The source of the event.</param>
@@ -222,6 +230,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
       this.cmbLogLevel.Size = new System.Drawing.Size(226, 21);
       this.cmbLogLevel.TabIndex = 2;
       this.cmbLogLevel.MouseHover += new System.EventHandler(this.cmbLogLevel_MouseHover);
+      this.cmbLogLevel.SelectedIndexChanged += new System.EventHandler(this.cmbLogLevel_SelectedIndexChanged);
       // 
       // btnBrowse
       // 
