@@ -47,7 +47,7 @@ namespace PrivaLix.Base.DataItems {
 	/// <summary>
 	/// Root of a folder tree, named by MailboxName as well as the folder name.
 	/// </summary>
-	public class MailBox : MailboxFolder {
+	public class MailBox : MailboxFolder, Interfaces.IMailBox {
 		private string _mailboxName;
 
 		public MailBox(string p_mailboxName, Guid p_dbId) : base(p_mailboxName, p_dbId) {
@@ -55,5 +55,7 @@ namespace PrivaLix.Base.DataItems {
 		}
 
 		public string MailboxName { get { return _mailboxName; } private set { _mailboxName = value; } }
+
+		public string MailAddress { get { return MailboxName; } }
 	}
 }
