@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace PrivaLix.Base.Configurations
@@ -22,5 +23,18 @@ namespace PrivaLix.Base.Configurations
     /// </summary>
     public class ImapEndPoint
     {
+        /// <summary>
+        /// Reads the server from an address such as imap://127.0.0.1:1143; imaps:// connects with SSL.
+        /// </summary>
+        public ImapEndPoint(Uri p_server)
+        {
+            Host = p_server.Host;
+            Port = p_server.Port;
+            UseSsl = p_server.Scheme == "imaps";
+        }
+
+        public string Host { get; }
+        public int Port { get; }
+        public bool UseSsl { get; }
     }
 }

@@ -25,6 +25,17 @@ namespace PrivaLix.ConsoleOffice.Properties {
             }
         }
         
+        /// <summary>
+        /// The IMAP server's address (imap://host:port, imaps:// for SSL) the mail is backed up from; it points at this machine.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("imap://127.0.0.1:1143")]
+        public string ImapServer {
+            get {
+                return ((string)(this["ImapServer"]));
+            }
+        }
+        
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
