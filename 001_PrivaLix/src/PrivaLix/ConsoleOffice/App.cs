@@ -63,6 +63,16 @@ namespace PrivaLix.ConsoleOffice
             // Runs once the application has started, before any page needs the working folders.
             Base.AdminObject.Folders.SetFolderPath();
 
+            // The splash screen creates or updates the local database and closes itself; closing
+            // it must not end the program before the main window is shown.
+            var updater = new LocalStorageEngine.Updater(LocalStorageEngine.Localstorage.Database);
+            if (updater.IsUpdatingNeeded())
+            {
+                ShutdownMode = ShutdownMode.OnExplicitShutdown;
+                new Dialogs.DbUpdateSplashScreen(updater).ShowDialog();
+                ShutdownMode = ShutdownMode.OnLastWindowClose;
+            }
+
             MainWindow = new MainWindow();
             MainWindow.Show();
         }

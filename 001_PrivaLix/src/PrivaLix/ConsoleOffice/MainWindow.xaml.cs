@@ -1,5 +1,6 @@
 using System.Windows;
 using PrivaLix.ConsoleOffice.Dialogs;
+using PrivaLix.LocalStorageEngine;
 
 namespace PrivaLix.ConsoleOffice
 {
@@ -11,6 +12,7 @@ namespace PrivaLix.ConsoleOffice
         public MainWindow()
         {
             InitializeComponent();
+            usageHistory.DisplayHistory(Localstorage.Database.GetUsageHistory());
         }
 
         private void mnuAbout_Click(object sender, RoutedEventArgs e)

@@ -15,82 +15,56 @@
             [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
             internal static global::System.Resources.ResourceManager ResourceManager {
                 get {
-                    return null;
+                    if (object.ReferenceEquals(resourceMan, null)) {
+                        resourceMan = new global::System.Resources.ResourceManager("PrivaLix.LocalStorageEngine.Scripts", typeof(Scripts).Assembly);
+                    }
+                    return resourceMan;
                 }
             }
 
             [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
             internal static global::System.Globalization.CultureInfo Culture {
                 get {
-                    return null;
+                    return resourceCulture;
                 }
                 set {
+                    resourceCulture = value;
+                }
+            }
+
+            internal static string CreateLocalDB {
+                get {
+                    return ResourceManager.GetString("CreateLocalDB", resourceCulture);
                 }
             }
 
             internal static string _001AddLastBackupDateInfo {
                 get {
-                    return null;
+                    return ResourceManager.GetString("001AddLastBackupDateInfo", resourceCulture);
                 }
             }
 
             internal static string _002AddAttachmetsTable {
                 get {
-                    return null;
+                    return ResourceManager.GetString("002AddAttachmetsTable", resourceCulture);
                 }
             }
 
             internal static string _003AlterAttachments {
                 get {
-                    return null;
+                    return ResourceManager.GetString("003AlterAttachments", resourceCulture);
                 }
             }
 
             internal static string _004AddUsageHistoryTable {
                 get {
-                    return null;
+                    return ResourceManager.GetString("004AddUsageHistoryTable", resourceCulture);
                 }
             }
 
             internal static string _005ReDesignUsageHistory {
                 get {
-                    return null;
-                }
-            }
-
-            internal static string _006AlterEMailMessagesTable {
-                get {
-                    return null;
-                }
-            }
-
-            internal static string _007AlterUsageHistoryTable {
-                get {
-                    return null;
-                }
-            }
-
-            internal static string _008AlterUsageHistoryTable {
-                get {
-                    return null;
-                }
-            }
-
-            internal static string _009AlterEMailMessagesTable001 {
-                get {
-                    return null;
-                }
-            }
-
-            internal static string _010_01CreateTempTables {
-                get {
-                    return null;
-                }
-            }
-
-            internal static string _010_02DropOldTablesAndRenameNewTables {
-                get {
-                    return null;
+                    return ResourceManager.GetString("005ReDesignUsageHistory", resourceCulture);
                 }
             }
         }

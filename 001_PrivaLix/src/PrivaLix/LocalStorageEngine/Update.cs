@@ -43,9 +43,16 @@ namespace PrivaLix.LocalStorageEngine
         /// <param name="dataEngine"><see cref="IDataEngine"/> instance.</param>
         protected Update(IDataEngine dataEngine)
         {
-            // The data engine is kept for subclasses, which reach it through the protected field
-            // while running ExecuteInternal; no null check is made here.
             this.m_dataEngine = dataEngine;
+        }
+
+        /// <summary>
+        /// Query that finds the tables of <see cref="Strings.SQLCmdCreateLocalDB"/>: no row means
+        /// the database has to be created before the update runs.
+        /// </summary>
+        public virtual String SQLCmd
+        {
+            get { return "SELECT name FROM sqlite_master WHERE type = 'table' AND name = 'emailmessages'"; }
         }
 
         /// <summary>
@@ -68,12 +75,13 @@ namespace PrivaLix.LocalStorageEngine
             {
                 get
                 {
-                    // This getter always reports true and the setter stores nothing, so the
-                    // m_isCompleted field is never read or written through this property.
-                    return true;
+                    return m_isCompleted;
                 }
                 set
                 {
+                    m_isCompleted = value;
+                    if (value)
+                        m_waitProgress.Set();
                 }
             }
 
@@ -104,17 +112,25 @@ namespace PrivaLix.LocalStorageEngine
             /// <param name="progressCompletedWaiter">Cross-thread synchrnization object.</param>
             public Progress(EventWaitHandle progressCompletedWaiter)
             {
-                // The handle is kept as passed, and the caller keeps ownership of it; an
-                // AutoResetEvent lets only one waiter through per signal.
                 this.m_waitProgress = progressCompletedWaiter;
             }
+
+            /// <summary>
+            /// Error that stopped the transformation, if any.
+            /// </summary>
+            public Exception Error { get; set; }
 
             /// <summary>
             /// Wait for synchronization object ready.
             /// Synchronization object is typically <see cref="System.Threading.AutoResetEvent"/> instance.
             /// </summary>
+            /// <exception cref="InvalidOperationException">The transformation failed.</exception>
             public void WaitComleted()
             {
+                while (!IsCompleted)
+                    m_waitProgress.WaitOne();
+                if (Error != null)
+                    throw new InvalidOperationException(Error.Message, Error);
             }
         }
 
@@ -124,10 +140,31 @@ namespace PrivaLix.LocalStorageEngine
         /// <returns>Instance of <see cref="Update.Progress"/> to hold and manage execution progress.</returns>
         public virtual Update.Progress Execute()
         {
-            // Execute returns null here, so callers must check the result before reading progress
-            // or waiting on it.
-            Update.Progress r = default(Update.Progress);
-            return r;
+            var progress = new Update.Progress(new AutoResetEvent(false)) { MaxProgressValue = 1, CurrentAction = Name };
+            ThreadPool.QueueUserWorkItem(state =>
+            {
+                try
+                {
+                    ExecuteInternal(progress);
+                    m_dataEngine.SetDbVersion(NewDbVersion);
+                    progress.CurrentProgressValue = progress.MaxProgressValue;
+                }
+                catch (Exception e)
+                {
+                    progress.Error = e;
+                }
+                progress.IsCompleted = true;
+            });
+            return progress;
+        }
+
+        /// <summary>
+        /// Runs the SQL script of that name from <see cref="Scripts"/>.
+        /// </summary>
+        /// <param name="scriptName">Name of the script in Scripts.resx.</param>
+        protected void Execute(String scriptName)
+        {
+            m_dataEngine.Execute(Scripts.ResourceManager.GetString(scriptName, Scripts.Culture));
         }
 
         /// <summary>

@@ -2,8 +2,11 @@ namespace PrivaLix.LocalStorageEngine
 {
     using PrivaLix.Base.Interfaces;
 
+    using PrivaLix.LocalStorageEngine.Updates;
+
     using System;
     using System.Collections.Generic;
+    using System.Linq;
 
     /// <summary>
     /// Provides primary facility to apply and manager set of transitional transformations (version migration).
@@ -21,13 +24,11 @@ namespace PrivaLix.LocalStorageEngine
         private readonly List<Update> m_updates;
 
         /// <summary>
-        /// The currentDbVersion argument is the stored schema version that the queue is built from;
-        /// as written, the queue returned is always null.
+        /// Queues the updates past the stored version, in version order.
         /// </summary>
         private Queue<Update> CreateQueue(Int32 currentDbVersion)
         {
-            Queue<Update> r = default(Queue<Update>);
-            return r;
+            return new Queue<Update>(m_updates.Where(update => update.NewDbVersion > currentDbVersion).OrderBy(update => update.NewDbVersion));
         }
 
         /// <summary>
@@ -36,24 +37,20 @@ namespace PrivaLix.LocalStorageEngine
         /// <param name="dataEngine">Data engine</param>
         public Updater(IDataEngine dataEngine)
         {
-            // Only the data engine is stored; m_updates stays null until something assigns it, so
-            // it holds no registered updates yet.
             this.m_dataEngine = dataEngine;
-        }
-
-        /// <summary>
-        /// Adds "NewDbVersion" to data engine.
-        /// </summary>
-        private void AddNewDbVersion()
-        {
-        }
-
-        /// <summary>
-        /// Set PrivaLix current status "Updated".
-        /// </summary>
-        private void PrivaLixSetUpdated()
-        {
-
+            this.m_updates = new List<Update>
+            {
+                new Update001_AddLastBackupDateInfo(dataEngine),
+                new Update002_AddAttachmentsTable(dataEngine),
+                new Update003_AlterAttachmets(dataEngine),
+                new Update004_AddUsageHistoryTable(dataEngine),
+                new Update005_ReDesignUsageHistory(dataEngine),
+                new Update006_AlterEMailMessagesTable(dataEngine),
+                new Update007_AlterUsageHistoryTable(dataEngine),
+                new Update008_AlterUsageHistoryTable(dataEngine),
+                new Update009_AlterEMailMessagesTable(dataEngine),
+                new Update010_UpdateDataBase(dataEngine)
+            };
         }
 
         /// <summary>
@@ -62,9 +59,7 @@ namespace PrivaLix.LocalStorageEngine
         /// <returns>True if updates needed.</returns>
         public Boolean IsUpdatingNeeded()
         {
-            // Always true, so callers that gate on this check will always go on to fetch or apply
-            // updates.
-            return true;
+            return m_dataEngine.GetDbVersion() < m_updates.Max(update => update.NewDbVersion);
         }
 
         /// <summary>
@@ -73,17 +68,25 @@ namespace PrivaLix.LocalStorageEngine
         /// <returns>Updates queue.</returns>
         public Queue<Update> GetUpdates()
         {
-            // Callers get null rather than an empty queue, so they must check for null before
-            // dequeuing.
-            Queue<Update> r = default(Queue<Update>);
-            return r;
+            return CreateQueue(m_dataEngine.GetDbVersion());
         }
 
         /// <summary>
-        /// Apply all registered updates in silent mode.
+        /// The updates the database still needs, in the order they run.
+        /// </summary>
+        public Queue<Update> Updates
+        {
+            get { return GetUpdates(); }
+        }
+
+        /// <summary>
+        /// Apply all registered updates in silent mode, to a database that has the tables of
+        /// <see cref="Strings.SQLCmdCreateLocalDB"/>.
         /// </summary>
         public void UpdateSilently()
         {
+            foreach (var update in GetUpdates())
+                SetupUpdater.Execute(update);
         }
     }
 }

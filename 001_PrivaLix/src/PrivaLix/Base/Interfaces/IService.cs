@@ -15,10 +15,24 @@ namespace PrivaLix.Base.Interfaces
     }
 
     /// <summary>
-    /// Local database access; its implementation stays out of the build.
+    /// Local database access, as the database updates use it.
     /// </summary>
     public interface IDataEngine
     {
+        /// <summary>
+        /// Runs SQL statements; returns the number of rows changed.
+        /// </summary>
+        int Execute(string sql);
+
+        /// <summary>
+        /// The version of the database's tables, 0 for a new database.
+        /// </summary>
+        int GetDbVersion();
+
+        /// <summary>
+        /// Records the version the database's tables have reached.
+        /// </summary>
+        void SetDbVersion(int version);
     }
 
     /// <summary>

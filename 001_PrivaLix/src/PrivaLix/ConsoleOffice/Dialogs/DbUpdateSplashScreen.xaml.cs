@@ -80,18 +80,6 @@ namespace PrivaLix.ConsoleOffice.Dialogs
             {
                 Update update = updates.Dequeue();
 
-                #region SetupSQLite64
-
-                // These entries are handled by GenerateSQlite64ExeFile alone; they skip the
-                // progress update and the counter, so they are left out of "done".
-                if (update.Operation.ToLower().Contains("generatesqlite64exefile"))
-                {
-                    Strings.GenerateSQlite64ExeFile(update.Operation);
-                    continue;
-                }
-
-                #endregion
-
                 this.Dispatcher.Invoke(() =>
                 {
                     RenewProgress(i1, updates.Count);

@@ -1,8 +1,6 @@
 namespace PrivaLix.LocalStorageEngine.Updates
 {
     using PrivaLix.Base.Interfaces;
-    using PrivaLix.LocalStorageEngine.Schema;
-    using PrivaLix.OutlookBackupEngine.LocalStorageEngine.Schema;
 
     using System;
 
@@ -18,14 +16,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override Int32 NewDbVersion
         {
-            get
-            {
-                // The fake returns the Int32 default of 0 here rather than the version passed to
-                // its constructor, so a test that needs that number must read the public version
-                // field.
-                Int32 r = default(Int32);
-                return r;
-            }
+            get { return version; }
         }
 
         /// <summary>
@@ -33,12 +24,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override String Name
         {
-            get
-            {
-                // Name is null, so any display or sort that uses it must accept a null string.
-                String r = default(String);
-                return r;
-            }
+            get { return "Fake update"; }
         }
 
         /// <summary>
@@ -46,12 +32,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override String Description
         {
-            get
-            {
-                // Description is null as well; a UI that shows it must handle a missing text.
-                String r = default(String);
-                return r;
-            }
+            get { return "Changes nothing but the database version."; }
         }
 
         /// <summary>
@@ -70,14 +51,11 @@ namespace PrivaLix.LocalStorageEngine.Updates
         public FakeUpdate(IDataEngine p, Int32 version)
             : base(p)
         {
-            // Only this field records the version given by the test; the base class and
-            // NewDbVersion never read it.
             this.version = version;
         }
 
         /// <summary>
-        /// This is a public mutable field, so a test can change the version after construction
-        /// without making a new instance.
+        /// Database version set by the fake transitional transformation.
         /// </summary>
         public Int32 version;
     }

@@ -1,8 +1,6 @@
 namespace PrivaLix.LocalStorageEngine.Updates
 {
     using PrivaLix.Base.Interfaces;
-    using PrivaLix.LocalStorageEngine.Schema;
-    using PrivaLix.OutlookBackupEngine.LocalStorageEngine.Schema;
 
     using System;
 
@@ -16,13 +14,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override Int32 NewDbVersion
         {
-            get
-            {
-                // This returns 0, the same value as the other shown steps, so ordering or
-                // filtering by NewDbVersion cannot tell this step apart from them.
-                Int32 r = default(Int32);
-                return r;
-            }
+            get { return 1; }
         }
 
         /// <summary>
@@ -30,12 +22,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override String Name
         {
-            get
-            {
-                // The name is null, so a UI list of pending steps shows no title for this step.
-                String r = default(String);
-                return r;
-            }
+            get { return "Last backup date"; }
         }
 
         /// <summary>
@@ -43,12 +30,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override String Description
         {
-            get
-            {
-                // The description is null too; code that formats it must not dereference it.
-                String r = default(String);
-                return r;
-            }
+            get { return "Adds the backups table: the date of the last backup of each account."; }
         }
 
         /// <summary>
@@ -57,6 +39,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// <param name="p">Progress object.</param>
         protected override void ExecuteInternal(Update.Progress p)
         {
+            m_dataEngine.Execute(Scripts._001AddLastBackupDateInfo);
         }
 
         /// <summary>

@@ -13,17 +13,17 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// <summary>
         /// Database version set by the transitional transformation.
         /// </summary>
-        public override Int32 NewDbVersion { get { Int32 r = default(Int32); return r; } }
+        public override Int32 NewDbVersion { get { return 2; } }
         
         /// <summary>
         /// Name of the transitional transformation.
         /// </summary>
-        public override String Name { get { String r = default(String); return r; ; } }
+        public override String Name { get { return "Attachments"; } }
         
         /// <summary>
         /// Decripton of the transitional transformation.
         /// </summary>
-        public override String Description { get { String r = default(String); return r; } }
+        public override String Description { get { return "Adds the attachments table: the saved attachments of each message."; } }
         
         /// <summary>
         /// Callable method to actually execute upgrade/update.
@@ -31,6 +31,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// <param name="p">Progress object.</param>
         protected override void ExecuteInternal(Update.Progress p)
         {
+            m_dataEngine.Execute(Scripts._002AddAttachmetsTable);
         }
 
         /// <summary>

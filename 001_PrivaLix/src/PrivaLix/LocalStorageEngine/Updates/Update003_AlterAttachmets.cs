@@ -15,13 +15,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override Int32 NewDbVersion
         {
-            get
-            {
-                // This returns 0 like the earlier steps, so version comparisons give no position
-                // for this step in the upgrade sequence.
-                Int32 r = default(Int32);
-                return r;
-            }
+            get { return 3; }
         }
 
         /// <summary>
@@ -29,12 +23,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override String Name
         {
-            get
-            {
-                // The name is null; anything that keys or logs by name must allow for that.
-                String r = default(String);
-                return r;
-            }
+            get { return "Attachment types"; }
         }
 
         /// <summary>
@@ -42,8 +31,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override String Description
         {
-            // The description is null, so UI text built from it gets no content.
-            get { String r = default(String); return r; }
+            get { return "Adds the MIME type and content id of each attachment."; }
         }
 
         /// <summary>
@@ -52,6 +40,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// <param name="p">Progress object.</param>
         protected override void ExecuteInternal(Update.Progress p)
         {
+            m_dataEngine.Execute(Scripts._003AlterAttachments);
         }
 
         /// <summary>

@@ -15,13 +15,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override Int32 NewDbVersion
         {
-            get
-            {
-                // NewDbVersion is 0 here as in steps 001 to 003, so a queue sorted by version
-                // keeps no fixed order among these steps.
-                Int32 r = default(Int32);
-                return r;
-            }
+            get { return 4; }
         }
 
         /// <summary>
@@ -29,12 +23,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override String Name
         {
-            get
-            {
-                // The step name is null and must be handled wherever it is shown to the user.
-                String r = default(String);
-                return r;
-            }
+            get { return "Usage history"; }
         }
 
         /// <summary>
@@ -42,13 +31,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// </summary>
         public override String Description
         {
-            get
-            {
-                // The description is null; the UI must tolerate a missing description for this
-                // step.
-                String r = default(String);
-                return r;
-            }
+            get { return "Adds the usagehistory table: one row per backup run."; }
         }
 
         /// <summary>
@@ -57,6 +40,7 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// <param name="p">Progress object.</param>
         protected override void ExecuteInternal(Update.Progress p)
         {
+            m_dataEngine.Execute(Scripts._004AddUsageHistoryTable);
         }
 
         /// <summary>

@@ -1,10 +1,5 @@
 using System;
-using PrivaLix.Base.Configurations.Log4Net;
-using PrivaLix.Base.Extensions;
 using PrivaLix.Base.Interfaces;
-using PrivaLix.Base.Interfaces.BusinessLogic;
-using PrivaLix.Engine2.Common.LocalStorage;
-using PrivaLix.Engine2.Common.LocalStorage.Updates;
 
 namespace PrivaLix.LocalStorageEngine.Updates {
     /// <summary>
@@ -17,19 +12,28 @@ namespace PrivaLix.LocalStorageEngine.Updates {
         /// <summary>
         /// DbVersion die nach dem Update erreicht wird
         /// </summary>
-        public override int NewDbVersion { get; }
+        public override int NewDbVersion { get; } = 6;
 
         /// <summary>
         /// Kurzbeschreibung warum Update nötig ist
         /// </summary>
-        public override string Name { get; }
+        public override string Name { get; } = "Message status";
 
         /// <summary>
         /// Beschreibung der durchgeführten Änderungen am Datenbankaufbau und ggf. der Daten selbst
         /// </summary>
-        public override string Description { get; }
+        public override string Description { get; } = "Adds the status column to emailmessages.";
 
         #endregion
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="dataEngine">Data engine.</param>
+        public Update006_AlterEMailMessagesTable(IDataEngine dataEngine)
+            : base(dataEngine)
+        {
+        }
 
         #region Methods
 

@@ -1,10 +1,5 @@
 using System;
-using PrivaLix.Base.Configurations.Log4Net;
-using PrivaLix.Base.Extensions;
 using PrivaLix.Base.Interfaces;
-using PrivaLix.Base.Interfaces.BusinessLogic;
-using PrivaLix.Engine2.Common.LocalStorage;
-using PrivaLix.Engine2.Common.LocalStorage.Updates;
 
 namespace PrivaLix.LocalStorageEngine.Updates {
     /// <summary>
@@ -17,19 +12,28 @@ namespace PrivaLix.LocalStorageEngine.Updates {
         /// <summary>
         /// DbVersion die nach dem Update erreicht wird
         /// </summary>
-        public override int NewDbVersion { get; }
+        public override int NewDbVersion { get; } = 9;
 
         /// <summary>
         /// Kurzbeschreibung warum Update nötig ist
         /// </summary>
-        public override string Name { get; }
+        public override string Name { get; } = "Archived messages";
 
         /// <summary>
         /// Beschreibung der durchgeführten Änderungen am Datenbankaufbau und ggf. der Daten selbst
         /// </summary>
-        public override string Description { get; }
+        public override string Description { get; } = "Adds the archived flag to emailmessages.";
 
         #endregion
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="dataEngine">Data engine.</param>
+        public Update009_AlterEMailMessagesTable(IDataEngine dataEngine)
+            : base(dataEngine)
+        {
+        }
 
         #region Methods
 
@@ -37,8 +41,9 @@ namespace PrivaLix.LocalStorageEngine.Updates {
         /// führt das Update innerhalb der Datenbank aus
         /// </summary>
         protected override void ExecuteInternal(Update.Progress progressStatus) {
-            // Adds a status attribute to emailmessages, as update 006 did. The script name is the
-            // only link to its SQL, so it must stay distinct from the 006 script.
+            // Adds the archived flag, a second status attribute of emailmessages beside the status
+            // of update 006. The script name is the only link to its SQL, so it must stay distinct
+            // from the 006 script.
             Execute("Update009_AlterEMailMessagesTable");
        }
 

@@ -1,11 +1,6 @@
 using System;
 using System.Data.SQLite;
-using PrivaLix.Base.Configurations.Log4Net;
-using PrivaLix.Base.Extensions;
 using PrivaLix.Base.Interfaces;
-using PrivaLix.Base.Interfaces.BusinessLogic;
-using PrivaLix.Engine2.Common.LocalStorage;
-using PrivaLix.Engine2.Common.LocalStorage.Updates;
 
 namespace PrivaLix.LocalStorageEngine.Updates {
     /// <summary>
@@ -18,19 +13,28 @@ namespace PrivaLix.LocalStorageEngine.Updates {
         /// <summary>
         /// DbVersion die nach dem Update erreicht wird
         /// </summary>
-        public override int NewDbVersion { get; }
+        public override int NewDbVersion { get; } = 10;
 
         /// <summary>
         /// Kurzbeschreibung warum Update nötig ist
         /// </summary>
-        public override string Name { get; }
+        public override string Name { get; } = "New tables";
 
         /// <summary>
         /// Beschreibung der durchgeführten Änderungen am Datenbankaufbau und ggf. der Daten selbst
         /// </summary>
-        public override string Description { get; }
+        public override string Description { get; } = "Adds the lookup tables, usagehistory2 and emailmessages2 and copies the existing rows into them.";
 
         #endregion
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="dataEngine">Data engine.</param>
+        public Update010_UpdateDataBase(IDataEngine dataEngine)
+            : base(dataEngine)
+        {
+        }
 
         #region Methods
 
