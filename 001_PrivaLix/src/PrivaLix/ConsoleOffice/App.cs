@@ -64,6 +64,16 @@ namespace PrivaLix.ConsoleOffice
             Base.AdminObject.Folders.SetFolderPath();
             Globals.Instance.Configuration.ApplyLogging();
 
+            // The splash screen creates or updates the local database and closes itself; closing
+            // it must not end the program before the main window is shown.
+            var updater = new LocalStorageEngine.Updater(LocalStorageEngine.Localstorage.Database);
+            if (updater.IsUpdatingNeeded())
+            {
+                ShutdownMode = ShutdownMode.OnExplicitShutdown;
+                new Dialogs.DbUpdateSplashScreen(updater).ShowDialog();
+                ShutdownMode = ShutdownMode.OnLastWindowClose;
+            }
+
             MainWindow = new MainWindow();
             MainWindow.Show();
         }

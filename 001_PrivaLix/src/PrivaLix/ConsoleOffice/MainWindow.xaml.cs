@@ -2,6 +2,7 @@ using System.IO;
 using System.Windows;
 using PrivaLix.Base;
 using PrivaLix.ConsoleOffice.Dialogs;
+using PrivaLix.LocalStorageEngine;
 
 namespace PrivaLix.ConsoleOffice
 {
@@ -13,6 +14,7 @@ namespace PrivaLix.ConsoleOffice
         public MainWindow()
         {
             InitializeComponent();
+            usageHistory.DisplayHistory(Localstorage.Database.GetUsageHistory());
         }
 
         private void mnuAbout_Click(object sender, RoutedEventArgs e)
