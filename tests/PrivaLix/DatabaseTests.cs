@@ -23,7 +23,7 @@ namespace Tests.PrivaLix
         /// <summary>
         /// What the splash screen's worker does with each queued update.
         /// </summary>
-        private static void RunAsSplashScreen(Database database, Update update)
+        internal static void RunAsSplashScreen(Database database, Update update)
         {
             if (database.Query(update.SQLCmd).Rows.Count == 0)
                 database.Execute(Strings.SQLCmdCreateLocalDB());

@@ -88,6 +88,7 @@ namespace Tests.PrivaLix
 
         public void Dispose()
         {
+            if (!Directory.Exists(_root)) return;
             Process.Start("kill", _pid.ToString()).WaitForExit();
             for (var i = 0; i < 100 && Directory.Exists("/proc/" + _pid); i++) Thread.Sleep(50);
             Directory.Delete(_root, true);

@@ -229,7 +229,7 @@ namespace Tests.PrivaLix
         /// <summary>
         /// Runs the action, closes the message box it shows and returns its text.
         /// </summary>
-        private static string MessageShownBy(Action p_action)
+        internal static string MessageShownBy(Action p_action)
         {
             string text = null;
             var timer = new Timer { Interval = 50 };

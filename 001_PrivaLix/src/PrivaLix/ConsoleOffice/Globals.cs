@@ -40,6 +40,12 @@ namespace PrivaLix.ConsoleOffice
         public bool? AuthorizationState { get; private set; }
 
         /// <summary>
+        /// The address of the signed-in account: the one its sign-in recorded, else the configured Gmail account;
+        /// null when nobody is signed in.
+        /// </summary>
+        public string SignedInAddress => GoogleConnectionManager.IsSignedIn ? GoogleConnectionManager.Email ?? Configuration.GmailAccount : null;
+
+        /// <summary>
         /// Signs in the account the configuration names: the Gmail account, or the Google account chosen at sign-in.
         /// </summary>
         public bool SignIn()

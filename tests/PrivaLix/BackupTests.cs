@@ -1,0 +1,87 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using PrivaLix.Base;
+using PrivaLix.Base.Configurations;
+using PrivaLix.ConsoleOffice;
+using PrivaLix.DataItems;
+using PrivaLix.LocalStorageEngine;
+using Xunit;
+
+namespace Tests.PrivaLix
+{
+    /// <summary>
+    /// The manual backup as the Messages dialog's button runs it, against the stand-in IMAP server, into the
+    /// program's database as the start creates it.
+    /// </summary>
+    public class BackupTests : IDisposable
+    {
+        private readonly ImapServer m_server = new ImapServer();
+        private readonly string m_dataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+
+        public BackupTests()
+        {
+            AdminObject.Folders.SetFolderPath();
+            File.Delete(Localstorage.Database.FileName);
+            foreach (var update in new Updater(Localstorage.Database).Updates)
+                DatabaseTests.RunAsSplashScreen(Localstorage.Database, update);
+            Globals.Instance.Configuration.DataPath = m_dataPath;
+            Globals.Instance.GoogleConnectionManager.SignIn(ImapServer.Address);
+        }
+
+        public void Dispose()
+        {
+            m_server.Dispose();
+            Globals.Instance.GoogleConnectionManager.SignOut();
+            Globals.Instance.Configuration.DataPath = new Configuration().DataPath;
+            Directory.Delete(m_dataPath, true);
+        }
+
+        private static DataTable Rows(string p_sql) => Localstorage.Database.Query(p_sql);
+
+        [Fact]
+        public void Backup_StoresEveryMessage_ThenOnlyWhatIsNew()
+        {
+            var first = ConsoleHelper.RunManualBackup();
+
+            Assert.Equal(StopReason.Ok, first.StopReason);
+            Assert.Equal(3, first.UpdatedItemCount);
+            var files = Directory.GetFiles(Path.Combine(m_dataPath, ImapServer.Address), "*.eml", SearchOption.AllDirectories);
+            Assert.Equal(3, files.Length);
+            Assert.Equal(files.Sum(file => new FileInfo(file).Length), first.UpdatedDataLength);
+            var report = Rows("SELECT * FROM emailmessages WHERE subject = 'Monthly report'").Rows[0];
+            Assert.Equal("INBOX", report["folder"]);
+            Assert.True(File.Exists((string)report["filename"]));
+            Assert.Equal(ImapServer.AttachmentName, Rows("SELECT filename FROM attachments WHERE idmessage = " + report["id"]).Rows[0][0]);
+
+            m_server.AddMessage("Work", ImapServer.Message("Follow-up", "Minutes attached."));
+            var second = ConsoleHelper.RunManualBackup();
+
+            Assert.Equal(1, second.UpdatedItemCount);
+            Assert.Equal(4, Rows("SELECT * FROM emailmessages").Rows.Count);
+            Assert.Equal(new[] { 1, 3 }, Localstorage.Database.GetUsageHistory().Select(item => item.UpdatedItemCount));
+        }
+
+        [Fact]
+        public void Backup_NotSignedIn_FetchesNothing()
+        {
+            Globals.Instance.GoogleConnectionManager.SignOut();
+
+            Assert.Equal("PrivaLix account is not specified.", OptionsDialogTests.MessageShownBy(() => Assert.Null(ConsoleHelper.RunManualBackup())));
+            Assert.Equal(0, Rows("SELECT * FROM emailmessages").Rows.Count);
+            Assert.Empty(Localstorage.Database.GetUsageHistory());
+        }
+
+        [Fact]
+        public void Backup_ServerStopped_RecordsAFailedSession()
+        {
+            m_server.Dispose();
+
+            Assert.NotNull(OptionsDialogTests.MessageShownBy(() => ConsoleHelper.RunManualBackup()));
+            var session = Assert.Single(Localstorage.Database.GetUsageHistory());
+            Assert.Equal(StopReason.Failed, session.StopReason);
+            Assert.Equal(0, session.UpdatedItemCount);
+        }
+    }
+}
