@@ -1,5 +1,13 @@
 using System;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Text;
+using System.Threading.Tasks;
+using MimeKit;
+using PrivaLix.Base.DataItems;
+using PrivaLix.Base.Exchange;
+using PrivaLix.Base.Interfaces;
 using System.IO;
 using System.Linq;
 using PrivaLix.Base;
@@ -61,6 +69,53 @@ namespace Tests.PrivaLix
             Assert.Equal(1, second.UpdatedItemCount);
             Assert.Equal(4, Rows("SELECT * FROM emailmessages").Rows.Count);
             Assert.Equal(new[] { 1, 3 }, Localstorage.Database.GetUsageHistory().Select(item => item.UpdatedItemCount));
+        }
+
+        [Fact]
+        public async Task MessagesDialog_ListsTheBackedUpMessages()
+        {
+            var picture = new MemoryStream();
+            new Bitmap(4, 3).Save(picture, ImageFormat.Png);
+            var photo = ImapServer.Message("Photo", "See the picture.");
+            var body = new BodyBuilder { TextBody = "See the picture." };
+            body.Attachments.Add("photo.png", picture.ToArray());
+            photo.Body = body.ToMessageBody();
+            m_server.AddMessage("INBOX", photo);
+            ConsoleHelper.RunManualBackup();
+
+            var mailbox = Assert.Single(await MailboxManager.SynchronizeMailboxes());
+            Assert.True(mailbox.IsActiveSync);
+            var messages = new LocalMailbox(Localstorage.Database, mailbox.MailAddress);
+            Assert.Equal(new[] { "INBOX", "Work" }, (await messages.GetFolders()).Select(folder => folder.Name));
+            Assert.NotNull(messages.GetLastBackupDate());
+
+            var inbox = (await messages.GetMessages(0)).ToList();
+            Assert.Equal(new[] { "Welcome", "Monthly report", "Photo" }, inbox.Select(message => message.Subject));
+            Assert.Equal(new[] { "Photo" }, (await messages.Filter("picture")).Select(message => message.Subject));
+            var report = inbox[1];
+            Assert.Equal("\"Sender\" <sender@example.com>", report.SenderAddress);
+            Assert.Equal(ImapServer.Address, report.RecipientAddresses);
+            Assert.Equal(report.Size.ToReadableString(), report.DisplatSize);
+            Assert.Contains("The report is attached.", Encoding.UTF8.GetString(report.GetInlineHtml().Flatten()));
+            Assert.Contains("Subject: Monthly report", report.Headers);
+            Assert.True(await report.HasAttachments());
+            var attachment = Assert.Single(await report.GetAttachments());
+            Assert.Equal(ImapServer.AttachmentName, attachment.FileName);
+            Assert.Null(attachment.Thumbnail);
+            Assert.Equal(4, Assert.Single(await inbox[2].GetAttachments()).Thumbnail.Width);
+
+            Assert.Empty(await messages.GetMessages(0, DateTimeOffset.Now.AddDays(1)));
+        }
+
+        [Fact]
+        public async Task Properties_MailboxContactIsReadAndUpdated()
+        {
+            IMailBox mailbox = new MailBox(ImapServer.Address, Guid.Empty);
+            var contact = await ExchangeHelper.RetriveContact(mailbox.MailAddress);
+            contact.Company = "Example Ltd";
+            await ExchangeHelper.UpdateContact(contact);
+
+            Assert.Equal("Example Ltd", (await ExchangeHelper.RetriveContact(mailbox.MailAddress)).Company);
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Concurrent;
+using System.Threading;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -208,22 +210,25 @@ namespace Tests.PrivaLix
         /// </summary>
         private static DialogResult Show(Page p_page, Action<OptionsDialog> p_steps)
         {
-            Exception failure = null;
-            using (var dialog = new OptionsDialog())
+            return OnUiThread(() =>
             {
-                dialog.SelectPage(p_page);
-                dialog.Shown += (s, e) =>
+                Exception failure = null;
+                using (var dialog = new OptionsDialog())
                 {
-                    try { p_steps(dialog); }
-                    catch (Exception ex) { failure = ex; }
-                    if (dialog.DialogResult == DialogResult.None)
-                        dialog.Close();
-                };
-                var result = dialog.ShowDialog();
-                if (failure != null)
-                    ExceptionDispatchInfo.Capture(failure).Throw();
-                return result;
-            }
+                    dialog.SelectPage(p_page);
+                    dialog.Shown += (s, e) =>
+                    {
+                        try { p_steps(dialog); }
+                        catch (Exception ex) { failure = ex; }
+                        if (dialog.DialogResult == DialogResult.None)
+                            dialog.Close();
+                    };
+                    var result = dialog.ShowDialog();
+                    if (failure != null)
+                        ExceptionDispatchInfo.Capture(failure).Throw();
+                    return result;
+                }
+            });
         }
 
         /// <summary>
@@ -231,27 +236,65 @@ namespace Tests.PrivaLix
         /// </summary>
         internal static string MessageShownBy(Action p_action)
         {
-            string text = null;
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            return OnUiThread(() =>
             {
-                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (box == null)
-                    return;
-                timer.Stop();
-                text = (string)Field(box.GetType(), "msgbox_text").GetValue(box);
-                box.Close();
-            };
-            timer.Start();
-            p_action();
-            timer.Dispose();
-            return text;
+                string text = null;
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (box == null)
+                        return;
+                    timer.Stop();
+                    text = (string)Field(box.GetType(), "msgbox_text").GetValue(box);
+                    box.Close();
+                };
+                timer.Start();
+                p_action();
+                timer.Dispose();
+                return text;
+            });
+        }
+
+        /// <summary>
+        /// Under Mono, WinForms hands the continuations of awaits to the thread that first used it, so the
+        /// tests show all their windows on this one thread.
+        /// </summary>
+        private static readonly BlockingCollection<Action> UiWork = new BlockingCollection<Action>();
+        private static readonly Thread UiThread = StartUiThread();
+
+        private static Thread StartUiThread()
+        {
+            var thread = new Thread(() => { foreach (var work in UiWork.GetConsumingEnumerable()) work(); }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return thread;
+        }
+
+        private static T OnUiThread<T>(Func<T> p_work)
+        {
+            if (Thread.CurrentThread == UiThread)
+                return p_work();
+            var result = default(T);
+            ExceptionDispatchInfo failure = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                UiWork.Add(() =>
+                {
+                    try { result = p_work(); }
+                    catch (Exception ex) { failure = ExceptionDispatchInfo.Capture(ex); }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
+            failure?.Throw();
+            return result;
         }
 
         private static void Pump()
         {
             Application.DoEvents();
-            System.Threading.Thread.Sleep(20);
+            Thread.Sleep(20);
         }
 
         private static T Get<T>(object p_owner, params string[] p_path)

@@ -22,6 +22,18 @@ namespace PrivaLix.ConsoleOffice
             About.ShowForm(this);
         }
 
+        /// <summary>
+        /// The backed-up messages; the usage history shows the backups made from there when it closes.
+        /// </summary>
+        private async void mnuMessages_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new MessagesDialog(this) { Owner = this, IsLoading = true };
+            dialog.Closed += (s, a) => usageHistory.DisplayHistory(Localstorage.Database.GetUsageHistory());
+            dialog.Show();
+            await dialog.FillLabelComboBox();
+            dialog.IsLoading = false;
+        }
+
         private void mnuOptions_Click(object sender, RoutedEventArgs e)
         {
             using (var dialog = new OptionsDialog())

@@ -57,5 +57,15 @@ namespace PrivaLix.Base.DataItems {
 		public string MailboxName { get { return _mailboxName; } private set { _mailboxName = value; } }
 
 		public string MailAddress { get { return MailboxName; } }
+
+		/// <summary>
+		/// The account that is signed in and backed up.
+		/// </summary>
+		public bool IsActiveSync { get; set; }
+
+		/// <summary>
+		/// Messages before this date were archived out of the mailbox; null while none was.
+		/// </summary>
+		public DateTimeOffset? ArchivedDate { get; set; }
 	}
 }

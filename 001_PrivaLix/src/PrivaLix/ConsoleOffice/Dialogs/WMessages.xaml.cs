@@ -15,19 +15,14 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Navigation;
 using System.Windows.Shapes;
-using Microsoft.Office365.OutlookServices;
 using PrivaLix.Base.Interfaces;
 using PrivaLix.Base.DataItems;
-using PrivaLix.Base.Utilities;
-using PrivaLix.Base.Interfaces.Factories;
-using PrivaLix.Base.Collections;
 using PrivaLix.Base.Helpers;
 using PrivaLix.ConsoleOffice.Properties;
 using System.Net.NetworkInformation;
 using System.Net.Mail;
 using PrivaLix.DataItems;
-using PrivaLix.UIComponents.MessagePreview;
-using PrivaLix.Base.Exchange;
+using PrivaLix.LocalStorageEngine;
 
 namespace PrivaLix.ConsoleOffice.Dialogs
 {
@@ -38,7 +33,11 @@ namespace PrivaLix.ConsoleOffice.Dialogs
     {
         #region Private fields
 
-        private readonly List<ImageSource> _imagesAttach;
+        private readonly List<ImageSource> _imagesAttach = new[] { "attachment", "none" }.Select(name => new Controls.ImageConverter().ConvertFromString(name) as ImageSource).ToList();
+        /// <summary>
+        /// The backed-up messages of the signed-in account.
+        /// </summary>
+        private LocalMailbox MessageBox { get; } = new LocalMailbox(Localstorage.Database, Globals.Instance.SignedInAddress);
         private List<MailboxFolder> _folders;
         //Exchange work data
         private List<IMailMessage> _messagesFiltered;
@@ -125,6 +124,9 @@ namespace PrivaLix.ConsoleOffice.Dialogs
                 Size = item.DisplatSize,
                 ArchivingDate = item.ArchivingDate
             }).OrderByDescending(a => a.Date).ToList();
+
+            toolStripStatusTotal.Content = $"{ConsoleOffice.Properties.Resources.strTotalStorageUsed}: {(await App.Instance.GetStorageInfoAsync(Globals.Instance.SignedInAddress)).Length.ToReadableString()}";
+            toolStripStatusLastBackup.Content = $"{ConsoleOffice.Properties.Resources.strLastBackup}: {MessageBox.GetLastBackupDate()?.LocalDateTime}";
         }
 
         /// <summary>
@@ -147,7 +149,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         #region Window Events
         private async void cbFolders_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (this._folders == null && IsLoading)
+            if (this._folders == null && IsLoading || cbFolders.SelectedIndex < 0)
             {
                 return;
             }
@@ -199,9 +201,10 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         {
             this.dockPanelMessages.Width = this.WMessagesWindow.Width - 30;
         }
-        private void ManualBackup_Click(object sender, RoutedEventArgs e)
+        private async void ManualBackup_Click(object sender, RoutedEventArgs e)
         {
             ConsoleHelper.RunManualBackup();
+            await FillLabelComboBox(Math.Max(cbFolders.SelectedIndex, 0));
         }
 
         private void MenuItem_Properties_Click(object sender, RoutedEventArgs e)
@@ -275,8 +278,12 @@ namespace PrivaLix.ConsoleOffice.Dialogs
             new AttachmentItem
             {
                 FileName = a.FileName,
-                Size = a.Size.Length.ToString()
+                Size = a.Size.ToString()
             })
+                .ToList();
+
+            listViewHeaders.ItemsSource = _currentMessage.Headers.Select(header => header.Split(new[] { ':' }, 2))
+                .Select(parts => new HeaderItem { Header = parts[0], Value = parts.Length > 1 ? parts[1].Trim() : string.Empty })
                 .ToList();
         }
 
@@ -296,7 +303,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
             _currentAttachment = (await this._currentMessage.GetAttachments())
                 .Where(a => a.FileName == item.FileName)
-                .Where(a => a.Size.Length.ToString() == item.Size)
+                .Where(a => a.Size.ToString() == item.Size)
                 .FirstOrDefault();
 
             if (_currentAttachment == default(IAttachment))
@@ -353,7 +360,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
             public string To { get; set; }
             public DateTime Date { get; set; }
             public string Size { get; set; }
-            public DateTime? ArchivingDate { get; set; }
+            public DateTimeOffset? ArchivingDate { get; set; }
         }
 
         /// <summary>
