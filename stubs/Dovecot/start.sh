@@ -4,7 +4,7 @@
 # Usage: start.sh PORT MAILDIR_FOLDER [RUN_FOLDER]
 # Each address gets the maildir MAILDIR_FOLDER/<address>; the run folder (default
 # MAILDIR_FOLDER/../dovecot-run) holds the filled config, state and log. Prints the PID, also
-# written to RUN_FOLDER/dovecot.pid; stop it with: kill PID
+# written to RUN_FOLDER/dovecot.pid; it leads a process group of its own: stop it with: kill -- -PID
 set -euo pipefail
 port="$1"
 mail="$(realpath -m "$2")"
@@ -13,6 +13,6 @@ mkdir -p "$mail" "$root/run" "$root/state"
 chown -R dovecot:dovecot "$mail"
 sed -e "s|@PORT@|$port|g" -e "s|@ROOT@|$root|g" -e "s|@MAIL@|$mail|g" \
     "$(dirname "$0")/dovecot.conf" > "$root/dovecot.conf"
-dovecot -F -c "$root/dovecot.conf" </dev/null >>"$root/dovecot.log" 2>&1 &
+setsid dovecot -F -c "$root/dovecot.conf" </dev/null >>"$root/dovecot.log" 2>&1 &
 echo $! > "$root/dovecot.pid"
 echo $!

@@ -105,6 +105,8 @@ namespace Tests.PrivaLix
             Assert.Equal(4, Assert.Single(await inbox[2].GetAttachments()).Thumbnail.Width);
 
             Assert.Empty(await messages.GetMessages(0, DateTimeOffset.Now.AddDays(1)));
+            // An account without a backup has no folder to list.
+            Assert.Empty(await new LocalMailbox(Localstorage.Database, "nobody@example.com").GetMessages(0));
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace Tests.PrivaLix
     /// <summary>
     /// The stand-in IMAP server (stubs/Dovecot) on a free port with a maildir of its own, holding
     /// INBOX (a text message and one with an attachment) and Work (one message); the ImapServer
-    /// setting points at it. Disposing stops it by its PID.
+    /// setting points at it. Disposing stops it and its children by its process group.
     /// </summary>
     public sealed class ImapServer : IDisposable
     {
@@ -89,8 +89,8 @@ namespace Tests.PrivaLix
         public void Dispose()
         {
             if (!Directory.Exists(_root)) return;
-            Process.Start("kill", _pid.ToString()).WaitForExit();
-            for (var i = 0; i < 100 && Directory.Exists("/proc/" + _pid); i++) Thread.Sleep(50);
+            // The whole process group, imap-login too: the setup's running-program check sees that name.
+            Process.Start("bash", $"-c \"kill -- -{_pid}; while pgrep -g {_pid} >/dev/null; do sleep 0.05; done\"").WaitForExit();
             Directory.Delete(_root, true);
         }
     }

@@ -40,11 +40,12 @@ namespace PrivaLix.LocalStorageEngine
         }
 
         /// <summary>
-        /// The messages of the folder at that index of GetFolders; with p_since, those dated then or later.
+        /// The messages of the folder at that index of GetFolders (none while it has no folder there); with p_since,
+        /// those dated then or later.
         /// </summary>
         public Task<IEnumerable<IMailMessage>> GetMessages(int p_folderIndex, DateTimeOffset? p_since = null)
         {
-            var folder = m_folders[p_folderIndex].Name;
+            var folder = m_folders.ElementAtOrDefault(p_folderIndex)?.Name;
             return Task.Run(() => (IEnumerable<IMailMessage>)(m_messages = m_database.Query("SELECT * FROM emailmessages WHERE email = @email AND folder = @folder ORDER BY uid", new { email = m_address, folder })
                 .Rows.Cast<DataRow>()
                 .Where(p_row => p_since == null || DateTimeOffset.Parse((string)p_row["date"], CultureInfo.InvariantCulture) >= p_since)
