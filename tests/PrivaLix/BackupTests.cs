@@ -51,12 +51,15 @@ namespace Tests.PrivaLix
         [Fact]
         public void Backup_StoresEveryMessage_ThenOnlyWhatIsNew()
         {
-            var first = ConsoleHelper.RunManualBackup();
+            UsageHistoryItem first = null;
+            // An error would show a message box.
+            Assert.Null(OptionsDialogTests.MessageShownBy(() => first = ConsoleHelper.RunManualBackup()));
 
             Assert.Equal(StopReason.Ok, first.StopReason);
-            Assert.Equal(3, first.UpdatedItemCount);
+            Assert.Equal(4, first.UpdatedItemCount);
             var files = Directory.GetFiles(Path.Combine(m_dataPath, ImapServer.Address), "*.eml", SearchOption.AllDirectories);
-            Assert.Equal(3, files.Length);
+            Assert.Equal(4, files.Length);
+            Assert.Single(Directory.GetFiles(Path.Combine(m_dataPath, ImapServer.Address, "Projects.2025"), "*.eml"));
             Assert.Equal(files.Sum(file => new FileInfo(file).Length), first.UpdatedDataLength);
             var report = Rows("SELECT * FROM emailmessages WHERE subject = 'Monthly report'").Rows[0];
             Assert.Equal("INBOX", report["folder"]);
@@ -67,8 +70,8 @@ namespace Tests.PrivaLix
             var second = ConsoleHelper.RunManualBackup();
 
             Assert.Equal(1, second.UpdatedItemCount);
-            Assert.Equal(4, Rows("SELECT * FROM emailmessages").Rows.Count);
-            Assert.Equal(new[] { 1, 3 }, Localstorage.Database.GetUsageHistory().Select(item => item.UpdatedItemCount));
+            Assert.Equal(5, Rows("SELECT * FROM emailmessages").Rows.Count);
+            Assert.Equal(new[] { 1, 4 }, Localstorage.Database.GetUsageHistory().Select(item => item.UpdatedItemCount));
         }
 
         [Fact]
@@ -86,7 +89,7 @@ namespace Tests.PrivaLix
             var mailbox = Assert.Single(await MailboxManager.SynchronizeMailboxes());
             Assert.True(mailbox.IsActiveSync);
             var messages = new LocalMailbox(Localstorage.Database, mailbox.MailAddress);
-            Assert.Equal(new[] { "INBOX", "Work" }, (await messages.GetFolders()).Select(folder => folder.Name));
+            Assert.Equal(new[] { "INBOX", "Projects.2025", "Work" }, (await messages.GetFolders()).Select(folder => folder.Name));
             Assert.NotNull(messages.GetLastBackupDate());
 
             var inbox = (await messages.GetMessages(0)).ToList();

@@ -25,7 +25,7 @@ namespace Tests.PrivaLix
             Assert.True(client.Authenticate(ImapServer.Address, ""));
 
             var folders = client.GetFolders();
-            Assert.Equal(new[] { "INBOX", "Work" }, folders.Select(f => f.FullName).OrderBy(n => n));
+            Assert.Equal(new[] { "INBOX", "Projects", "Projects.2025", "Work" }, folders.Select(f => f.FullName).OrderBy(n => n));
             var inbox = folders.Single(f => f.FullName == "INBOX");
 
             var all = (await inbox.FetchMessageSummariesAsync(0, -1)).ToList();

@@ -13,7 +13,8 @@ namespace Tests.PrivaLix
 {
     /// <summary>
     /// The stand-in IMAP server (stubs/Dovecot) on a free port with a maildir of its own, holding
-    /// INBOX (a text message and one with an attachment) and Work (one message); the ImapServer
+    /// INBOX (a text message and one with an attachment), Work (one message) and Projects.2025 (one message;
+    /// its parent Projects is listed as \Noselect, as Gmail's [Gmail]); the ImapServer
     /// setting points at it. Disposing stops it and its children by its process group.
     /// </summary>
     public sealed class ImapServer : IDisposable
@@ -32,6 +33,9 @@ namespace Tests.PrivaLix
             Port = ((IPEndPoint) probe.LocalEndpoint).Port;
             probe.Stop();
 
+            // A maildir folder whose parent has none: the server lists Projects as \Noselect (MailKit creates no such folder).
+            foreach (var part in new[] { "cur", "new", "tmp" })
+                Directory.CreateDirectory(Path.Combine(_root, "mail", Address, ".Projects.2025", part));
             var script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dovecot", "start.sh");
             var start = Process.Start(new ProcessStartInfo("bash", $"\"{script}\" {Port} \"{_root}/mail\" \"{_root}/run\"") { UseShellExecute = false, RedirectStandardOutput = true });
             _pid = int.Parse(start.StandardOutput.ReadLine());
@@ -45,6 +49,7 @@ namespace Tests.PrivaLix
             report.Body = body.ToMessageBody();
             AddMessage("INBOX", report);
             AddMessage("Work", Message("Meeting", "Tomorrow at ten."));
+            AddMessage("Projects.2025", Message("Plan", "The plan for the year."));
         }
 
         public int Port { get; }

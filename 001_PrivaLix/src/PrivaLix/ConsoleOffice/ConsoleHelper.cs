@@ -59,7 +59,7 @@ namespace PrivaLix.ConsoleOffice
             if (!await client.AuthenticateAsync(p_address, string.Empty))
                 throw new UnauthorizedAccessException("The server refused the account " + p_address + ".");
 
-            foreach (var folder in await client.GetFoldersAsync())
+            foreach (var folder in (await client.GetFoldersAsync()).Where(p_folder => p_folder.Exists))
             {
                 var lastUid = database.GetLastUid(p_address, folder.FullName);
                 var first = lastUid == null ? 0 : await folder.GetIndexOfUidAsync(lastUid.Value) + 1;

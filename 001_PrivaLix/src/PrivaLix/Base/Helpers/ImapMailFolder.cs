@@ -57,7 +57,10 @@ namespace PrivaLix.Base.Helpers
             }
         }
 
-        public bool Exists => m_folder.Exists;
+        /// <summary>
+        /// False too for a folder that only holds others and cannot be opened (\Noselect, as Gmail's [Gmail]).
+        /// </summary>
+        public bool Exists => m_folder.Exists && !m_folder.Attributes.HasFlag(FolderAttributes.NoSelect);
 
         private void Open(FolderAccess p_access)
         {
