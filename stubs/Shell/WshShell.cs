@@ -27,6 +27,11 @@ namespace IWshRuntimeLibrary
 
         public string TargetPath { get; set; }
 
+        // The vtable gaps of the COM interface: members no caller uses.
+        void IWshShortcut._VtblGap1_2() { }
+        void IWshShortcut._VtblGap2_5() { }
+        void IWshShortcut._VtblGap3_5() { }
+
         public void Save()
         {
             File.WriteAllLines(FullName, new[] { "Description=" + Description, "TargetPath=" + TargetPath });

@@ -71,6 +71,7 @@ namespace Tests.PrivaLix
             Assert.Equal(Configuration.UsedAccountType.Gmail, saved.AccountType);
             Assert.Equal("someone@example.com", saved.GmailAccount);
             Assert.True(saved.SignOutOnExit);
+            Assert.True(global::PrivaLix.ConsoleOffice.Controls.Options.AccountOptions.IsEmail("someone@mail.example.co.uk"));
 
             Show(Page.Account, d =>
             {

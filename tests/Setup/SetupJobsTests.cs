@@ -94,11 +94,14 @@ namespace Tests.Setup
             File.Delete(Path.Combine(SetupHost.Bin, "Console.exe"));
 
             HostRun repair, uninstall;
-            bool repaired, otherKept;
+            bool repaired, keptAfterFailure, otherKept;
             try
             {
                 repair = SetupHost.Run(V1, "radioRepare", "btnAction", "btnAction");
                 repaired = File.Exists(Path.Combine(SetupHost.Bin, "Console.exe"));
+                // An uninstall whose apply fails leaves the program's folder.
+                SetupHost.Run(new[] { "-version", "1.0.0.0", "-fail", "apply" }, "btnAction", "btnCancel");
+                keptAfterFailure = File.Exists(Path.Combine(SetupHost.Bin, "Console.exe"));
                 uninstall = SetupHost.Run(V1, "btnAction", "btnAction");
                 otherKept = File.Exists(otherShortcut);
             }
@@ -108,6 +111,7 @@ namespace Tests.Setup
             }
 
             Assert.True(repaired);
+            Assert.True(keptAfterFailure);
             Assert.Equal("Product maintenance", repair.Screens[0].Caption);
             Assert.Equal("panelActionChoice", repair.Screens[0].Panel);
             Assert.Equal("The PrivaLix GMail Backup Freeware has been successfully installed.", repair.Screens[2].Caption);
@@ -122,6 +126,9 @@ namespace Tests.Setup
         public void S5_QuietUninstall_RemovesTheProgramWithoutWindow()
         {
             Install(V1);
+            // A failed apply leaves the program as it was.
+            SetupHost.Run(new[] { "-uninstall", "-quiet", "-fail", "apply" });
+            Assert.True(File.Exists(Path.Combine(SetupHost.Bin, "Console.exe")));
 
             var run = SetupHost.Run(new[] { "-uninstall", "-quiet" });
 
@@ -157,6 +164,15 @@ namespace Tests.Setup
             Assert.Equal("Retry", run.Screens[1].Action);
             Assert.Equal("panelActionsResult", run.Screens[2].Panel);
             Assert.Equal(programAfter, File.Exists(Path.Combine(SetupHost.Bin, "Console.exe")));
+        }
+
+        [Fact]
+        public void CommandLine_QuotedProgramWithoutArguments_IsSplit()
+        {
+            var parts = new object[] { "\"C:\\Program Files\\a.exe\"", null, null };
+            typeof(SetupBootstraper.MainForm).Assembly.GetType("SetupBootstraper.Utils").GetMethod("ParseCommandLine").Invoke(null, parts);
+
+            Assert.Equal(new object[] { @"C:\Program Files\a.exe", "" }, parts.Skip(1));
         }
 
         [Fact]

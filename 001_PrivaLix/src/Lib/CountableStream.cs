@@ -37,14 +37,17 @@ namespace Lib
 
         public override int Read(byte[] buffer, int offset, int count)
         {
-            readCount += count;
-            return internalStream.Read(buffer, offset, count);
+            var read = internalStream.Read(buffer, offset, count);
+            readCount += read;
+            return read;
         }
 
         public override int ReadByte()
         {
-            readCount++;
-            return internalStream.ReadByte();
+            var value = internalStream.ReadByte();
+            if (value >= 0)
+                readCount++;
+            return value;
         }
 
         public override void Write(byte[] buffer, int offset, int count)

@@ -24,6 +24,13 @@ namespace IWshRuntimeLibrary {
             get;
         }
         
+        /// <summary>
+        /// The gaps stand for the members this code does not call (Arguments; Hotkey, IconLocation,
+        /// RelativePath; WindowStyle, WorkingDirectory, Load), so each declared member keeps its
+        /// vtable slot.
+        /// </summary>
+        void _VtblGap1_2();
+        
         [System.Runtime.InteropServices.DispIdAttribute(1001)]
         string Description {
             [System.Runtime.InteropServices.DispIdAttribute(1001)]
@@ -36,6 +43,8 @@ namespace IWshRuntimeLibrary {
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
             set;
         }
+        
+        void _VtblGap2_5();
         
         /// <summary>
         /// The path the shortcut launches. It must be set before Save or the link will point
@@ -53,6 +62,8 @@ namespace IWshRuntimeLibrary {
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
             set;
         }
+        
+        void _VtblGap3_5();
         
         /// <summary>
         /// Writes the shortcut file to the path held in FullName. COM failures such as an

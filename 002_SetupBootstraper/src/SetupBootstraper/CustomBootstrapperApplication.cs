@@ -381,8 +381,8 @@ namespace SetupBootstraper
 				}
 			}
 
-			// Headless uninstall: detect, plan, remove leftovers, then apply, waiting on the event
-			// after plan and after apply.
+			// Headless uninstall: detect, plan, apply, then remove leftovers once the apply has
+			// succeeded, waiting on the event after plan and after apply.
 			if (Command.Action == LaunchAction.Uninstall && (Command.Display == Display.Embedded || Command.Display == Display.None))
 			{
 				Log("Start delete plan");
@@ -398,10 +398,6 @@ namespace SetupBootstraper
 
 				Log("MSI complete");
 
-				Log("Check uninstall file");
-				CheckRunning();
-				CheckUninstall();
-				
 				//тут может закрываться прога какой-то библиотекой
 				GC.Collect();
 
@@ -410,6 +406,13 @@ namespace SetupBootstraper
 
 				Engine.Apply(IntPtr.Zero);
 				WaitCompleted();
+
+				if (ErrorInfo == null)
+				{
+					Log("Check uninstall file");
+					CheckRunning();
+					CheckUninstall();
+				}
 
 				//тут может закрываться прога какой-то библиотекой
 				GC.Collect();

@@ -319,7 +319,8 @@ namespace SetupBootstraper
             BootstrapperApplication.CheckRunning();
             m_scenario.NextStep();                        
             BootstrapperApplication.CheckRunning();
-            if (PlannedAction == LaunchAction.Uninstall)
+            // The leftovers go only after an uninstall whose apply succeeded.
+            if (PlannedAction == LaunchAction.Uninstall && BootstrapperApplication.ErrorInfo == null)
             {
                 BootstrapperApplication.CheckUninstall();
                 // Shortcut removal runs only after CheckUninstall returns without throwing.
@@ -353,6 +354,13 @@ namespace SetupBootstraper
 
       protected void OnProgress(object p_sender, ProgressEventArgs p_progressEventArgs)
         {
+          // The engine may raise this on a thread other than the UI thread, so the bar is set on the
+          // form's thread.
+          if (InvokeRequired)
+          {
+            BeginInvoke(new Action(() => OnProgress(p_sender, p_progressEventArgs)));
+            return;
+          }
           // OverallPercentage matches the bar's default 0–100 range. A value outside it would
           // throw.
           progressBar.Value = p_progressEventArgs.OverallPercentage;

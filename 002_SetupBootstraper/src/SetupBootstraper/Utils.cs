@@ -59,8 +59,12 @@ namespace SetupBootstraper
 
             if (!l_argsIsQuoted)
             {
-                // Adds back the last character, which the loop never counts.
-                l_exeNameLen++;
+                // The loop never looks at the last character: a closing quote there ends a quoted
+                // name with no arguments, any other character is added back to the name.
+                if (l_quotesFound && p_cmdLine[p_cmdLine.Length - 1] == '"')
+                    l_argsIsQuoted = true;
+                else
+                    l_exeNameLen++;
             }
 
             // An empty command line gives Substring(0, 1), which throws
@@ -217,7 +221,7 @@ namespace SetupBootstraper
             {
                 if (registryKey == null)
                 {
-                    Registry.CurrentUser.CreateSubKey(key);
+                    Registry.CurrentUser.CreateSubKey(key)?.Close();
                 }
             }
         }

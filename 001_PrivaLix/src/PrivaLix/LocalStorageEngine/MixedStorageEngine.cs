@@ -72,7 +72,7 @@ namespace PrivaLix.LocalStorageEngine
 
         public int GetDbVersion()
         {
-            return (int)this.SqlDataAccessEngine.ExecuteScalarQuery("PRAGMA user_version");
+            return Convert.ToInt32(this.SqlDataAccessEngine.ExecuteScalarQuery("PRAGMA user_version"));
         }
 
         /// <summary>
@@ -81,7 +81,8 @@ namespace PrivaLix.LocalStorageEngine
         /// </summary>
         public int IncreaseDbVersion()
         {
-            return (int)this.SqlDataAccessEngine.ExecuteScalarQuery("PRAGMA user_version=2");
+            this.SqlDataAccessEngine.ExecuteNoneQuery("PRAGMA user_version=2");
+            return this.GetDbVersion();
 
 
         }
@@ -193,6 +194,11 @@ namespace PrivaLix.LocalStorageEngine
 
 							await stream2.CopyToAsync(fileStreamCounter);
 
+							// The temporary file is closed before storage reads it, so storage gets
+							// every written byte. Its size is taken first.
+							var storedLength = fileStreamCounter.Length;
+							fileStream.Dispose();
+
 							// The id stays empty until an insert is attempted, so the catch block
 							// deletes a row only when one may have been written.
 							var attachmentDbId = Guid.Empty;
@@ -216,7 +222,7 @@ namespace PrivaLix.LocalStorageEngine
 								await SqlDataAccessEngine.ExecuteNoneQueryAsync(
 									 $"INSERT INTO `{SqlDataAccessEngine.CurrentSchema}`.`MailAttachmentDbInfos`(`Id`,`idMailMessage`,`PathInArchiveLocation`,`FileExtention`,`FileName`, `Length`, `CompressionId`, `ContentId`, `MimeType`, `IsAttachmentOnly`, `IsEmbedded`) VALUES (@Id, @idMailMessage, @PathInArchiveLocation, @FileExtention, @FileName, @Length, @CompressionId, @ContentId, @MimeType, @IsAttachmentOnly, @IsEmbedded)"
 									, this.SqlDataAccessEngine.CreateSqlParameter("@Id", DbType.Guid, attachmentDbId)
-									, this.SqlDataAccessEngine.CreateSqlParameter("@idMailMessage", DbType.String, mailMessage.Id)
+									, this.SqlDataAccessEngine.CreateSqlParameter("@idMailMessage", DbType.Guid, result.EmlId)
 									, this.SqlDataAccessEngine.CreateSqlParameter("@PathInArchiveLocation", DbType.String, filePath)
 									, this.SqlDataAccessEngine.CreateSqlParameter("@FileExtention", DbType.String, Path.GetExtension(attachment.FileName))
 									, this.SqlDataAccessEngine.CreateSqlParameter("@FileName", DbType.String, attachment.FileName)
@@ -227,12 +233,12 @@ namespace PrivaLix.LocalStorageEngine
 									, this.SqlDataAccessEngine.CreateSqlParameter("@IsAttachmentOnly", DbType.Boolean, attachment.IsAttachmentOnly)
 									, this.SqlDataAccessEngine.CreateSqlParameter("@IsEmbedded", DbType.Boolean, attachment.IsEmbedded));
 								// Sizes are added only after the row insert succeeds.
-								folderSize += fileStreamCounter.Length;
+								folderSize += storedLength;
 
 								// The recorded Length is the stored (encrypted, possibly
 								// compressed) byte count. `Compressed` mirrors the flag saved in
 								// the row.
-								result.SavedAttachments.Add(new SavedAttachment() { AttachmentDbId = attachmentDbId, IdMailMessage = mailMessage.Id, FilePath = filePath, Length = fileStreamCounter.Length, Compressed = compress, MimeType = attachment.MimeType });
+								result.SavedAttachments.Add(new SavedAttachment() { AttachmentDbId = attachmentDbId, IdMailMessage = mailMessage.Id, FilePath = filePath, Length = storedLength, Compressed = compress, MimeType = attachment.MimeType });
 							}
 							catch (Exception ex)
 							{
@@ -265,18 +271,24 @@ namespace PrivaLix.LocalStorageEngine
             var tempFilePathNew = this.Storage.GetFileName(EML_FILE_EXTENTION);
             // The text is written as UTF-16. GetMailMessageInfosAsync reads it back with
             // Encoding.Unicode, so both sides must keep the same encoding.
-            File.WriteAllText(tempFilePathNew, EML, System.Text.Encoding.Unicode);
+            // It is encrypted with the key the same way as the attachments.
+            using (var emlFileStream = new FileStream(tempFilePathNew, FileMode.Create, FileAccess.Write))
+            using (var emlCryptoStream = new FlushableCryptoStream(new MemoryStream(System.Text.Encoding.Unicode.GetBytes(EML)), await CryptographyHelper.CreateTransformAsync(key)))
+            {
+                await emlCryptoStream.CopyToAsync(emlFileStream);
+            }
             Debug.WriteLine($"MixedStorageEngine.SaveMessage : SaveFile to Storage. FolderPath = {folder.FullName}, FilePath = {tempFilePathNew}");
 
             // The message date is passed to storage together with the file.
             var savedEml = await this.Storage.SaveFileAsync(folder, tempFilePathNew, mailMessage.Date);
             result.Eml = savedEml;
+            File.Delete(tempFilePathNew);
 
             var emlFilePath = savedEml.FileName;
 
             // `isEml` = 1 marks a message row. The reads, the archive flag updates and the message
             // id renames all filter on it. The row id comes from result.EmlId.
-            await SqlDataAccessEngine.ExecuteNoneQueryAsync(@"INSERT INTO `MailMessageDbInfos` (`Id` , `idImapFolder`, `PathInArchiveLocation` , `FileExtention`, `isEml`, `idEmailAddress`, `MessageExtendedId`, `date`) VALUES ( @Id, @idImapFolder, @PathInArchiveLocation , @FileExtention, 1, @idEmailAddress, @MessageExtendedId, @date )"
+            await SqlDataAccessEngine.ExecuteNoneQueryAsync(@"INSERT INTO `MailMessageDbInfos` (`Id` , `idImapFolder`, `PathInArchiveLocation` , `FileExtention`, `isEml`, `idEmailAddress`, `MessageExtendedId`, `date`, `Length`) VALUES ( @Id, @idImapFolder, @PathInArchiveLocation , @FileExtention, 1, @idEmailAddress, @MessageExtendedId, @date, @Length )"
                                             , this.SqlDataAccessEngine.CreateSqlParameter("@Id", DbType.Guid, result.EmlId)
                                             , this.SqlDataAccessEngine.CreateSqlParameter("@idImapFolder", DbType.Guid, folder.Id)
                                             , this.SqlDataAccessEngine.CreateSqlParameter("@PathInArchiveLocation", DbType.String, emlFilePath)
@@ -284,6 +296,7 @@ namespace PrivaLix.LocalStorageEngine
                                             , this.SqlDataAccessEngine.CreateSqlParameter("@idEmailAddress", DbType.Guid, idEmailAddress)
                                             , this.SqlDataAccessEngine.CreateSqlParameter("@MessageExtendedId", DbType.String, mailMessage.Id)
                                             , this.SqlDataAccessEngine.CreateSqlParameter("@date", DbType.DateTimeOffset, mailMessage.Date)
+                                            , this.SqlDataAccessEngine.CreateSqlParameter("@Length", DbType.Int64, savedEml.Length)
                                             );
             folderSize += savedEml.Length;
 
@@ -539,14 +552,18 @@ namespace PrivaLix.LocalStorageEngine
 
             return await this.SqlDataAccessEngine.ExecuteScalarQueryAsync<StorageSummaryItem>(@"SELECT `EmailAddresses`.`address` AS `MailAddress`, `Backups`.`LastSavedDate` AS `LastBackupDate`, 
                                                                                                 `Backups`.`LastRetoreDate`, 
-                                                                                                `EmailAddresses`.`NbkMessagesBackuped`, SUM(`ImapFolders`.`NbkMessagesBackuped`) AS `NbkMessagesBackuped`, 
+                                                                                                `Messages`.`NbkMessagesBackuped`, SUM(`ImapFolders`.`NbkMessagesBackuped`) AS `NbkMessagesBackuped`, 
                                                                                                  SUM(`ImapFolders`.`UsedStorageSpace`) AS `UsedStorageSpace`, 
                                                                                                 (SELECT COUNT(`MailMessageDbInfos`.`id`) FROM `MailMessageDbInfos` WHERE `MailMessageDbInfos`.`idEmailAddress` = `EmailAddresses`.`id`) AS `NbkMessagesStored`, 
-                                                                                                (SELECT COUNT(`MailMessageDbInfos`.`id`) FROM `MailMessageDbInfos` WHERE `MailMessageDbInfos`.`idEmailAddress` = `EmailAddresses`.`id`) AS `NbkMessagesArchivable`,
+                                                                                                (SELECT COUNT(`MailMessageDbInfos`.`id`) FROM `MailMessageDbInfos` WHERE `MailMessageDbInfos`.`idEmailAddress` = `EmailAddresses`.`id` AND COALESCE(`MailMessageDbInfos`.`IsArchived`, 0) = 0) AS `NbkMessagesArchivable`,
                                                                                                 `EmailAddresses`.State As State
-                                                                                                 FROM(
+                                                                                                 FROM `EmailAddresses` LEFT JOIN (
 	                                                                                                SELECT `idEmailAddress`, `isEml`, `IsArchived`, COUNT(`MailMessageDbInfos`.id) AS `NbkMessagesBackuped` FROM `MailMessageDbInfos` GROUP BY `MailMessageDbInfos`.`idEmailAddress`
-                                                                                                )GROUP BY `EmailAddresses`.`address`", new SQLiteParameter("storageLocation", storageLocation));
+                                                                                                ) AS `Messages` ON `Messages`.`idEmailAddress` = `EmailAddresses`.`id`
+                                                                                                LEFT JOIN `Backups` ON `Backups`.`idEmailAddress` = `EmailAddresses`.`id`
+                                                                                                LEFT JOIN `ImapFolders` ON `ImapFolders`.`idEmailAddress` = `EmailAddresses`.`id`
+                                                                                                WHERE `EmailAddresses`.`address` = @email
+                                                                                                GROUP BY `EmailAddresses`.`address`", new SQLiteParameter("storageLocation", storageLocation), new SQLiteParameter("email", email));
         }
 
         /// <summary>
@@ -655,6 +672,7 @@ namespace PrivaLix.LocalStorageEngine
                     continue;
                 }
 
+                using (fileStream)
                 {
                     CountableStream cs = new CountableStream(fileStream);
                     // Decryption uses Configuration.CryptoKey, which must be the key the file was
@@ -662,8 +680,9 @@ namespace PrivaLix.LocalStorageEngine
                     FlushableCryptoStream fcs = new FlushableCryptoStream(cs, await CryptographyHelper.CreateTransformAsync(this.Configuration.CryptoKey));
                     IMailMessage impml;
 
-                    // Must match the UTF-16 encoding used when SaveMessage wrote the EML.
-                    using (var reader = new StreamReader(fcs, Encoding.Unicode))
+                    // Must match the UTF-16 encoding used when SaveMessage wrote the EML. The reader
+                    // leaves the file open for the rewind below; the using above closes it.
+                    using (var reader = new StreamReader(fcs, Encoding.Unicode, true, 1024, true))
                     {
                         var lines = reader.ReadToEnd();
 
@@ -711,13 +730,13 @@ namespace PrivaLix.LocalStorageEngine
         }
 
         /// <summary>
-        /// Selects the EML rows of the mailbox address whose id appears in the folder link table
-        /// for the folder id.
+        /// Selects the EML rows of the mailbox address, not yet archived, whose id appears in the
+        /// folder link table for the folder id.
         /// </summary>
         public async Task<IEnumerable<IMailMessage>> GetNotArchivedMessagesInfosAsync(MailboxFolder mailbox)
         {
             var strScript = @"SELECT `MailMessageDbInfos`.* FROM `MailMessageDbInfos` WHERE `MailMessageDbInfos`.`id`
-								IN (SELECT `id` FROM `ImapFolderMessages` WHERE `ImapFolderMessages`.`id` = @folderId ORDER BY `dateindex` DESC) AND `MailMessageDbInfos`.`isEml` = 1 AND `MailMessageDbInfos`.`idEmailAddress` = @idEmailAddress";
+								IN (SELECT `idMessage` FROM `ImapFolderMessages` WHERE `ImapFolderMessages`.`idImapFolder` = @folderId ORDER BY `dateindex` DESC) AND `MailMessageDbInfos`.`isEml` = 1 AND `MailMessageDbInfos`.`idEmailAddress` = @idEmailAddress AND COALESCE(`MailMessageDbInfos`.`IsArchived`, 0) = 0";
 
 
             var mailDbInfos = await this.SqlDataAccessEngine.ExecuteQueryCollectionAsync<MailMessageDbInfo>(strScript
@@ -896,7 +915,7 @@ namespace PrivaLix.LocalStorageEngine
         /// Gives the IMAP UID recorded for the folder link. An unknown folder throws, and a missing
         /// link returns null.
         /// </summary>
-        private async Task<long?> GetImapFolderMessageUIdAsync(IFolder p_mailbox, Guid p_emailDbId)
+        private async Task<long?> GetImapFolderMessageUIdAsync(IFolder p_mailbox, Guid p_emailDbId, Guid p_messageDbId)
         {
             if (p_mailbox == null)
             {
@@ -925,7 +944,7 @@ namespace PrivaLix.LocalStorageEngine
             return await this.SqlDataAccessEngine.ExecuteScalarQueryAsync<long?>(@"SELECT ImapFolderMessages.ImapUid
 																			FROM `ImapFolderMessages`
 																			WHERE `ImapFolderMessages`.`idMessage` = @messageDbId AND `ImapFolderMessages`.`idImapFolder` = @imapFolderDbId"
-				, SqlDataAccessEngine.CreateSqlParameter("@messageDbId", DbType.Guid, p_emailDbId)
+				, SqlDataAccessEngine.CreateSqlParameter("@messageDbId", DbType.Guid, p_messageDbId)
 				, SqlDataAccessEngine.CreateSqlParameter("@imapFolderDbId", DbType.Guid, idFolder));
 		}
 
@@ -986,16 +1005,16 @@ namespace PrivaLix.LocalStorageEngine
         private IPathResolver PathResolver { get; set; }
 
         /// <summary>
-        /// Total stored bytes for the address: attachment lengths under non-EML rows plus the
+        /// Total stored bytes for the address: attachment lengths under the EML rows plus the
         /// lengths of the EML rows.
         /// </summary>
         public async Task<long> GetUsedStorageSpace(string emailAddress)
         {
             // COALESCE turns a missing sum into 0. Example: attachments of 100 and 50 under
-            // `isEml` = 0 rows plus an EML row of 300 give 450.
+            // an EML row of 300 give 450.
             return await this.SqlDataAccessEngine.ExecuteScalarQueryAsync<long>(@"SELECT
 																				(
-																					(SELECT COALESCE(SUM(`MailAttachmentDbInfos`.`Length`), 0) FROM `MailMessageDbInfos` INNER JOIN `MailAttachmentDbInfos` ON `MailAttachmentDbInfos`.`idMailMessage` = `MailMessageDbInfos`.`id`  WHERE `EmailAddresses`.`id` = `MailMessageDbInfos`.`idEmailAddress`  AND `MailMessageDbInfos`.`isEml` = 0)
+																					(SELECT COALESCE(SUM(`MailAttachmentDbInfos`.`Length`), 0) FROM `MailMessageDbInfos` INNER JOIN `MailAttachmentDbInfos` ON `MailAttachmentDbInfos`.`idMailMessage` = `MailMessageDbInfos`.`id`  WHERE `EmailAddresses`.`id` = `MailMessageDbInfos`.`idEmailAddress`  AND `MailMessageDbInfos`.`isEml` = 1)
 																					+
 																					(SELECT COALESCE(SUM(`MailMessageDbInfos`.`Length`), 0) FROM `MailMessageDbInfos` WHERE `EmailAddresses`.`id` = `MailMessageDbInfos`.`idEmailAddress`  AND `MailMessageDbInfos`.`isEml` = 1 )
 																				)

@@ -68,6 +68,12 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         {
             updatesCompleted = true;
             Close();
+            // A failed update is shown and logged as any other error; the next start runs it again.
+            if (_e.Error != null)
+            {
+                MessageBox.Show(_e.Error.Message, "Privalix", MessageBoxButton.OK, MessageBoxImage.Error);
+                Logger.Error(_e.Error);
+            }
         }
 
 
@@ -82,19 +88,14 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
                 this.Dispatcher.Invoke(() =>
                 {
-                    RenewProgress(i1, updates.Count);
+                    RenewProgress(i1, updates.Count + 1);
                 });
 
-                try
-                {
-                    // If the check query returns no rows, the local database creation command is
-                    // run. Any exception from this step is dropped, and the update is still
-                    // executed.
-                    if (!string.IsNullOrEmpty(update.SQLCmd))
-                        if (Localstorage.Database.Query(update.SQLCmd).Rows.Count == 0)
-                            Localstorage.Database.Execute(Strings.SQLCmdCreateLocalDB());
-                }
-                catch (Exception) { }
+                // If the check query returns no rows, the local database creation command is
+                // run. An exception from this step ends the worker before the update runs.
+                if (!string.IsNullOrEmpty(update.SQLCmd))
+                    if (Localstorage.Database.Query(update.SQLCmd).Rows.Count == 0)
+                        Localstorage.Database.Execute(Strings.SQLCmdCreateLocalDB());
 
                 SetupUpdater.Execute(update);
 

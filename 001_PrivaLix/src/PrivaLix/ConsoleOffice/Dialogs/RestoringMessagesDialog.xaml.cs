@@ -38,8 +38,9 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
         private async System.Threading.Tasks.Task GetAccessToken ()
         {
-            // Adds the stored token as the Authorization header on the shared client. Add appends
-            // a value, so each call adds one more.
+            // Sets the stored token as the Authorization header on the shared client, replacing a
+            // value left by an earlier opening of this dialog.
+            MailOperations.OutlookClientSingleton.ClientInstance.HttpClient.DefaultRequestHeaders.Remove("Authorization");
             MailOperations.OutlookClientSingleton.ClientInstance.HttpClient.DefaultRequestHeaders.Add(
                 "Authorization", MailOperations.token);
             PrivaLix.Base.AppResources.UserResources.CurrentMessageList.Clear();
@@ -206,9 +207,9 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
         private async void btnYes_Click (object p_sender, RoutedEventArgs e)
         {
-            // The page state decides whether this click starts restoring or only reports
-            // completion; both paths then close the window.
-            if (lblInfo.Content.ToString().Equals("PageAuthorization"))
+            // The page state decides whether this click starts restoring (authorization done) or
+            // only closes (authorization failed); both paths then close the window.
+            if (lblInfo.Content.ToString().Equals("PageFinishedRestoration"))
             {
                 ProgressPanel.Visibility = Visibility.Visible;
                 OnRestorationDone();

@@ -59,7 +59,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         public MessagesDialog(Window a)
         {
             InitializeComponent();
-            WMessagesWindow.Style = (Style)TryFindResource(a.ToString() == "MainWindow" ? "RibbonWindowStyle" : "FormStyle");
+            WMessagesWindow.Style = (Style)TryFindResource(a.GetType().Name == "MainWindow" ? "RibbonWindowStyle" : "FormStyle");
         }
         #endregion
 
@@ -72,12 +72,23 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         /// <returns>Сonverted image.</returns>
         private BitmapSource Convert(System.Drawing.Bitmap bitmap)
         {
-            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                bitmap.GetHbitmap(),
-                IntPtr.Zero,
-                Int32Rect.Empty,
-                BitmapSizeOptions.FromWidthAndHeight(bitmap.Width, bitmap.Height));
+            var hBitmap = bitmap.GetHbitmap();
+            try
+            {
+                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                    hBitmap,
+                    IntPtr.Zero,
+                    Int32Rect.Empty,
+                    BitmapSizeOptions.FromWidthAndHeight(bitmap.Width, bitmap.Height));
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// Get Folders from Exchange and fill up ComboBox.
@@ -171,7 +182,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         {
             if (this.tbSearch.Text.Trim().Length < 2)
             {
-                this.listViewMessages.ItemsSource = this._messagesFiltered.Select(item =>
+                this.listViewMessages.ItemsSource = this._messagesFiltered?.Select(item =>
                 new MessageItem
                 {
                     From = item.SenderAddress,
@@ -185,7 +196,13 @@ namespace PrivaLix.ConsoleOffice.Dialogs
                 return;
             }
 
-            this.listViewMessages.ItemsSource = (await MessageBox.Filter(this.tbSearch.Text)).Select(item =>
+            var text = this.tbSearch.Text;
+            var found = await MessageBox.Filter(text);
+            // A newer search has been typed meanwhile: its own results are shown.
+            if (text != this.tbSearch.Text)
+                return;
+
+            this.listViewMessages.ItemsSource = found.Select(item =>
                 new MessageItem
                 {
                     From = item.SenderAddress,
@@ -215,11 +232,19 @@ namespace PrivaLix.ConsoleOffice.Dialogs
                 properties.Owner = this;
                 properties.ShowDialog();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.Error("Properties", ex);
+            }
         }
 
+        /// <summary>
+        /// The first folder is chosen while none is; coming back to the window keeps the user's folder.
+        /// </summary>
         private void Window_Activated(object sender, EventArgs e)
         {
+            if (cbFolders.SelectedIndex >= 0)
+                return;
             cbFolders.SelectedIndex = -1;
             cbFolders.SelectedIndex = 0;
         }
@@ -310,23 +335,27 @@ namespace PrivaLix.ConsoleOffice.Dialogs
                 return;
 
             base.Cursor = System.Windows.Input.Cursors.Wait;
-
-            var bitmap = this._currentAttachment.Thumbnail as System.Drawing.Bitmap;
-            if (bitmap != null)
+            try
             {
-                var source = Convert(bitmap);
-                var previewPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(_currentAttachment.FileName) + ".png");
-                using (var fileStream = new FileStream(previewPath, FileMode.Create, FileAccess.Write))
+                var bitmap = this._currentAttachment.Thumbnail as System.Drawing.Bitmap;
+                if (bitmap != null)
                 {
-                    var encoder = new PngBitmapEncoder();
-                    encoder.Frames.Add(BitmapFrame.Create(source));
-                    encoder.Save(fileStream);
+                    var source = Convert(bitmap);
+                    var previewPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(_currentAttachment.FileName) + ".png");
+                    using (var fileStream = new FileStream(previewPath, FileMode.Create, FileAccess.Write))
+                    {
+                        var encoder = new PngBitmapEncoder();
+                        encoder.Frames.Add(BitmapFrame.Create(source));
+                        encoder.Save(fileStream);
+                    }
+                    attachmentWebBrowser.Navigate(new Uri(previewPath));
                 }
-                attachmentWebBrowser.Navigate(new Uri(previewPath));
+                this.tabControlMessagesInfo.SelectedItem = tabControlMessagesInfo.Items[2];
             }
-            this.tabControlMessagesInfo.SelectedItem = tabControlMessagesInfo.Items[2];
-
-            base.Cursor = System.Windows.Input.Cursors.Arrow;
+            finally
+            {
+                base.Cursor = System.Windows.Input.Cursors.Arrow;
+            }
             return;
         }
         #endregion

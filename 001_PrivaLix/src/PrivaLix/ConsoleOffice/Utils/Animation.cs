@@ -19,15 +19,21 @@ namespace PrivaLix.ConsoleOffice.Utils
 		private int m_iconIndex;
 
         /// <summary>
-        /// Keeps its own copy of the assigned image and disposes the previous copy first.
+        /// Keeps its own copy of the assigned image and disposes the previous copy first; a box
+        /// showing the previous copy is given the new one.
         /// </summary>
         public Image DefaultIcon
 		{
 			set
 			{
+				bool shown = null != this.m_pictureBox && this.m_pictureBox.Image == this.m_defaultIcon;
+
 				OutlookAddinUtils.Image.Dispose(this.m_defaultIcon);
 
 				this.m_defaultIcon = new Bitmap(value);
+
+				if (shown)
+					this.m_pictureBox.Image = this.m_defaultIcon;
 			}
 		}
 
@@ -46,8 +52,8 @@ namespace PrivaLix.ConsoleOffice.Utils
 		}
 
         /// <summary>
-        /// Shows the default icon at once; setting DefaultIcon later does not update a box already
-        /// assigned.
+        /// Shows the default icon at once; setting DefaultIcon later updates the box only while it
+        /// shows the default icon.
         /// </summary>
         public PictureBox PictureBox
 		{

@@ -126,11 +126,10 @@ namespace PrivaLix.Service.Archiver
         /// <returns></returns>
         private bool CheckToContinueArchiving(MailboxFolder mailbox, ICollection<string> backuppedFolderNames)
         {
-            // With no list of handled folders, every folder is processed, including the drop
-            // folder.
+            // With no list of handled folders, every folder is processed except the drop folder.
             if (backuppedFolderNames == null)
             {
-                return true;
+                return mailbox.Id != _configuration.ArchivingInformation.ArchivingRules.DropFolder;
             }
 
             // Folders already archived by name and the drop folder by id are skipped; the drop
@@ -217,8 +216,8 @@ namespace PrivaLix.Service.Archiver
                     // time; the AddDays bound also accepts any older message when ArchiveDays is
                     // zero or positive. For example, with ArchiveDays 30 the first test admits
                     // everything up to 30 days after the start, so the second test decides.
-                    var mustArchive = DateTimeOffset.Parse(Settings.Info.UserSetting.ArchivingStartDate.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture).AddDays(Settings.Info.UserSetting.ArchiveDays) >= mailmessage.ReceivedDateTime &&
-                                      mailmessage.ReceivedDateTime <= DateTimeOffset.Parse(Settings.Info.UserSetting.ArchivingStartDate.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                    var mustArchive = DateTimeOffset.Parse(Settings.Info.UserSetting.ArchivingStartDate.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal).AddDays(Settings.Info.UserSetting.ArchiveDays) >= mailmessage.ReceivedDateTime &&
+                                      mailmessage.ReceivedDateTime <= DateTimeOffset.Parse(Settings.Info.UserSetting.ArchivingStartDate.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal);
 
                     if (mustArchive)
                     {

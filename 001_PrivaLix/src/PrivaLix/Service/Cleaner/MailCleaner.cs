@@ -110,15 +110,15 @@ namespace PrivaLix.Service.Cleaner
         /// <returns>Cleaned attachments size</returns>
         private async Task<long> IMAPCleanStorageForUser()
         {
-            // Stays null unless the server type is IMAPv4, in which case the folder lookup below
-            // throws and the outer catch returns the running total.
+            // Stays null unless the server type is IMAPv4; then there is no folder to clean.
             MailBox mailBox = null;
+            // Each run reports only the bytes it removed itself.
+            _totalAttachmentFileSize = 0;
 
             try
             {
-                // The returned task is not awaited, so the folder and storage calls below may run
-                // before the connection has finished.
-                engine.ConnectAsync(configuration.ServerSettings.UserName, _emailAddress);
+                // The connection is finished before any folder or storage call is made.
+                await engine.ConnectAsync(configuration.ServerSettings.UserName, _emailAddress);
 
 
                 if (configuration.ServerSettings.ServerType == ServerType.IMAPv4)
@@ -126,7 +126,7 @@ namespace PrivaLix.Service.Cleaner
 
 
                 IEnumerable<MailboxFolder> folders =
-           mailBox.Folders.Where(f => f.FolderName.Eq("INBOX", "Archive"));
+           mailBox?.Folders.Where(f => f.FolderName.Eq("INBOX", "Archive")) ?? Enumerable.Empty<MailboxFolder>();
 
                 foreach (var mailFolder in folders)
                 {
@@ -140,14 +140,13 @@ namespace PrivaLix.Service.Cleaner
     : storageInfo.MailboxTotalBytesCount;
 
                     // Traffic is checked before each folder, so cleaning can stop between INBOX
-                    // and Archive. When it stops, the constructor's attachment size is returned
-                    // instead of the running total.
+                    // and Archive. When it stops, the bytes removed so far are returned.
                     if (configuration.SkipCleaningOnBandwithOverload)
                     {
                         var total = engine.TotalNumberOfBytesDownloaded + engine.TotalNumberOfBytesUploaded;
                         if (total > configuration.SkipCleaningTrafficLimit)
                         {
-                            return await Task.Run(() => _cleanAttachmentSize);
+                            return _totalAttachmentFileSize;
                         }
                     }
 

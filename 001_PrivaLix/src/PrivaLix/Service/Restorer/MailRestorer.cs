@@ -12,7 +12,7 @@ namespace PrivaLix.Service.Restorer
 {
     /// <summary>
     /// Restores backed-up messages and their attachments into one IMAP folder, timing each message
-    /// and raising MessageRestored after each one.
+    /// and raising MessageRestored after each one restored with all its attachments.
     /// </summary>
     public class MailRestorer
     {
@@ -132,6 +132,7 @@ namespace PrivaLix.Service.Restorer
                     await _engine.SaveMessageBytesAsync(folder, messageContent);
                     await _engine.SaveAttachmentAsync(folder, messageContent);
                     var fileRef = messageContent.MailAttachmentDbInfos;
+                    var attachmentsRestored = true;
 
                     if (fileRef != null)
                     {
@@ -151,6 +152,7 @@ namespace PrivaLix.Service.Restorer
                             catch (Exception ex)
                             {
                                 Logger.Error(ex);
+                                attachmentsRestored = false;
                             }
                         }
                     }
@@ -159,10 +161,14 @@ namespace PrivaLix.Service.Restorer
                     // The elapsed time covers the download, saving and all attachment copies for
                     // this message.
                     watch.Stop();
-                    ReportResourceRestored(watch.ElapsedMilliseconds);
-                    // These totals accumulate across calls and are never reset in this class.
-                    _restoreCount++;
-                    _restoreTotalTime += watch.ElapsedMilliseconds;
+                    // A message with a failed attachment is not reported or counted as restored.
+                    if (attachmentsRestored)
+                    {
+                        ReportResourceRestored(watch.ElapsedMilliseconds);
+                        // These totals accumulate across calls and are never reset in this class.
+                        _restoreCount++;
+                        _restoreTotalTime += watch.ElapsedMilliseconds;
+                    }
                 }
             }
         }
@@ -213,6 +219,7 @@ namespace PrivaLix.Service.Restorer
                     await _engine.SaveMessageBytesAsync(folder, messageContent);
                     await _engine.SaveAttachmentAsync(folder, messageContent);
                     var fileRef = messageContent.MailAttachmentDbInfos;
+                    var attachmentsRestored = true;
 
                     if (fileRef != null)
                     {
@@ -232,14 +239,18 @@ namespace PrivaLix.Service.Restorer
                             catch (Exception ex)
                             {
                                 Logger.Error(ex);
+                                attachmentsRestored = false;
                             }
                         }
                     }
 
                     watch.Stop();
-                    ReportResourceRestored(watch.ElapsedMilliseconds);
-                    _restoreCount++;
-                    _restoreTotalTime += watch.ElapsedMilliseconds;
+                    if (attachmentsRestored)
+                    {
+                        ReportResourceRestored(watch.ElapsedMilliseconds);
+                        _restoreCount++;
+                        _restoreTotalTime += watch.ElapsedMilliseconds;
+                    }
                 }
             }
         }

@@ -144,6 +144,8 @@ namespace PrivaLix.Service.Retriever
                         var currentMailboxMessagesList = currentMailboxMessages.ToList();
 
                         var loopEnumerator = subChilds.GetEnumerator();
+                        // Counts the subfolders of this mailbox only.
+                        loopIteration = 0;
 
                         Task saveProcess2 = null;
                         string catalogName;
@@ -154,10 +156,9 @@ namespace PrivaLix.Service.Retriever
 
                             var currentSubMailbox = loopEnumerator.Current;
 
-                            // Starts a state save of the top-level folder's messages for each
-                            // subfolder. The task from the last subfolder is awaited when that
-                            // subfolder finishes.
-                            saveProcess2 = this.SaveFolderAndMessagesStateAsync(currentMailbox, currentMailboxMessagesList, p_cancellationToken);
+                            // Starts the state save of the top-level folder's messages once, on the
+                            // first subfolder. It is awaited when the last subfolder finishes.
+                            saveProcess2 = saveProcess2 ?? this.SaveFolderAndMessagesStateAsync(currentMailbox, currentMailboxMessagesList, p_cancellationToken);
 
                             catalogName = $"{savedMailBoxName}\\{currentSubMailbox.FolderName}";
 
@@ -173,8 +174,7 @@ namespace PrivaLix.Service.Retriever
                             var cfolderList = folderChildens as IList<IFolder> ?? folderChildens.ToList();
 
                             // Subfolders that have children of their own are walked one level
-                            // deeper. The messages passed for those children are the parent
-                            // subfolder's messages.
+                            // deeper. Each child is saved with its own messages.
                             if (cfolderList.Any())
                             {
                                 var save2 = this.SaveFolderAndMessagesStateAsync(currentSubMailbox,
@@ -189,9 +189,10 @@ namespace PrivaLix.Service.Retriever
                                     catalogName = $"{savedMailBoxName}\\{currentSubMailbox.FolderName}\\{c3.FolderName}";
 
                                     this.SaveCurrentFolderOpenCloseState(catalogName);
-                                    // This task is started but not awaited here.
-                                    this.SaveFolderAndMessagesStateAsync(c3,
-                                        currentMails.ToList(), p_cancellationToken, p_backupMails: true);
+                                    var c3TotalMessages = await c3.EstimateItemCountAsync();
+                                    var c3Mails = await c3.GetMailMessagesAsync().GetMessagesAsync(0, Convert.ToInt32(c3TotalMessages));
+                                    await this.SaveFolderAndMessagesStateAsync(c3,
+                                        c3Mails.ToList(), p_cancellationToken, p_backupMails: true);
                                 }
 
                                 var loop3Enumerator2 = cfolderList.GetEnumerator();
@@ -323,8 +324,10 @@ namespace PrivaLix.Service.Retriever
 
             this.progressData.IcontIdentifier = 0;
 
-            // Each pass either breaks out, when the folder count is zero or the store returns no
-            // summaries, or returns the id of the last summary in the batch it just retrieved.
+            // Batches are taken until the folder count is zero or the store returns no summaries;
+            // the id of the last summary retrieved is returned.
+            string lastMessageId = null;
+
             while (true)
             {
                 this.progressData.ProgressInformation = $"Retrieving messages from [ folder: {p_folder.FolderName} ] | [ messages remaining: {mailItemCountReal} ]";
@@ -362,8 +365,8 @@ namespace PrivaLix.Service.Retriever
                     break;
                 }
 
-                // The last summary is taken before the batch is processed. Its MessageId is the
-                // value returned to the caller.
+                // The last summary is taken before the batch is processed. It is the pivot of the
+                // next batch, and its MessageId is the value returned to the caller.
                 var messageSummaryInfo = messagesSummariesList.Last();
 
                 await this.RetrieveFolderMessageContentAsync(p_cancellationToken, p_folder, messagesSummariesList);
@@ -385,7 +388,8 @@ namespace PrivaLix.Service.Retriever
 
                 p_cancellationToken.ThrowIfCancellationRequested();
 
-                return messageSummaryInfo.MessageId.ToString();
+                p_lastMessageSummaryInfo = messageSummaryInfo;
+                lastMessageId = messageSummaryInfo.MessageId.ToString();
             }
 
             this.progressData.IcontIdentifier = 1;
@@ -393,7 +397,7 @@ namespace PrivaLix.Service.Retriever
             this.progressData.ProgressInformation = $"Searching emails from mail folder {p_folder.FolderName}.";
             this.progressData.IsIntermediate = false;
 
-            return null;
+            return lastMessageId;
         }
 
         /// <summary>
@@ -452,8 +456,8 @@ namespace PrivaLix.Service.Retriever
                 this.progressData.ProgressValue = 97.68;
 
                 // Integer division, so fewer than 20 messages gives 0 and 39 messages gives 1.
-                // This assignment replaces the running CompiledProgress instead of adding to it.
-                this.progressData.CompiledProgress = (messageSummaryInfoArray.Length / 20);
+                // The result is added to the running CompiledProgress.
+                this.progressData.CompiledProgress += (messageSummaryInfoArray.Length / 20);
                 this.progressData.ProgressValue = this.progressData.CompiledProgress;
 
                 this.progressData.ProgressInformation = $"Completed mailbox [{p_mailbox.FolderName}] messages retrieval.";
@@ -473,7 +477,7 @@ namespace PrivaLix.Service.Retriever
         /// <returns></returns>
         private async Task SaveMessageAsync(IMailMessage p_messageInfo, IFolder p_folder, CancellationToken p_token = default(CancellationToken), long? p_messageIndex = null)
         {
-            var savedMessage = await this.SaveMessageAsync(p_messageInfo, p_folder, p_token, false);
+            var savedMessage = await this.SaveMessageAsync(p_messageInfo, p_folder, p_token, false, p_messageIndex);
 
             this.progressData.ProgressValue = 58.31;
             this.progressData.CompiledProgress += 0.83;
@@ -551,6 +555,7 @@ namespace PrivaLix.Service.Retriever
                     // The MD5 of folder plus id is stored as QueryHash, so a message id in a
                     // different folder gives a different hash.
                     var newInstance = md5.ComputeHash(arr);
+                    var hashText = BitConverter.ToString(newInstance).Replace("-", string.Empty);
 
                     this.progressData.ProgressInformation = "Finished hash generation";
 
@@ -565,11 +570,11 @@ namespace PrivaLix.Service.Retriever
                     var stringBuilder = new StringBuilder();
 
                     this.progressData.MessageType = LogMessageType.Information;
-                    this.progressData.ProgressInformation = $"Writing file => hash-[{p_folder.FolderName}]-[{ newInstance }] | subject-[{p_messageInfo.Subject}] | date-[{ p_messageInfo.DateTimeReceived }] | id-[{ p_messageInfo.Id }].dcx";
+                    this.progressData.ProgressInformation = $"Writing file => hash-[{p_folder.FolderName}]-[{ hashText }] | subject-[{p_messageInfo.Subject}] | date-[{ p_messageInfo.DateTimeReceived }] | id-[{ p_messageInfo.Id }].dcx";
 
                     var str = await this.dataEngine.BlobStore.WriteMessageAsync(
                         this.p_fileLocation,
-                        $"[{p_folder.FolderName}]-hash-[{newInstance}]-subject-[{p_messageInfo.Subject}]-date-[{p_messageInfo.DateTimeReceived}]-id-[{p_messageInfo.Id}].dcx".Replace("/", "_"),
+                        $"[{p_folder.FolderName}]-hash-[{hashText}]-subject-[{p_messageInfo.Subject}]-date-[{p_messageInfo.DateTimeReceived}]-id-[{p_messageInfo.Id}].dcx".Replace("/", "_"),
                         p_messageInfo,
                         true,
                         p_messageIndex);
@@ -796,7 +801,11 @@ namespace PrivaLix.Service.Retriever
         /// <value>
         ///The progress data.
         /// </value>
-        public ProgressDataInformation ProgressData { get; set; }
+        public ProgressDataInformation ProgressData
+        {
+            get { return this.progressData; }
+            set { this.progressData = value; }
+        }
         #endregion
     }
 }

@@ -376,9 +376,8 @@ namespace PrivaLix.Service.Service {
                 }
                 #endregion
 
-                // After a normal completion the result is NotConfigured, not Completed; callers
-                // comparing with Canceled still report completion.
-                pResult = StopReason.NotConfigured;
+                // A normal completion is reported as Completed.
+                pResult = StopReason.Completed;
                 // Only a status still at Initialized is promoted to Completed; any status set
                 // during retrieval is kept.
                 if (currentBackupStatistic.EmailStatus == EmailStatus.Initialized) {
@@ -699,6 +698,7 @@ namespace PrivaLix.Service.Service {
                 // already started finishes before the loop stops.
                 if (m_cancellationToken.IsCancellationRequested) {
                     currentBackupStatistic.EmailStatus = EmailStatus.Canceled;
+                    this.m_databaseEngine.InsertUpdateUsageHistoryItem(currentBackupStatistic);
                     OnMessageAction($"{Resources.OperationCanceled}");
                     break;
                 }
@@ -719,7 +719,11 @@ namespace PrivaLix.Service.Service {
             }
 
             this.CurrentState = State.Idle;
-            OnMessageActionDone($"{Resources.OperationComplete.ToUpper()}.");
+            if (currentBackupStatistic.EmailStatus == EmailStatus.Canceled) {
+                OnMessageActionDone($"{Resources.OperationCanceled.ToUpper()}.");
+            } else {
+                OnMessageActionDone($"{Resources.OperationComplete.ToUpper()}.");
+            }
         }
 
         /// <summary>
@@ -837,6 +841,8 @@ namespace PrivaLix.Service.Service {
                 await archiveTask;
                 // Stops when cancellation is requested.
                 if (m_cancellationTokenSource.Token.IsCancellationRequested) {
+                    currentArchiveStatistic.EmailStatus = EmailStatus.Canceled;
+                    this.m_databaseEngine.InsertUpdateUsageHistoryItem(currentArchiveStatistic);
                     OnMessageActionDone($"{Resources.OperationCanceled.ToUpper()}.");
                     this.CurrentState = State.Idle;
                     return;

@@ -83,7 +83,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
 
         public static bool IsEmail(String value)
         {
-            Regex expDot = new Regex(@"^[a-zA-Z0-9](\.?[a-zA-Z0-9])*@([a-zA-Z0-9])+((\-?[a-zA-Z0-9])*)?(\.[a-zA-Z0-9])+((\-?[a-zA-Z0-9])*)?$");
+            Regex expDot = new Regex(@"^[a-zA-Z0-9](\.?[a-zA-Z0-9])*@([a-zA-Z0-9])+((\-?[a-zA-Z0-9])*)?(\.[a-zA-Z0-9]((\-?[a-zA-Z0-9])*)?)+$");
             return expDot.IsMatch(value);
         }
 

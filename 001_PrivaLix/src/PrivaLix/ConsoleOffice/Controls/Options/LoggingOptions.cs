@@ -65,7 +65,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     /// </summary>
     public LoggingOptions()
     {
-      m_tlt = new ToolTip();
+      m_tlt = new ToolTip(components = new System.ComponentModel.Container());
       InitializeComponent();
       // Runs after InitializeComponent, which creates cmbLogLevel.
       FillLogLevelComboBox();

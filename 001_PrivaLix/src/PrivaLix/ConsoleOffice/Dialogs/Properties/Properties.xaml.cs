@@ -85,7 +85,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs.Properties
             this.Close();
         }
 
-        private static MailContact _mailContact;
+        private MailContact _mailContact;
 #pragma warning disable RECS0154 // Parameter is never used
 
         private async void LoadAdditionalInfo(object sender, RoutedEventArgs e)
@@ -107,7 +107,8 @@ namespace PrivaLix.ConsoleOffice.Dialogs.Properties
 
         private void UpdateInfoBtn_Click(object sender, RoutedEventArgs e)
         {
-            if (_curMailbox != null)
+            // Until the contact is loaded there is nothing to update.
+            if (_curMailbox != null && _mailContact != null)
             {
                 _mailContact.DisplayName = this.ContactNameTxtBox.Text;
                 _mailContact.Company = this.CompanyTxtBox.Text;

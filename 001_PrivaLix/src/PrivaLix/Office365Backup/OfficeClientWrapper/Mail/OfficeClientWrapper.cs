@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Office365.OutlookServices;
@@ -239,10 +240,9 @@ namespace Privalix.Office365Backup.OfficeClientWrapper.Mail
         /// </summary>
         /// <param name="folder">Root folder.</param>
         /// <returns>List of containing folders in given folder.</returns>
-        public Task<IFolder> GetFolderByOtherFolderAsync(IFolder folder)
+        public async Task<IFolder> GetFolderByOtherFolderAsync(IFolder folder)
         {
-            // Not async, so this returns a null Task itself; awaiting it throws
-            // NullReferenceException.
+            // Declared async, so awaiting this yields null rather than a null task.
             return null;
         }
 
@@ -256,8 +256,7 @@ namespace Privalix.Office365Backup.OfficeClientWrapper.Mail
         /// </summary>
         public Task<IFolder> CreateMailboxAsync(string mailboxName, CancellationToken cancellationToken)
         {
-            // Returns a null Task; awaiting it throws NullReferenceException.
-            return null;
+            return Task.FromResult(CreateMailbox(mailboxName, cancellationToken));
         }
 
         /// <summary>
@@ -294,16 +293,16 @@ namespace Privalix.Office365Backup.OfficeClientWrapper.Mail
             return null;
         }
 
-        public Task<IEnumerable<IMailMessage>> Fetch(DateTime? fromDate = null, int pageSize = 50)
+        public async Task<IEnumerable<IMailMessage>> Fetch(DateTime? fromDate = null, int pageSize = 50)
         {
-            // Returns a null Task; awaiting it throws. fromDate and pageSize (default 50) are not
-            // used.
+            // Declared async, so awaiting this yields null. fromDate and pageSize (default 50) are
+            // not used.
             return null;
         }
 
-        public Task<IEnumerable<IMailMessage>> FetchNext()
+        public async Task<IEnumerable<IMailMessage>> FetchNext()
         {
-            // Returns a null Task; awaiting it throws.
+            // Declared async, so awaiting this yields null.
             return null;
         }
 
@@ -331,10 +330,10 @@ namespace Privalix.Office365Backup.OfficeClientWrapper.Mail
             return null;
         }
 
-        public Task<IMailMessage> CreateMessageInfoAsync(Stream messageStream, IEnumerable<Stream> attachments)
+        public async Task<IMailMessage> CreateMessageInfoAsync(Stream messageStream, IEnumerable<Stream> attachments)
         {
-            // Non-async overload; the returned Task itself is null.
-            return null;
+            var message = await CreateMessageInfoAsync(messageStream);
+            return await AssembleMessageAsync(message, attachments.Select(CreateAttachment).ToList());
         }
 
         public async Task<IMailMessage> AssembleMessageAsync(IMailMessage message, IList<IAttachment> attachments)
