@@ -68,7 +68,8 @@ namespace SetupBootstraper.UISequences
 			Utils.SetExplorerRegKeyValue();
             UI.SetSreenCaption(UserMessages.Executing_ScreenCaption,
                                     UserMessages.Executing_ScreenComment);
-            UI.SetAttentionNote(string.Empty, false); 			UI.ShowProgressPanel();
+            UI.SetAttentionNote(string.Empty, false);
+			UI.ShowProgressPanel();
 			UI.DisableActionButton();
 
 			UI.PlanAndApply();

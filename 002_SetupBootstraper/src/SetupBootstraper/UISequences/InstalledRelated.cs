@@ -141,7 +141,7 @@ namespace SetupBootstraper.UISequences
                     UI.SetSreenCaption(UserMessages.ResultScreen_Upgrading_ScreenCaption, screenComment);
                     UI.EnableActionButton();
                     UI.ShowResultsPanel();
-                    UI.ShowResultsCheckBox(string.Format(UserMessages.ResultsCheckText_RunProgram,                                                         "PrivaLix GMail Backup Freeware"));
+                    UI.ShowResultsCheckBox(string.Format(UserMessages.ResultsCheckText_RunProgram, "PrivaLix GMail Backup Freeware"));
                     UI.DisableCancelButton();
                     UI.HideCancelButton();
 

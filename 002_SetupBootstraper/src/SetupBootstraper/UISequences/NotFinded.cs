@@ -14,7 +14,8 @@ namespace SetupBootstraper.UISequences
 			: base(p_form, p_bootstrapperApplication)
 		{
 			Utils.SetExplorerRegKeyValue();
-			UI.SetActionButtonText(UserMessages.LicenseScreen_ActionButtonText);            string screenComment = string.Format(UserMessages.LicenseScreen_ScreenComment, "PrivaLix GMail Backup Freeware");
+			UI.SetActionButtonText(UserMessages.LicenseScreen_ActionButtonText);
+            string screenComment = string.Format(UserMessages.LicenseScreen_ScreenComment, "PrivaLix GMail Backup Freeware");
             UI.SetSreenCaption(UserMessages.LicenseScreen_ScreenCaption, screenComment);
             UI.SetAttentionNote(UserMessages.LicenseScreen_AttentionNote, true);
             UI.ShowLicenseAgreementScreen();
@@ -60,7 +61,8 @@ namespace SetupBootstraper.UISequences
 			UI.SetActionButtonText(UserMessages.ProgressScreen_ActionButtonText);
 			UI.DisableActionButton();
             // The install action and the uninstaller path are set before PlanAndApply runs.
-            BootstrapperApplication.SetPlannedAction(LaunchAction.Install);            BootstrapperApplication.SetUninstallerPath();
+            BootstrapperApplication.SetPlannedAction(LaunchAction.Install);
+            BootstrapperApplication.SetUninstallerPath();
 			UI.PlanAndApply();
 
 			if (BootstrapperApplication.ErrorInfo != null)
@@ -77,7 +79,8 @@ namespace SetupBootstraper.UISequences
 			}
 
 			UI.EnableActionButton();
-            UI.SetSreenCaption(UserMessages.ProgressScreen_InstallationCompleted_ScreenCaption, UserMessages.ProgressScreen_InstallationCompleted_ScreenComment); 			UI.HideCancelButton();
+            UI.SetSreenCaption(UserMessages.ProgressScreen_InstallationCompleted_ScreenCaption, UserMessages.ProgressScreen_InstallationCompleted_ScreenComment);
+			UI.HideCancelButton();
 
 			l_success:
 
@@ -88,7 +91,8 @@ namespace SetupBootstraper.UISequences
 			UI.ShowResultsPanel();
 			screenComment = string.Format(UserMessages.ResultScreen_Installation_ScreenCaption,"PrivaLix GMail Backup Freeware");
 			UI.SetResultsText(screenComment);
-            UI.SetSreenCaption(UserMessages.ProgressScreen_InstallationCompleted_ScreenCaption, screenComment);            UI.ShowResultsCheckBox(string.Format(UserMessages.ResultsCheckText_RunProgram,                                                      "PrivaLix GMail Backup Freeware"));
+            UI.SetSreenCaption(UserMessages.ProgressScreen_InstallationCompleted_ScreenCaption, screenComment);
+            UI.ShowResultsCheckBox(string.Format(UserMessages.ResultsCheckText_RunProgram, "PrivaLix GMail Backup Freeware"));
 			UI.SetAttentionNote(string.Empty, false);
 			UI.SetActionButtonText(UserMessages.ResultScreen_ActionButtonText);
 			UI.HideCancelButton();
