@@ -32,7 +32,7 @@ namespace SetupBootstraper
 
 		private const string ProductMutexName = "{79AE56B8-AB22-45E1-B69B-EB66171D0026}";
 
-		private const string RegKeyName = "HKEY_CURRENT_USER\\Software\\PrivaLix\\GMail Backup";
+		private const string RegKeyName = Consts.ProgramRegKey;
 
 		public BundleInformation RelatedBundleInformation { get; private set; }
 
@@ -217,7 +217,7 @@ namespace SetupBootstraper
 			Log("Start Check uninstall");
 
 			var localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData).TrimEnd('\\');
-			var directory = System.IO.Path.Combine(localAppData, "PrivaLix", "GMail Backup", "bin");
+			var directory = System.IO.Path.Combine(localAppData, Consts.CompanyName, Consts.ProductName, "bin");
 
 			Log("Remove path = " + directory);
 			try
@@ -315,7 +315,7 @@ namespace SetupBootstraper
         public void UninstallPreviousProduct()
         {
             Log("unistalling related product");
-			var regPath = "HKEY_CURRENT_USER\\Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\" 
+			var regPath = Consts.CurrentUserUninstPath + "\\" 
 				+ RelatedBundleInformation.ProductCode;
 
 			var quietUninstallStringObject = Registry.GetValue(regPath, "QuietUninstallString", null);
@@ -343,7 +343,7 @@ namespace SetupBootstraper
 		/// </summary>
 		public string GetPreviousVersionName()
 		{
-			var regPath = "HKEY_CURRENT_USER\\Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\"
+			var regPath = Consts.CurrentUserUninstPath + "\\"
 				+ RelatedBundleInformation.ProductCode;
 
 			var displayNameObject = Registry.GetValue(regPath, "DisplayName", null);

@@ -117,7 +117,7 @@ namespace SetupBootstraper
         BootstrapperApplication.Engine.Detect();
         
         // set title
-        Text = String.Format("{0} ({1})", String.Format(UserMessages.MainWindowCaption, "PrivaLix GMail Backup Freeware"), BootstrapperApplication.Version);
+        Text = String.Format("{0} ({1})", String.Format(UserMessages.MainWindowCaption, Consts.FullProductName), BootstrapperApplication.Version);
       }     
 
       // bootstrapper events     
@@ -252,9 +252,9 @@ namespace SetupBootstraper
         // The resource name must match the default namespace, folder and file name. If the stream
         // is null, the licence box stays empty and no exception is thrown.
         System.IO.Stream manifestResourceStream = GetType().Assembly.GetManifestResourceStream("SetupBootstraper.Resources.license.rtf");
-        bool b =manifestResourceStream==null ;
-        BootstrapperApplication.Log("manifestResourceStream isNull =" + b.ToString());
-        if (!b)
+        bool isNull =manifestResourceStream==null ;
+        BootstrapperApplication.Log("manifestResourceStream isNull =" + isNull.ToString());
+        if (!isNull)
             licenseText.LoadFile(manifestResourceStream, RichTextBoxStreamType.RichText);
       }
 

@@ -98,17 +98,14 @@ namespace SetupBootstraper
             Utils.ParseCommandLine
                 (p_commandLine, out l_exeName, out l_args);
 
-            int result;
             using (Process l_process = Process.Start(l_exeName, l_args))
             {
                 if (p_wait && l_process != null)
                 {
                     l_process.WaitForExit();
                 }
-                result = l_process == null ? 0 : (p_wait ? l_process.ExitCode : 0);
+                return l_process == null ? 0 : (p_wait ? l_process.ExitCode : 0);
             }
-
-            return result;
         }
 
         /// <summary>
@@ -127,7 +124,7 @@ namespace SetupBootstraper
                 WshShell shell = new WshShell();
                 IWshShortcut shortcut = (IWshShortcut)shell.CreateShortcut(shortcutLocation);// 'cast the object to an Ishortcut
 
-                shortcut.Description = "PrivaLix" + " " + "GMail Backup";
+                shortcut.Description = Consts.CompanyName + " " + Consts.ProductName;
                 shortcut.TargetPath = targetFileLocation;
 
                 shortcut.Save();

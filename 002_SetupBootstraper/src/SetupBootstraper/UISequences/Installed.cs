@@ -96,7 +96,7 @@ namespace SetupBootstraper.UISequences
 			
 			Utils.SetExplorerRegKeyValue();
 
-            UI.SetSreenCaption(string.Format(UserMessages.ActionResult_ScreenCaption, "PrivaLix GMail Backup Freeware"), UserMessages.ActionResult_ScreenComment);
+            UI.SetSreenCaption(string.Format(UserMessages.ActionResult_ScreenCaption, Consts.FullProductName), UserMessages.ActionResult_ScreenComment);
             UI.SetAttentionNote(string.Empty, false);
 			UI.DisableCancelButton();
 			UI.ShowResultsPanel();

@@ -29,7 +29,7 @@ namespace SetupBootstraper.UISequences
 					m_currentStep = Step.ActionResult;
 
 					// A downgrade is refused: the user must uninstall the installed version first.
-					UI.ShowErrorPanel(string.Format(UserMessages.ErrorScreen_Downgrade_BodyText, "PrivaLix GMail Backup Freeware"));
+					UI.ShowErrorPanel(string.Format(UserMessages.ErrorScreen_Downgrade_BodyText, Consts.FullProductName));
 					UI.HideCancelButton();
 					UI.HideResultCheckBox();
 
@@ -40,7 +40,7 @@ namespace SetupBootstraper.UISequences
 
 					UI.SetActionButtonText(UserMessages.UpgradeScreen_ActionButtonText);
 					screenCaption = UserMessages.UpgradeScreen_ScreenCaption;
-					screenComment = string.Format(UserMessages.UpgradeScreen_ScreenComment, "PrivaLix GMail Backup Freeware");
+					screenComment = string.Format(UserMessages.UpgradeScreen_ScreenComment, Consts.FullProductName);
 
                     // An upgrade runs as an Install action; the engine handles the related bundle.
                     BootstrapperApplication.SetPlannedAction(LaunchAction.Install);
@@ -136,12 +136,12 @@ namespace SetupBootstraper.UISequences
                     UI.SetActionButtonText(UserMessages.ResultScreen_ActionButtonText);
 
                     string screenComment = string.Format(UserMessages.ResultScreen_Upgrading_ScreenComment,
-                                                                                "PrivaLix GMail Backup Freeware");
+                                                                                Consts.FullProductName);
 
                     UI.SetSreenCaption(UserMessages.ResultScreen_Upgrading_ScreenCaption, screenComment);
                     UI.EnableActionButton();
                     UI.ShowResultsPanel();
-                    UI.ShowResultsCheckBox(string.Format(UserMessages.ResultsCheckText_RunProgram, "PrivaLix GMail Backup Freeware"));
+                    UI.ShowResultsCheckBox(string.Format(UserMessages.ResultsCheckText_RunProgram, Consts.FullProductName));
                     UI.DisableCancelButton();
                     UI.HideCancelButton();
 

@@ -15,7 +15,7 @@ namespace SetupBootstraper.UISequences
 		{
 			Utils.SetExplorerRegKeyValue();
 			UI.SetActionButtonText(UserMessages.LicenseScreen_ActionButtonText);
-            string screenComment = string.Format(UserMessages.LicenseScreen_ScreenComment, "PrivaLix GMail Backup Freeware");
+            string screenComment = string.Format(UserMessages.LicenseScreen_ScreenComment, Consts.FullProductName);
             UI.SetSreenCaption(UserMessages.LicenseScreen_ScreenCaption, screenComment);
             UI.SetAttentionNote(UserMessages.LicenseScreen_AttentionNote, true);
             UI.ShowLicenseAgreementScreen();
@@ -26,7 +26,7 @@ namespace SetupBootstraper.UISequences
 		public override void NextStep()
 		{
             string screenComment = string.Format(UserMessages.ProgressScreen_Installation_ScreenComment,
-			                                          "PrivaLix GMail Backup Freeware");
+			                                          Consts.FullProductName);
 			
 			switch (m_currentStep)
 			{
@@ -56,7 +56,7 @@ namespace SetupBootstraper.UISequences
 			
 			Utils.SetExplorerRegKeyValue();
 			UI.ShowProgressPanel();
-            UI.SetSreenCaption(string.Format(UserMessages.ActionProgressScreen_Installing_ScreenComment, "PrivaLix GMail Backup Freeware"), screenComment);
+            UI.SetSreenCaption(string.Format(UserMessages.ActionProgressScreen_Installing_ScreenComment, Consts.FullProductName), screenComment);
 			UI.SetAttentionNote(string.Empty, false);
 			UI.SetActionButtonText(UserMessages.ProgressScreen_ActionButtonText);
 			UI.DisableActionButton();
@@ -89,10 +89,10 @@ namespace SetupBootstraper.UISequences
 			Utils.SetExplorerRegKeyValue();
 			
 			UI.ShowResultsPanel();
-			screenComment = string.Format(UserMessages.ResultScreen_Installation_ScreenCaption,"PrivaLix GMail Backup Freeware");
+			screenComment = string.Format(UserMessages.ResultScreen_Installation_ScreenCaption,Consts.FullProductName);
 			UI.SetResultsText(screenComment);
             UI.SetSreenCaption(UserMessages.ProgressScreen_InstallationCompleted_ScreenCaption, screenComment);
-            UI.ShowResultsCheckBox(string.Format(UserMessages.ResultsCheckText_RunProgram, "PrivaLix GMail Backup Freeware"));
+            UI.ShowResultsCheckBox(string.Format(UserMessages.ResultsCheckText_RunProgram, Consts.FullProductName));
 			UI.SetAttentionNote(string.Empty, false);
 			UI.SetActionButtonText(UserMessages.ResultScreen_ActionButtonText);
 			UI.HideCancelButton();
