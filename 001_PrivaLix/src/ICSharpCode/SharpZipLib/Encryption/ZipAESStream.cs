@@ -32,8 +32,7 @@ namespace ICSharpCode.SharpZipLib.Encryption
         {
             // The result can be less than count, and 0 means the end of the stream. Callers must
             // loop until they have the bytes they need.
-            var readBytes = base.Read(buffer, offset, count);
-            return readBytes;
+            return base.Read(buffer, offset, count);
         }
 
         #endregion
