@@ -83,8 +83,7 @@ namespace PrivaLix.LocalPathResolver
         {
             // The file name comes from the attachment index through MultiData.ToFileName, so equal
             // indices in one directory give the same path.
-            string path = Path.Combine(GetAttachmentDir(directory), MultiData.ToFileName(index));
-            return path;
+            return Path.Combine(GetAttachmentDir(directory), MultiData.ToFileName(index));
         }
 
         public String GetPathToAttachmentHeaders(string directory, int index)
@@ -108,7 +107,7 @@ namespace PrivaLix.LocalPathResolver
         public string GetPathToMsg(Guid mail, Guid message, Guid recepient)
         {
             // The recipient Guid becomes the file name itself, with the header extension appended.
-            return Path.Combine(DataFolder, EMailMessageConstants.email, mail.ToString(), EMailMessageConstants.msg, message.ToString(), recepient + PrivaLixExtensions.HeaderExtension); ;
+            return Path.Combine(DataFolder, EMailMessageConstants.email, mail.ToString(), EMailMessageConstants.msg, message.ToString(), recepient + PrivaLixExtensions.HeaderExtension);
         }
 
         public override string ToString()
