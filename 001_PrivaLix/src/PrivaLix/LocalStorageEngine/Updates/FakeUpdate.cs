@@ -46,10 +46,10 @@ namespace PrivaLix.LocalStorageEngine.Updates
         /// <summary>
         /// Fake Constructor.
         /// </summary>
-        /// <param name="p">Data engine.</param>
+        /// <param name="dataEngine">Data engine.</param>
         /// <param name="version">Version number.</param>
-        public FakeUpdate(IDataEngine p, Int32 version)
-            : base(p)
+        public FakeUpdate(IDataEngine dataEngine, Int32 version)
+            : base(dataEngine)
         {
             this.version = version;
         }
