@@ -89,9 +89,7 @@ namespace PrivaLix.LocalStorageEngine
 
         public int ExecuteQuery(string query)
 		{
-			int result = this.SqlDataAccessEngine.ExecuteNoneQuery(query);
-
-			return result;
+			return this.SqlDataAccessEngine.ExecuteNoneQuery(query);
         }
 
         /// <summary>
@@ -100,12 +98,10 @@ namespace PrivaLix.LocalStorageEngine
         /// </summary>
         public async Task<Guid> GetFolderIdAsync(Guid idEmailAddress, string imapFolderName)
         {
-			var id = await this.SqlDataAccessEngine.ExecuteScalarQueryAsync<Guid>(
+			return await this.SqlDataAccessEngine.ExecuteScalarQueryAsync<Guid>(
 				  @"SELECT `id` FROM `ImapFolders` WHERE `ImapFolders`.`Name` = @Name AND `ImapFolders`.`idEmailAddress` = @idEmailAddress"
 				, this.SqlDataAccessEngine.CreateSqlParameter("@Name", DbType.String, imapFolderName)
 				, this.SqlDataAccessEngine.CreateSqlParameter("@idEmailAddress", DbType.Guid, idEmailAddress));
-
-			return id;
         }
 
         /// <summary>
