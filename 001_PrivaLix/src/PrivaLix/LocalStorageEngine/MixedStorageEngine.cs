@@ -185,10 +185,10 @@ namespace PrivaLix.LocalStorageEngine
 
                         // The transform is built from the caller's key. Reading the file back
                         // later needs a transform built from the same key.
-                        using (var stream2 = new FlushableCryptoStream(stream, await CryptographyHelper.CreateTransformAsync(key)))
+                        using (var cryptoStream = new FlushableCryptoStream(stream, await CryptographyHelper.CreateTransformAsync(key)))
                         {
 
-							await stream2.CopyToAsync(fileStreamCounter);
+							await cryptoStream.CopyToAsync(fileStreamCounter);
 
 							// The temporary file is closed before storage reads it, so storage gets
 							// every written byte. Its size is taken first.
@@ -674,7 +674,7 @@ namespace PrivaLix.LocalStorageEngine
                     // Decryption uses Configuration.CryptoKey, which must be the key the file was
                     // saved with.
                     FlushableCryptoStream fcs = new FlushableCryptoStream(cs, await CryptographyHelper.CreateTransformAsync(this.Configuration.CryptoKey));
-                    IMailMessage impml;
+                    IMailMessage emlMessage;
 
                     // Must match the UTF-16 encoding used when SaveMessage wrote the EML. The reader
                     // leaves the file open for the rewind below; the using above closes it.
@@ -682,11 +682,11 @@ namespace PrivaLix.LocalStorageEngine
                     {
                         var lines = reader.ReadToEnd();
 
-                        impml = PrivaLix.Base.Helpers.MimeMessage.CreateFromEml(lines, mailMessageDbInfo.Id);
+                        emlMessage = PrivaLix.Base.Helpers.MimeMessage.CreateFromEml(lines, mailMessageDbInfo.Id);
                     }
                     // The message is added before the attachment lookup, so it is kept even when
                     // it has no attachment rows.
-                    mailMessages.Add(impml);
+                    mailMessages.Add(emlMessage);
 
                     // The stream is rewound after being read, and the configured key is copied
                     // onto the row info.
