@@ -89,9 +89,7 @@ namespace PrivaLix.LocalStorageEngine
 
         public int ExecuteQuery(string query)
 		{
-			int result = this.SqlDataAccessEngine.ExecuteNoneQuery(query);
-
-			return result;
+			return this.SqlDataAccessEngine.ExecuteNoneQuery(query);
         }
 
         /// <summary>
@@ -100,12 +98,10 @@ namespace PrivaLix.LocalStorageEngine
         /// </summary>
         public async Task<Guid> GetFolderIdAsync(Guid idEmailAddress, string imapFolderName)
         {
-			var id = await this.SqlDataAccessEngine.ExecuteScalarQueryAsync<Guid>(
+			return await this.SqlDataAccessEngine.ExecuteScalarQueryAsync<Guid>(
 				  @"SELECT `id` FROM `ImapFolders` WHERE `ImapFolders`.`Name` = @Name AND `ImapFolders`.`idEmailAddress` = @idEmailAddress"
 				, this.SqlDataAccessEngine.CreateSqlParameter("@Name", DbType.String, imapFolderName)
 				, this.SqlDataAccessEngine.CreateSqlParameter("@idEmailAddress", DbType.Guid, idEmailAddress));
-
-			return id;
         }
 
         /// <summary>
@@ -189,10 +185,10 @@ namespace PrivaLix.LocalStorageEngine
 
                         // The transform is built from the caller's key. Reading the file back
                         // later needs a transform built from the same key.
-                        using (var stream2 = new FlushableCryptoStream(stream, await CryptographyHelper.CreateTransformAsync(key)))
+                        using (var cryptoStream = new FlushableCryptoStream(stream, await CryptographyHelper.CreateTransformAsync(key)))
                         {
 
-							await stream2.CopyToAsync(fileStreamCounter);
+							await cryptoStream.CopyToAsync(fileStreamCounter);
 
 							// The temporary file is closed before storage reads it, so storage gets
 							// every written byte. Its size is taken first.
@@ -678,7 +674,7 @@ namespace PrivaLix.LocalStorageEngine
                     // Decryption uses Configuration.CryptoKey, which must be the key the file was
                     // saved with.
                     FlushableCryptoStream fcs = new FlushableCryptoStream(cs, await CryptographyHelper.CreateTransformAsync(this.Configuration.CryptoKey));
-                    IMailMessage impml;
+                    IMailMessage emlMessage;
 
                     // Must match the UTF-16 encoding used when SaveMessage wrote the EML. The reader
                     // leaves the file open for the rewind below; the using above closes it.
@@ -686,11 +682,11 @@ namespace PrivaLix.LocalStorageEngine
                     {
                         var lines = reader.ReadToEnd();
 
-                        impml = PrivaLix.Base.Helpers.MimeMessage.CreateFromEml(lines, mailMessageDbInfo.Id);
+                        emlMessage = PrivaLix.Base.Helpers.MimeMessage.CreateFromEml(lines, mailMessageDbInfo.Id);
                     }
                     // The message is added before the attachment lookup, so it is kept even when
                     // it has no attachment rows.
-                    mailMessages.Add(impml);
+                    mailMessages.Add(emlMessage);
 
                     // The stream is rewound after being read, and the configured key is copied
                     // onto the row info.
