@@ -32,9 +32,7 @@ namespace PrivaLix.Service
 
         public static void Error(object message, Exception exception)
         {
-            // The null-coalescing operator returns the same value either way, so a null message is
-            // passed on as null.
-            Log.Error(message??message, exception);
+            Log.Error(message, exception);
         }
 
         public static void Error(object message)
@@ -90,9 +88,9 @@ namespace PrivaLix.Service
             // as format placeholders.
             Log.ErrorFormat("Fatal error: " + format, p_args);
         }
-        public static void Warning(string p_v, Exception ex)
+        public static void Warning(string message, Exception ex)
         {
-            Log.Warn(p_v, ex);
+            Log.Warn(message, ex);
         }
         #endregion
     }
