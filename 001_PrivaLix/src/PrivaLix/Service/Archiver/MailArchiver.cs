@@ -257,7 +257,7 @@ namespace PrivaLix.Service.Archiver
                             currentBackupStatistic.MailboxStatistic.ArchivedMailCount += 1;
                             currentBackupStatistic.MailboxStatistic.ArchiveMessageSize += mailmessage.Size;
                             Settings.Info.UserSetting.TotalArchiveMailCount += 1;
-                            Settings.Info.UserSetting.TotalArchivingMailSize += (long)mailmessage.Size;
+                            Settings.Info.UserSetting.TotalArchivingMailSize += mailmessage.Size;
 
                             OnActionTransferred(message);
                             // The event carries the cumulative total size, not the size of this
