@@ -142,12 +142,12 @@ namespace PrivaLix.Service.Restorer
                             {
                                 // Each attachment stream is fetched by its stream id from the same
                                 // vault as the message.
-                                var vault = await _engine.StorageEngine.DownloadIMessageAsync(
+                                var attachmentContent = await _engine.StorageEngine.DownloadIMessageAsync(
                                     p_emailAddress,
                                     message.BackupSessionItem.VaultName,
                                     attachmentStreamInfo.InStreamId);
-                                var attachment = await _engine.CopyAttachmentToImapMailboxAsync(
-                                    folder, vault, attachmentStreamInfo.InStreamId);
+                                await _engine.CopyAttachmentToImapMailboxAsync(
+                                    folder, attachmentContent, attachmentStreamInfo.InStreamId);
                             }
                             catch (Exception ex)
                             {
@@ -195,7 +195,7 @@ namespace PrivaLix.Service.Restorer
                 }
 
 
-                MailMessageDbInfo messageContent = (MailMessageDbInfo)null;
+                MailMessageDbInfo messageContent = null;
                 System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
                 // The storage path is the backup container and email address joined by a slash and
                 // lowercased, so mixed-case addresses resolve to the same container.
@@ -233,7 +233,7 @@ namespace PrivaLix.Service.Restorer
                                     p_emailAddress,
                                     uri,
                                     attachmentStreamInfo.InStreamId);
-                                var attachment = await _engine.CopyAttachmentToImapMailboxAsync(
+                                await _engine.CopyAttachmentToImapMailboxAsync(
                                     folder, attachmentContent, attachmentStreamInfo.InStreamId);
                             }
                             catch (Exception ex)
