@@ -37,13 +37,13 @@ namespace PrivaLix.Service.Retriever
         {
             this.dataEngine = p_dataEngine;
             this.client = p_client;
-            this.p_fileLocation = p_fileLocation;
+            this.fileLocation = p_fileLocation;
             this.progressData = p_progressData;
             // Every saved row in this run carries the task GUID read at construction.
-            this.p_dcrGuid = p_dataEngine.TaskEngine.TaskGuid;
+            this.dcrGuid = p_dataEngine.TaskEngine.TaskGuid;
             // Stays empty until the first message is saved. After that it holds the GUID of the
             // most recent save.
-            this.p_emailSaveGuid = Guid.Empty;
+            this.emailSaveGuid = Guid.Empty;
         }
 
         #endregion
@@ -71,28 +71,28 @@ namespace PrivaLix.Service.Retriever
         public async Task<bool> RetrieveMailboxContentsAsync(CancellationToken p_cancellationToken, List<string> p_backuppedFolderNames,
             MessageSummaryInfo lastMessageSummaryInfo)
         {
-            IEnumerable<IFolder> cmailboxChilds = null;
-            Exception xc = null;
+            IEnumerable<IFolder> mailboxFolders = null;
+            Exception error = null;
 
             try
             {
                 this.progressData.ProgressInformation = "Searching mailbox tree...";
                 this.progressData.ProgressValue = 0.0;
 
-                var cchilds = await this.client.CurrentUser.RootFolder.ListChildFoldersAsync();
+                var rootChildFolders = await this.client.CurrentUser.RootFolder.ListChildFoldersAsync();
 
-                cmailboxChilds = cchilds.AsEnumerable();
+                mailboxFolders = rootChildFolders.AsEnumerable();
 
                 // Reuses the list when the client already returned one, so the sequence is not
                 // enumerated twice.
-                var collection = cmailboxChilds as IList<IFolder> ?? cmailboxChilds.ToList();
+                var rootFolderList = mailboxFolders as IList<IFolder> ?? mailboxFolders.ToList();
 
                 this.progressData.ProgressValue = 100.0;
-                this.progressData.ProgressInformation = $"Mailbox tree search completed. Root folder has {collection.Count()} sub-folders.";
+                this.progressData.ProgressInformation = $"Mailbox tree search completed. Root folder has {rootFolderList.Count()} sub-folders.";
             }
             catch (Exception e)
             {
-                xc = e;
+                error = e;
 
                 this.progressData.ProgressValue = -1.0;
                 this.progressData.ProgressInformation = e.Message;
@@ -100,7 +100,7 @@ namespace PrivaLix.Service.Retriever
 
             // Null only when listing the root's child folders threw. The error was already shown
             // in progressData.
-            if (cmailboxChilds == null)
+            if (mailboxFolders == null)
             {
                 this.progressData.ProgressValue = 100;
 
@@ -109,15 +109,15 @@ namespace PrivaLix.Service.Retriever
                 return false;
             }
 
-            var collection2 = cmailboxChilds as IList<IFolder> ?? cmailboxChilds.ToList();
+            var mailboxList = mailboxFolders as IList<IFolder> ?? mailboxFolders.ToList();
 
-            this.SaveCurrentFolderOpenCloseState($"ROOT (contains {collection2.Count} mailboxes)");
+            this.SaveCurrentFolderOpenCloseState($"ROOT (contains {mailboxList.Count} mailboxes)");
 
             var loopIteration = 0;
 
             try
             {
-                var mailboxEnumerator = collection2.GetEnumerator();
+                var mailboxEnumerator = mailboxList.GetEnumerator();
 
                 while (mailboxEnumerator.MoveNext())
                 {
@@ -132,33 +132,33 @@ namespace PrivaLix.Service.Retriever
                         var savedMailBoxName = currentMailbox.FolderName;
                         var subchildFolders = await currentMailbox.ListChildFoldersAsync();
 
-                        var collection3 = currentMailbox.GetMailMessagesAsync();
+                        var mailboxMessages = currentMailbox.GetMailMessagesAsync();
 
                         var totalMessages = await currentMailbox.EstimateItemCountAsync();
 
                         // Requests the whole folder in one call, sized by the item-count estimate.
-                        var currentMailboxMessages = await collection3.GetMessagesAsync(0,
+                        var currentMailboxMessages = await mailboxMessages.GetMessagesAsync(0,
                             Convert.ToInt32(totalMessages));
 
                         var subChilds = subchildFolders as IList<IFolder> ?? subchildFolders.ToList();
                         var currentMailboxMessagesList = currentMailboxMessages.ToList();
 
-                        var loopEnumerator = subChilds.GetEnumerator();
+                        var subMailboxEnumerator = subChilds.GetEnumerator();
                         // Counts the subfolders of this mailbox only.
                         loopIteration = 0;
 
-                        Task saveProcess2 = null;
+                        Task mailboxSaveTask = null;
                         string catalogName;
 
-                        while (loopEnumerator.MoveNext())
+                        while (subMailboxEnumerator.MoveNext())
                         {
                             loopIteration++;
 
-                            var currentSubMailbox = loopEnumerator.Current;
+                            var currentSubMailbox = subMailboxEnumerator.Current;
 
                             // Starts the state save of the top-level folder's messages once, on the
                             // first subfolder. It is awaited when the last subfolder finishes.
-                            saveProcess2 = saveProcess2 ?? this.SaveFolderAndMessagesStateAsync(currentMailbox, currentMailboxMessagesList, p_cancellationToken);
+                            mailboxSaveTask = mailboxSaveTask ?? this.SaveFolderAndMessagesStateAsync(currentMailbox, currentMailboxMessagesList, p_cancellationToken);
 
                             catalogName = $"{savedMailBoxName}\\{currentSubMailbox.FolderName}";
 
@@ -171,45 +171,45 @@ namespace PrivaLix.Service.Retriever
                             var mailTotalMessages = await currentSubMailbox.EstimateItemCountAsync();
                             var currentMails =
                                 await mailChild.GetMessagesAsync(0, Convert.ToInt32(mailTotalMessages));
-                            var cfolderList = folderChildens as IList<IFolder> ?? folderChildens.ToList();
+                            var childFolderList = folderChildens as IList<IFolder> ?? folderChildens.ToList();
 
                             // Subfolders that have children of their own are walked one level
                             // deeper. Each child is saved with its own messages.
-                            if (cfolderList.Any())
+                            if (childFolderList.Any())
                             {
-                                var save2 = this.SaveFolderAndMessagesStateAsync(currentSubMailbox,
+                                var subMailboxSaveTask = this.SaveFolderAndMessagesStateAsync(currentSubMailbox,
                                     currentMails.ToList(), p_cancellationToken);
 
-                                var loop3Enumerator = cfolderList.GetEnumerator();
+                                var childFolderEnumerator = childFolderList.GetEnumerator();
 
-                                while (loop3Enumerator.MoveNext())
+                                while (childFolderEnumerator.MoveNext())
                                 {
-                                    var c3 = loop3Enumerator.Current;
+                                    var childFolder = childFolderEnumerator.Current;
 
-                                    catalogName = $"{savedMailBoxName}\\{currentSubMailbox.FolderName}\\{c3.FolderName}";
+                                    catalogName = $"{savedMailBoxName}\\{currentSubMailbox.FolderName}\\{childFolder.FolderName}";
 
                                     this.SaveCurrentFolderOpenCloseState(catalogName);
-                                    var c3TotalMessages = await c3.EstimateItemCountAsync();
-                                    var c3Mails = await c3.GetMailMessagesAsync().GetMessagesAsync(0, Convert.ToInt32(c3TotalMessages));
-                                    await this.SaveFolderAndMessagesStateAsync(c3,
-                                        c3Mails.ToList(), p_cancellationToken, p_backupMails: true);
+                                    var childTotalMessages = await childFolder.EstimateItemCountAsync();
+                                    var childMails = await childFolder.GetMailMessagesAsync().GetMessagesAsync(0, Convert.ToInt32(childTotalMessages));
+                                    await this.SaveFolderAndMessagesStateAsync(childFolder,
+                                        childMails.ToList(), p_cancellationToken, p_backupMails: true);
                                 }
 
-                                var loop3Enumerator2 = cfolderList.GetEnumerator();
-                                var loop3Iteration = 0;
+                                var childSearchEnumerator = childFolderList.GetEnumerator();
+                                var childIteration = 0;
 
-                                while (loop3Enumerator2.MoveNext())
+                                while (childSearchEnumerator.MoveNext())
                                 {
-                                    loop3Iteration++;
+                                    childIteration++;
 
-                                    var c4 = loop3Enumerator2.Current;
+                                    var childFolder = childSearchEnumerator.Current;
 
-                                    catalogName = $"{savedMailBoxName}\\{currentSubMailbox.FolderName}\\{c4.FolderName}";
+                                    catalogName = $"{savedMailBoxName}\\{currentSubMailbox.FolderName}\\{childFolder.FolderName}";
 
                                     this.DebugLogger("Getting search result here");
 
                                     var search = await this.SearchEmailsAsync(p_cancellationToken,
-                                        c4, lastMessageSummaryInfo);
+                                        childFolder, lastMessageSummaryInfo);
 
                                     if (search.HasValue())
                                     {
@@ -220,14 +220,14 @@ namespace PrivaLix.Service.Retriever
 
                                     // On the last child, the parent subfolder's state save is
                                     // blocked on before moving on.
-                                    if (loop3Iteration == cfolderList.Count)
+                                    if (childIteration == childFolderList.Count)
                                     {
                                         this.DebugLogger($"==============Cleaning Up Operations==========================");
 
                                         // Wait blocks the thread, and any failure of the save
                                         // surfaces as an AggregateException, which the outer catch
                                         // handles.
-                                        save2.Wait();
+                                        subMailboxSaveTask.Wait();
 
                                         this.DebugLogger("================ Closing Mail Folder ================");
 
@@ -255,9 +255,9 @@ namespace PrivaLix.Service.Retriever
                                 this.DebugLogger(
                                     $"==============Cleaning Up Operations==========================");
 
-                                // saveProcess2 stays null only when the folder has no subfolders,
+                                // mailboxSaveTask stays null only when the folder has no subfolders,
                                 // in which case this block is never reached.
-                                if (saveProcess2 != null) await saveProcess2;
+                                if (mailboxSaveTask != null) await mailboxSaveTask;
 
                                 this.DebugLogger(
                                     $"=======================================================");
@@ -289,20 +289,20 @@ namespace PrivaLix.Service.Retriever
                 // Reached for cancellation and for any failure while walking folders or saving.
                 // Progress is forced to 100 with the error message.
                 Debugger.Log(e.ToString());
-                xc = e;
+                error = e;
 
                 this.progressData.ProgressValue = 100;
                 this.progressData.ProgressInformation = e.Message;
                 this.progressData.MessageType = LogMessageType.Error;
             }
 
-            if (xc != null)
+            if (error != null)
             {
-                DebuggerUtils.Log(xc.Message);
+                DebuggerUtils.Log(error.Message);
             }
 
             // Every path that reaches here reports failure.
-            return await Task.FromResult(false);
+            return false;
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace PrivaLix.Service.Retriever
                     .TakeMessageSummariesAsync(p_folder.Id, pivotMessage);
 
                 var messagesSummariesList = messagesSummaries as IList<MessageSummaryInfo> ?? messagesSummaries.ToList();
-                var messageCount = Convert.ToInt32(messagesSummariesList.Count);
+                var messageCount = messagesSummariesList.Count;
 
                 this.progressData.ProgressValue = 22.98;
                 this.progressData.CompiledProgress += 0.30;
@@ -409,9 +409,9 @@ namespace PrivaLix.Service.Retriever
         {
             try
             {
-                var c = await this.dataEngine.MessageSummaryInfoStore.GetMessageAsync(messageSummaryInfo);
+                var message = await this.dataEngine.MessageSummaryInfoStore.GetMessageAsync(messageSummaryInfo);
 
-                await this.SaveMessageAsync(c, folder, cancellationToken);
+                await this.SaveMessageAsync(message, folder, cancellationToken);
             }
             catch (Exception e)
             {
@@ -542,20 +542,20 @@ namespace PrivaLix.Service.Retriever
                     // The hash input is the UTF-8 folder name followed directly by the UTF-8
                     // message id. For example, folder "Inbox" (5 bytes) and id "X1" (2 bytes) give
                     // a 7-byte array: indices 0–4 hold the folder and 5–6 hold the id.
-                    var arr = new byte[folderName.Length + messageId.Length];
+                    var hashInput = new byte[folderName.Length + messageId.Length];
 
-                    for (var i = 0; i < arr.Length; i++)
+                    for (var i = 0; i < hashInput.Length; i++)
                     {
                         if (i < folderName.Length)
-                            arr[i] = folderName[i];
+                            hashInput[i] = folderName[i];
                         else
-                            arr[i] = messageId[i - folderName.Length];
+                            hashInput[i] = messageId[i - folderName.Length];
                     }
 
                     // The MD5 of folder plus id is stored as QueryHash, so a message id in a
                     // different folder gives a different hash.
-                    var newInstance = md5.ComputeHash(arr);
-                    var hashText = BitConverter.ToString(newInstance).Replace("-", string.Empty);
+                    var queryHash = md5.ComputeHash(hashInput);
+                    var hashText = BitConverter.ToString(queryHash).Replace("-", string.Empty);
 
                     this.progressData.ProgressInformation = "Finished hash generation";
 
@@ -572,14 +572,14 @@ namespace PrivaLix.Service.Retriever
                     this.progressData.MessageType = LogMessageType.Information;
                     this.progressData.ProgressInformation = $"Writing file => hash-[{p_folder.FolderName}]-[{ hashText }] | subject-[{p_messageInfo.Subject}] | date-[{ p_messageInfo.DateTimeReceived }] | id-[{ p_messageInfo.Id }].dcx";
 
-                    var str = await this.dataEngine.BlobStore.WriteMessageAsync(
-                        this.p_fileLocation,
+                    var fileName = await this.dataEngine.BlobStore.WriteMessageAsync(
+                        this.fileLocation,
                         $"[{p_folder.FolderName}]-hash-[{hashText}]-subject-[{p_messageInfo.Subject}]-date-[{p_messageInfo.DateTimeReceived}]-id-[{p_messageInfo.Id}].dcx".Replace("/", "_"),
                         p_messageInfo,
                         true,
                         p_messageIndex);
 
-                    string originalString = stringBuilder.Append(str).ToString();
+                    string originalString = stringBuilder.Append(fileName).ToString();
 
                     // The stored local file name is the blob store's returned name with every '.'
                     // escaped. For example, "a.b.dcx" becomes "a\.b\.dcx".
@@ -588,21 +588,21 @@ namespace PrivaLix.Service.Retriever
                     // A fresh GUID is made for every save. The same value keys the insert below
                     // and the read-back at the end, so it must be assigned before the insert and
                     // not changed until GetAsync returns.
-                    this.p_emailSaveGuid = Guid.NewGuid();
+                    this.emailSaveGuid = Guid.NewGuid();
 
                     this.progressData.ProgressInformation = "Storing data in database...";
 
                     await this.dataEngine.GenericDatabaseHelper
                         .Insert(new SavedMessage
                             {
-                                MessageGuid = this.p_emailSaveGuid,
-                                DcrGuid = this.p_dcrGuid,
+                                MessageGuid = this.emailSaveGuid,
+                                DcrGuid = this.dcrGuid,
                                 MessageIndex = Convert.ToInt32(p_messageIndex),
-                                FileName = str,
+                                FileName = fileName,
                                 LocalFileName = result,
                                 Result = SaveMessageResult.Saved,
                                 Subject = p_messageInfo.Subject,
-                                QueryHash = newInstance,
+                                QueryHash = queryHash,
                                 MessageDataSerialized = messageSerialized,
                                 FolderName = p_folder.FolderName
                             })
@@ -613,7 +613,7 @@ namespace PrivaLix.Service.Retriever
 
                     // Reads back the row just inserted, using the GUID assigned above. The caller
                     // gets what the database holds, not the local object.
-                    savedMessage = await this.dataEngine.SavedMessageRepository.GetAsync(p_token, this.p_emailSaveGuid);
+                    savedMessage = await this.dataEngine.SavedMessageRepository.GetAsync(p_token, this.emailSaveGuid);
                 }
             }
             catch (Exception e)
@@ -640,7 +640,7 @@ namespace PrivaLix.Service.Retriever
             foreach (var c in input)
             {
                 // Only '.' is escaped. Every other character is copied unchanged.
-                output.Append(@c == '.' ? @"\." : c.ToString());
+                output.Append(c == '.' ? @"\." : c.ToString());
             }
 
             return output.ToString();
@@ -656,7 +656,7 @@ namespace PrivaLix.Service.Retriever
         /// <returns></returns>
         private async Task SaveFolderAndMessagesStateAsync(IFolder p_folder, IEnumerable<IMailMessage> p_folderMessageSummaries, CancellationToken p_cancellationToken, bool p_backupMails = false)
         {
-            StateService serveice = new StateService(this.dataEngine, this.p_dcrGuid, p_cancellationToken, this.progressData);
+            StateService serveice = new StateService(this.dataEngine, this.dcrGuid, p_cancellationToken, this.progressData);
             // Each call makes a new StateService bound to this run's task GUID, token and
             // progressData. The message list is copied before it is handed over.
             await serveice.SaveFolderAndMessagesState(p_folder, p_folderMessageSummaries.ToList(), p_backupMails).ConfigureAwait(false);
@@ -763,7 +763,7 @@ namespace PrivaLix.Service.Retriever
         /// <summary>
         /// The unique number
         /// </summary>
-        private readonly Guid p_dcrGuid;
+        private readonly Guid dcrGuid;
 
         /// <summary>
         /// The data engine
@@ -778,17 +778,17 @@ namespace PrivaLix.Service.Retriever
         /// <summary>
         /// The file location
         /// </summary>
-        private readonly string p_fileLocation;
+        private readonly string fileLocation;
 
         /// <summary>
-        /// The p file location no save
+        /// The file location no save
         /// </summary>
-        private readonly string p_fileLocationNoSave;
+        private readonly string fileLocationNoSave;
 
         /// <summary>
-        /// The p email save unique number
+        /// The email save unique number
         /// </summary>
-        private Guid p_emailSaveGuid;
+        private Guid emailSaveGuid;
 
         /// <summary>
         ///ProgressDataInformation
