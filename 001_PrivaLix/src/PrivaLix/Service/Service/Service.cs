@@ -279,10 +279,9 @@ namespace PrivaLix.Service.Service {
         /// Retrieves e-mail addresses of the archiving user.
         /// </summary>
         public async Task<IEnumerable<string>> RetrieveEmailAddresesAsync() {
-            var omgCommand = new GetMailboxesCommand(this.m_configuration, this.m_client, this.CurrentState);
+            var getMailboxesCommand = new GetMailboxesCommand(this.m_configuration, this.m_client, this.CurrentState);
             this.CurrentState = State.GettingEmailAdresses;
-            var addresses = await Task.Run( () => omgCommand.Execute());
-            return addresses;
+            return await Task.Run( () => getMailboxesCommand.Execute());
         }
 
         /// <summary>
@@ -291,8 +290,7 @@ namespace PrivaLix.Service.Service {
         public async Task<StopReason> RetrieveMailboxesContentsAsync(IEnumerable<string> p_emailAddresses, Guid batchId) {
             StopReason finalResult = StopReason.Completed;
             foreach (string emailAddres in p_emailAddresses) {
-                var pResult = await RetrieveMailboxContentsAsync(emailAddres, batchId);
-                finalResult = pResult;
+                finalResult = await RetrieveMailboxContentsAsync(emailAddres, batchId);
                 // The loop always stops after the first address, so only the first mailbox in the
                 // sequence is backed up and its result becomes the final result.
                 break;
@@ -310,7 +308,7 @@ namespace PrivaLix.Service.Service {
         ///     Retrieves messages till token end.
         /// </summary>
         private async Task<StopReason> RetrieveMailboxContentsAsync(string emailAddress, Guid batchId) {
-            StopReason pResult = StopReason.Completed;
+            StopReason stopReason = StopReason.Completed;
             var currentBackupStatistic = new UsageHistoryItem();
             ProgressDataInformation progressData = null;
             try {
@@ -357,16 +355,16 @@ namespace PrivaLix.Service.Service {
                         currentBackupStatistic.EmailStatus = EmailStatus.ServerConnectionIssue;
                         this.m_databaseEngine.InsertUpdateUsageHistoryItem(currentBackupStatistic);
                         if (this.m_cancellationToken.IsCancellationRequested) {
-                            pResult = StopReason.Canceled;
+                            stopReason = StopReason.Canceled;
                         } else {
-                            pResult = StopReason.NotConfigured;
+                            stopReason = StopReason.NotConfigured;
                         }
 
                         OnReconnectAction(string.Format(Resources.ReconnectMessage, emailAddress, Constants.ForceClientReconnectAfterHours));
                         // On a failed connection the usage history item is written here and the
                         // method returns at once, skipping the final write at the end of the
                         // method.
-                        return pResult;
+                        return stopReason;
                     }
 
                     await this.RetrieveAndStoreMessagesInfoAsync(emailAddress, currentBackupStatistic, backuppedFolderNames, progressData, lastMessageSummaryInfo);
@@ -377,7 +375,7 @@ namespace PrivaLix.Service.Service {
                 #endregion
 
                 // A normal completion is reported as Completed.
-                pResult = StopReason.Completed;
+                stopReason = StopReason.Completed;
                 // Only a status still at Initialized is promoted to Completed; any status set
                 // during retrieval is kept.
                 if (currentBackupStatistic.EmailStatus == EmailStatus.Initialized) {
@@ -415,7 +413,7 @@ namespace PrivaLix.Service.Service {
                 currentBackupStatistic.EmailStatus = EmailStatus.Canceled;
                 // Cancellation is the only exception path that returns Canceled; every other
                 // failure falls through with the Completed result set at the start.
-                pResult = StopReason.Canceled;
+                stopReason = StopReason.Canceled;
             } catch (Exception ex) {
                 LoggingUtils.Log(this, ex.ToString(), LoggingUtils.LogLevel.Error);
                 currentBackupStatistic.EmailStatus = EmailStatus.UnknownException;
@@ -426,7 +424,7 @@ namespace PrivaLix.Service.Service {
             // caught exceptions.
             this.m_databaseEngine.InsertUpdateUsageHistoryItem(currentBackupStatistic);
 
-            return pResult;
+            return stopReason;
         }
 
         /// <summary>
@@ -434,11 +432,11 @@ namespace PrivaLix.Service.Service {
         /// database, and folder progress updates the stored progress record and the user interface.
         /// </summary>
         private async Task RetrieveAndStoreMessagesInfoAsync(string p_emailAddres, UsageHistoryItem p_currentBackupStatistic, List<string> p_backuppedFolderNames, ProgressDataInformation progressData, MessageSummaryInfo lastMessageSummaryInfo) {
-            var msgRetriever2 = new MailRetriever(m_auth, this.m_configuration, m_client, m_databaseEngine, this.m_cancellationToken, this.CurrentEmail);
+            var mailRetriever = new MailRetriever(m_auth, this.m_configuration, m_client, m_databaseEngine, this.m_cancellationToken, this.CurrentEmail);
             var emailMessages = new List<EmailMessage>();
             p_currentBackupStatistic.EmailStatus = EmailStatus.RetrievingFoders;
             this.CurrentState = State.RetrievingFoldersTree;
-            var enumerator = msgRetriever2.GetEmailMessages(p_emailAddres, p_backuppedFolderNames, p_currentBackupStatistic, m_operationGuid);
+            var enumerator = mailRetriever.GetEmailMessages(p_emailAddres, p_backuppedFolderNames, p_currentBackupStatistic, m_operationGuid);
             while (await enumerator.MoveNextAsync()) {
                 var progressResult = enumerator.Current;
                 progressResult.OperationGuid = m_operationGuid;
@@ -707,8 +705,7 @@ namespace PrivaLix.Service.Service {
                     this.m_databaseEngine.LogOperationHistory(e);
                 };
 
-                var restoreTask = restorer.RestoreMessage(emailAddress, item.Id, targetFolder, progress);
-                await restoreTask;
+                await restorer.RestoreMessage(emailAddress, item.Id, targetFolder, progress);
 
                 currentBackupStatistic.NumberOfMessagesBackuped++;
                 // Sizes come from the supplied message info; for example, restoring two messages
@@ -762,8 +759,7 @@ namespace PrivaLix.Service.Service {
                     this.m_databaseEngine.LogOperationHistory(e);
                 };
 
-                var restoreTask = restorer.RestoreMessage(emailAddress, mailMessageInfo, targetFolder, progress);
-                await restoreTask;
+                await restorer.RestoreMessage(emailAddress, mailMessageInfo, targetFolder, progress);
                 // The message id must be a Guid string, because Guid.Parse throws on any other
                 // text after the restore has already run.
                 var message = await this.m_databaseEngine.GetMessage(Guid.Parse(mailMessageInfo));
@@ -837,8 +833,7 @@ namespace PrivaLix.Service.Service {
                     OnMessageActionDone($"{p_emailAddress}: {Resources.AchivingNeedToBeConfigured.ToUpper()} {Resources.DelegatedAccountDoesntHaveEnoughRights.ToUpper()}.");
                     return;
                 }
-                var archiveTask = archiver.Archive(mailMessage, progress);
-                await archiveTask;
+                await archiver.Archive(mailMessage, progress);
                 // Stops when cancellation is requested.
                 if (m_cancellationTokenSource.Token.IsCancellationRequested) {
                     currentArchiveStatistic.EmailStatus = EmailStatus.Canceled;
