@@ -81,21 +81,18 @@ namespace Privalix.Office365Backup.OfficeClientWrapper.Auth
 
         public NetworkCredential GetCredential(String emailAddress, String refreshToken)
         {
-            NetworkCredential credential = null;
-
-            
-            return credential;
+            return null;
         }
 
         public async Task<NetworkCredential> GetCredentialsAsync(String emailAddress, String refreshToken)
         {
-            if ((null == this.authenticationHelper))
+            if (null == this.authenticationHelper)
             {
                 // A sign-in is tried only when no helper exists. The null check below decides the
                 // outcome.
-                var authenticated = (await this.AuthenticateAsync(emailAddress, refreshToken));
+                await this.AuthenticateAsync(emailAddress, refreshToken);
             }
-            if ((null != this.authenticationHelper))
+            if (null != this.authenticationHelper)
             {
                 if ((authenticationHelper.CurrentUser?.Mail?.Trim().Equals(emailAddress, StringComparison.InvariantCultureIgnoreCase)).GetValueOrDefault())
                 {
@@ -108,10 +105,7 @@ namespace Privalix.Office365Backup.OfficeClientWrapper.Auth
 
         public IEnumerable<String> GetEmails(String emailAddress)
         {
-            IEnumerable<String> emails = null;
-
-            
-            return emails;
+            return null;
         }
 
         public Task<IEnumerable<String>> GetEmailsAsync(String emailAddress)
