@@ -93,8 +93,7 @@ namespace PrivaLix.Service.Archiver
         public void OnUserMessageArchived(long sizeOfMail)
         {
             var handler = UserMessageArchived;
-            var en = new MessageArchivedEventArgs { TotalArchivingSize = sizeOfMail };
-            handler?.Invoke(this, en);
+            handler?.Invoke(this, new MessageArchivedEventArgs { TotalArchivingSize = sizeOfMail });
         }
 
         /// <summary>
@@ -235,20 +234,19 @@ namespace PrivaLix.Service.Archiver
                             if (email.IsAttachment == false || email.GetType() == typeof(EmailEntity))
                             {
                                 var emailEntity = (EmailEntity)email;
-                                var shaString = emailEntity.VerifySha;
-                                fs.PinModelSha = shaString;
+                                fs.PinModelSha = emailEntity.VerifySha;
                             }
                             else
                             {
                                 var verificationFile = (EmailAttachmentEntity)email;
-                                var sha = verificationFile.VerificationFullFileBuffer;
+                                var verificationBuffer = verificationFile.VerificationFullFileBuffer;
 
                                 // Attachment entities carry no ready checksum, so a SHA-256 of the
                                 // UTF-8 bytes of the full file buffer is computed and stored as
                                 // Base64.
                                 using (var provider = new SHA256CryptoServiceProvider())
                                 {
-                                    var shaBytes = provider.ComputeHash(Encoding.UTF8.GetBytes(sha.FullFileBuffer));
+                                    var shaBytes = provider.ComputeHash(Encoding.UTF8.GetBytes(verificationBuffer.FullFileBuffer));
                                     fs.PinModelSha = Convert.ToBase64String(shaBytes);
                                 }
                             }
