@@ -24,15 +24,15 @@ namespace PrivaLix.ConsoleOffice.Controls
         {
             // The icon is looked up by the lower-cased session type name, so each type needs an
             // image resource whose name matches that text.
-            listViewUsageHistory.ItemsSource = usageHistory.Select(service => new UsageHistoryRow
+            listViewUsageHistory.ItemsSource = usageHistory.Select(item => new UsageHistoryRow
                                                                                 {
-                                                                                    Type = new ImageConverter().ConvertFromString(service.SessionType.ToString()!=null ?service.SessionType.ToString().ToLower():"default") as System.Windows.Media.ImageSource,
-                                                                                    StartDate = service.SessionStart.LocalDateTime,
-                                                                                    Duration = ToReadableString(service.SessionLength),
-                                                                                    ItemsCount = service.UpdatedItemCount,
-                                                                                    Size = service.UpdatedDataLength.ToReadableString(),
-                                                                                    Status = service.StopReason.ToReadableStatus(),
-                                                                                    Archived = service.ArchivedItemCount == null ? "N/A" : service.ArchivedItemCount.ToString()
+                                                                                    Type = new ImageConverter().ConvertFromString(item.SessionType.ToString()!=null ?item.SessionType.ToString().ToLower():"default") as System.Windows.Media.ImageSource,
+                                                                                    StartDate = item.SessionStart.LocalDateTime,
+                                                                                    Duration = ToReadableString(item.SessionLength),
+                                                                                    ItemsCount = item.UpdatedItemCount,
+                                                                                    Size = item.UpdatedDataLength.ToReadableString(),
+                                                                                    Status = item.StopReason.ToReadableStatus(),
+                                                                                    Archived = item.ArchivedItemCount == null ? "N/A" : item.ArchivedItemCount.ToString()
                                                                                 });
         }
 
@@ -43,12 +43,10 @@ namespace PrivaLix.ConsoleOffice.Controls
         /// </summary>
         public static string ToReadableString(TimeSpan span)
         {
-            var formatted = string.Format("{0}{1}",
-                                          span.Days > 0 ? string.Format("{0:0}d ", span.Days) : string.Empty,
-                                          string.Format("{0}:{1}:{2} h",
-                                                        span.Days > 0 ? span.Hours : (int) Math.Floor(span.TotalHours), span.Minutes, span.Seconds));
-
-            return formatted;
+            return string.Format("{0}{1}",
+                                 span.Days > 0 ? string.Format("{0:0}d ", span.Days) : string.Empty,
+                                 string.Format("{0}:{1}:{2} h",
+                                               span.Days > 0 ? span.Hours : (int) Math.Floor(span.TotalHours), span.Minutes, span.Seconds));
         }
 
         /// <summary>
