@@ -51,8 +51,7 @@ namespace PrivaLix.ConsoleOffice
         [STAThread]
         public static void Main()
         {
-            App app;
-            app = new App();
+            var app = new App();
             app.InitializeComponent();
             app.Run();
         }
