@@ -19,7 +19,7 @@ namespace PrivaLix.ConsoleOffice.Utils
         public static string FormatBytes (long p_bytes)
         {
             // 1048576 is 1024 * 1024, so 1572864 bytes becomes "1.50 MB".
-            double bytesInMB = Math.Round(((double)p_bytes) / 1048576.0, 2);
+            double bytesInMB = Math.Round(p_bytes / 1048576.0, 2);
             return bytesInMB.ToString("0.00") + " MB";
         }
         /// <summary>
