@@ -6,8 +6,6 @@ using System.Text.RegularExpressions;
 using PrivaLix.Base.Configurations;
 using EmailLibary;
 
-using Console = PrivaLix.Base.Configurations.Configuration;
-
 using String = System.String;
 using EnumAccountType = PrivaLix.Base.Configurations.Configuration.UsedAccountType;
 
