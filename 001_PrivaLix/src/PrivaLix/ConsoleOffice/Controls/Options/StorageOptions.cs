@@ -87,7 +87,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
         // Takes the root, e.g. D:\Backup\Mail gives D:\, the form DriveInfo.Name uses. The match
         // below ignores case, and a UNC path matches no drive.
         var driveLetter = IsValid ? DataPath.Substring(0, 3) : string.Empty;
-        var drive = string.IsNullOrWhiteSpace(driveLetter) ? null : DriveInfo.GetDrives().FirstOrDefault(p_label => p_label.Name.Equals(driveLetter, StringComparison.OrdinalIgnoreCase));
+        var drive = string.IsNullOrWhiteSpace(driveLetter) ? null : DriveInfo.GetDrives().FirstOrDefault(p_drive => p_drive.Name.Equals(driveLetter, StringComparison.OrdinalIgnoreCase));
 
         // A null result shows as zero.
         lblBackupSizeValue.Text = HumanReadableFilesize(info == null ? 0 : info.Length);
