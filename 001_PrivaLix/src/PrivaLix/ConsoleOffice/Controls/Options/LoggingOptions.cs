@@ -11,7 +11,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
   public class LoggingOptions : BaseOptions
   {
     /// Summary: This container is used to display the tips on when the mouse cursor has entered a control on this form
-    private readonly System.Windows.Forms.ToolTip m_tlt;
+    private readonly System.Windows.Forms.ToolTip m_toolTip;
 
     private System.ComponentModel.IContainer components;
     private System.Windows.Forms.Label lblLogLevel;
@@ -65,7 +65,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     /// </summary>
     public LoggingOptions()
     {
-      m_tlt = new ToolTip(components = new System.ComponentModel.Container());
+      m_toolTip = new ToolTip(components = new System.ComponentModel.Container());
       InitializeComponent();
       // Runs after InitializeComponent, which creates cmbLogLevel.
       FillLogLevelComboBox();
@@ -172,7 +172,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
     private void cmbLogLevel_MouseHover(object p_sender, EventArgs p_e)
     {
       // The tip is set on every hover; the same text is simply assigned again.
-      m_tlt.SetToolTip(cmbLogLevel, Properties.Resources.CONSOLE_TOOLTIP_LOGLEVEL);
+      m_toolTip.SetToolTip(cmbLogLevel, Properties.Resources.CONSOLE_TOOLTIP_LOGLEVEL);
     }
 
     /// <summary>
