@@ -18,7 +18,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
       this.panelConcreteSentDate = new System.Windows.Forms.Panel();
       this.rdbConcreteSentDate = new System.Windows.Forms.RadioButton();
       this.dtpConcreteSentDate = new System.Windows.Forms.DateTimePicker();
-      this.panelNotSentDate = new System.Windows.Forms.Panel();
+      this.panelFloatingSentDate = new System.Windows.Forms.Panel();
       this.rdbFloatingSentDate = new System.Windows.Forms.RadioButton();
       this.tlpRightFloatSentDate = new System.Windows.Forms.TableLayoutPanel();
       this.nupdFloatingSentDays = new System.Windows.Forms.NumericUpDown();
@@ -38,7 +38,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
       this.tlpEnable.SuspendLayout();
       this.tlpSentDate.SuspendLayout();
       this.panelConcreteSentDate.SuspendLayout();
-      this.panelNotSentDate.SuspendLayout();
+      this.panelFloatingSentDate.SuspendLayout();
       this.tlpRightFloatSentDate.SuspendLayout();
       this.tlpSentContains.SuspendLayout();
       this.panelLeftFromContains.SuspendLayout();
@@ -114,7 +114,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
       this.tlpSentDate.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 30F));
       this.tlpSentDate.Controls.Add(this.panelConcreteSentDate, 0, 0);
       this.tlpSentDate.Controls.Add(this.dtpConcreteSentDate, 1, 0);
-      this.tlpSentDate.Controls.Add(this.panelNotSentDate, 0, 1);
+      this.tlpSentDate.Controls.Add(this.panelFloatingSentDate, 0, 1);
       this.tlpSentDate.Controls.Add(this.tlpRightFloatSentDate, 1, 1);
       this.tlpSentDate.Dock = System.Windows.Forms.DockStyle.Fill;
       this.tlpSentDate.Enabled = false;
@@ -150,13 +150,13 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
       this.dtpConcreteSentDate.TabIndex = 1;
       this.dtpConcreteSentDate.ValueChanged += new System.EventHandler(this.dtpConcreteSentDate_ValueChanged);
       // 
-      // panelNotSentDate
+      // panelFloatingSentDate
       // 
-      this.panelNotSentDate.Controls.Add(this.rdbFloatingSentDate);
-      this.panelNotSentDate.Dock = System.Windows.Forms.DockStyle.Fill;
-      this.panelNotSentDate.Name = "panelNotSentDate";
-      this.panelNotSentDate.Padding = new System.Windows.Forms.Padding(32, 0, 0, 0);
-      this.panelNotSentDate.TabIndex = 2;
+      this.panelFloatingSentDate.Controls.Add(this.rdbFloatingSentDate);
+      this.panelFloatingSentDate.Dock = System.Windows.Forms.DockStyle.Fill;
+      this.panelFloatingSentDate.Name = "panelFloatingSentDate";
+      this.panelFloatingSentDate.Padding = new System.Windows.Forms.Padding(32, 0, 0, 0);
+      this.panelFloatingSentDate.TabIndex = 2;
       // 
       // rdbFloatingSentDate
       // 
@@ -325,7 +325,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
       this.tlpEnable.ResumeLayout(false);
       this.tlpSentDate.ResumeLayout(false);
       this.panelConcreteSentDate.ResumeLayout(false);
-      this.panelNotSentDate.ResumeLayout(false);
+      this.panelFloatingSentDate.ResumeLayout(false);
       this.tlpRightFloatSentDate.ResumeLayout(false);
       this.tlpSentContains.ResumeLayout(false);
       this.panelLeftFromContains.ResumeLayout(false);

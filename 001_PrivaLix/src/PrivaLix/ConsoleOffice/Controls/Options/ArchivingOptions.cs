@@ -40,7 +40,7 @@ namespace PrivaLix.ConsoleOffice.Controls.Options
 
     private CheckBox chkEnableArchiving;
 
-    private Panel panelNotSentDate;
+    private Panel panelFloatingSentDate;
 
     private Panel panelConcreteSentDate;
 
