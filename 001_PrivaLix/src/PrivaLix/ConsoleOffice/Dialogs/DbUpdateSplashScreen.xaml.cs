@@ -20,7 +20,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         /// collection is left untouched.
         /// </summary>
         private                 Queue<Update> updates;
-        private readonly        System.Windows.Forms.Timer _timerImages;
+        private readonly        System.Windows.Forms.Timer _taskbarTimer;
         private                 BackgroundWorker BW;
         private                 bool updatesCompleted;
 
@@ -50,8 +50,8 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
             // A Windows Forms timer ticks every 200 ms and copies the progress bar value into the
             // taskbar progress as a 0..1 fraction.
-            _timerImages             =  new System.Windows.Forms.Timer{ Enabled = true, Interval = 200 };
-            _timerImages.Tick        += MessagesImageTick;
+            _taskbarTimer            =  new System.Windows.Forms.Timer{ Enabled = true, Interval = 200 };
+            _taskbarTimer.Tick       += TaskbarTimerTick;
 
 
 
@@ -79,7 +79,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
         private void DoWorkDoUpdates(object _sender, DoWorkEventArgs _e)
         {
-            int i1 = 0;
+            int done = 0;
             // Progress is counted before each update is applied. With 2 done and 3 still queued
             // the label reads "2/5" and the bar is set to 40.
             while (updates.Count > 0)
@@ -88,7 +88,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
                 this.Dispatcher.Invoke(() =>
                 {
-                    RenewProgress(i1, updates.Count + 1);
+                    RenewProgress(done, updates.Count + 1);
                 });
 
                 // If the check query returns no rows, the local database creation command is
@@ -99,7 +99,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
                 SetupUpdater.Execute(update);
 
-                i1++;
+                done++;
             }
         }
 
@@ -113,7 +113,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
             taskbarItemInfo.ProgressValue = value / 100.0;
         }
 
-        private void MessagesImageTick(object sender, EventArgs e)
+        private void TaskbarTimerTick(object sender, EventArgs e)
         {
             Dispatcher.Invoke(delegate
             {
@@ -133,7 +133,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
                 return;
             }
 
-            _timerImages.Stop();
+            _taskbarTimer.Stop();
         }
     }
 }
