@@ -19,7 +19,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         BackgroundWorker      bw;
         string                setupPath;
         bool                  ownerClosed;
-        public                CheckUpdates(Window _window, bool isOutOfDate, string param)
+        public                CheckUpdates(Window _window, bool isOutOfDate, string setupFile)
         {
             InitializeComponent();
 
@@ -31,7 +31,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
             btnYes.IsEnabled                        = false;
             rtbDescriptions.IsReadOnly              = true;
 
-            setupPath     = param;
+            setupPath     = setupFile;
             Owner         = _window;
             bw            = new BackgroundWorker();
             bw.WorkerReportsProgress = true;
