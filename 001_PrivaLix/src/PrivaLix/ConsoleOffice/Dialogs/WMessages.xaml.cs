@@ -37,7 +37,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         /// <summary>
         /// The backed-up messages of the signed-in account.
         /// </summary>
-        private LocalMailbox MessageBox { get; } = new LocalMailbox(Localstorage.Database, Globals.Instance.SignedInAddress);
+        private LocalMailbox Mailbox { get; } = new LocalMailbox(Localstorage.Database, Globals.Instance.SignedInAddress);
         private List<MailboxFolder> _folders;
         //Exchange work data
         private List<IMailMessage> _messagesFiltered;
@@ -56,10 +56,10 @@ namespace PrivaLix.ConsoleOffice.Dialogs
         /// <summary>
         /// Class constructor 
         /// </summary>
-        public MessagesDialog(Window a)
+        public MessagesDialog(Window owner)
         {
             InitializeComponent();
-            WMessagesWindow.Style = (Style)TryFindResource(a.GetType().Name == "MainWindow" ? "RibbonWindowStyle" : "FormStyle");
+            WMessagesWindow.Style = (Style)TryFindResource(owner.GetType().Name == "MainWindow" ? "RibbonWindowStyle" : "FormStyle");
         }
         #endregion
 
@@ -109,7 +109,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
             catch {; }//Mailbox has been deleted;
 
             cbFolders.SelectedIndex = folderSelectedIndex;
-            _folders = await MessageBox.GetFolders() as List<MailboxFolder>;
+            _folders = await Mailbox.GetFolders() as List<MailboxFolder>;
 
             foreach (var itemFolder in _folders ?? Enumerable.Empty<MailboxFolder>())
             {
@@ -121,7 +121,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
 
             cbFolders.SelectedIndex = folderSelectedIndex;
             var folderIndex = _folders != null && _folders.Count > folderSelectedIndex ? folderSelectedIndex : 0;
-            _messagesFiltered = (await MessageBox.GetMessages(folderIndex, needSync)).ToList();
+            _messagesFiltered = (await Mailbox.GetMessages(folderIndex, needSync)).ToList();
             listViewMessages.ItemsSource = _messagesFiltered.Select(item =>
             new MessageItem
             {
@@ -137,7 +137,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
             }).OrderByDescending(a => a.Date).ToList();
 
             toolStripStatusTotal.Content = $"{ConsoleOffice.Properties.Resources.strTotalStorageUsed}: {(await App.Instance.GetStorageInfoAsync(Globals.Instance.SignedInAddress)).Length.ToReadableString()}";
-            toolStripStatusLastBackup.Content = $"{ConsoleOffice.Properties.Resources.strLastBackup}: {MessageBox.GetLastBackupDate()?.LocalDateTime}";
+            toolStripStatusLastBackup.Content = $"{ConsoleOffice.Properties.Resources.strLastBackup}: {Mailbox.GetLastBackupDate()?.LocalDateTime}";
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
                 return;
             }
 
-            this._messagesFiltered = (await MessageBox.GetMessages(cbFolders.SelectedIndex)).ToList();
+            this._messagesFiltered = (await Mailbox.GetMessages(cbFolders.SelectedIndex)).ToList();
             this.listViewMessages.ItemsSource = this._messagesFiltered.Select(item =>
             new MessageItem
             {
@@ -197,7 +197,7 @@ namespace PrivaLix.ConsoleOffice.Dialogs
             }
 
             var text = this.tbSearch.Text;
-            var found = await MessageBox.Filter(text);
+            var found = await Mailbox.Filter(text);
             // A newer search has been typed meanwhile: its own results are shown.
             if (text != this.tbSearch.Text)
                 return;
